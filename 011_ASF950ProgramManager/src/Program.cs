@@ -1,0 +1,141 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using System.Threading;
+using TaskScheduler;
+
+
+namespace ASF950ProgramManager
+{
+    class Program
+    {
+        static short rcnt = 10;
+        static string pName = "ASF950ShutdownMonitor";
+        static string fname = @"C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe";
+        static string[] enable_task =
+{
+    "ASF950 check Shutdown"
+};
+        static bool bActive = false;
+        static void Main(string[] args)
+        {
+            try
+            {
+                // Polls the process list ten times, 10 ms apart (about 100 ms in all); one
+                // sighting of the monitor on any pass is enough to skip the launch below.
+                while (rcnt > 0)
+                {
+                    Process[] p1 = Process.GetProcessesByName(pName);
+                    if (p1.Length > 0)
+                    {
+                        bActive = true;
+                    }
+                    --rcnt;
+                    Thread.Sleep(10);
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
+
+            if (bActive == false)
+            {
+                try
+                {
+                    // With UseShellExecute false the RunAs verb has no effect, so the monitor
+                    // starts with this program's own rights; a failed start is only printed and
+                    // task enabling still runs.
+                    Process.Start(new ProcessStartInfo()
+                    {
+                        FileName = fname,
+                        Verb = "RunAs",
+                        CreateNoWindow = true,
+                        UseShellExecute = false,
+                        WindowStyle = ProcessWindowStyle.Minimized,
+                    }
+                        );
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+
+            taskSchedulerStart();
+        }
+
+        private static void taskSchedulerStart()
+        {
+
+            string message = String.Empty;
+            Int16 ocnt = 10;
+            Int16 icnt = 10;
+
+            try
+            {
+                TaskScheduler.TaskSchedulerClass scheduler = new TaskScheduler.TaskSchedulerClass();
+                //タスクサービスに接続
+                scheduler.Connect(Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+
+                TaskScheduler.ITaskFolder folder = null;
+
+                //タスクスケジューラのtaskフォルダを取得(ルートを指定に限る。)
+                folder = scheduler.GetFolder("");
+
+                TaskScheduler.IRegisteredTaskCollection taskcol = null;
+
+                // Any failure in connecting or enabling ends in the empty catch, so the program
+                // exits silently.
+                try
+                {
+                    foreach (string tasksch in enable_task)
+                    {
+                        // The wait budget is reset per task name so one slow task cannot use up
+                        // the next one's checks.
+                        Int16 o = ocnt;
+                        //タスクを取得
+                        taskcol = folder.GetTasks(0);
+                        //登録されているタスクをループで処理
+                        foreach (TaskScheduler.IRegisteredTask task in taskcol)
+                        {
+                            //有効状態を設定
+                            if (task.Name == tasksch)
+                            {
+                                // bEnableStart keeps the state before enabling but is not read
+                                // afterwards.
+                                bool bEnableStart = task.Enabled;
+                                task.Enabled = true;
+
+                                // Waits at most ten checks of icnt (10) ms each, about 100 ms,
+                                // stopping early once Enabled reads back true; if it never does,
+                                // nothing is reported.
+                                while (o > 0)
+                                {
+                                    Thread.Sleep(icnt);
+                                    --o;
+                                    if (task.Enabled == true)
+                                    {
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    // Only the last task collection fetched is released; scheduler and folder are
+                    // left to the runtime.
+                    if (taskcol != null)
+                        Marshal.ReleaseComObject(taskcol);
+                }
+            }
+            catch (Exception e)
+            {
+            }
+
+        }
+    }
+}
