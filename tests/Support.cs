@@ -34,6 +34,36 @@ namespace ASF.Tests
         }
     }
 
+    /// <summary>Tests that use the shared PostgreSQL or Redis server run one at a time, after the others.</summary>
+    [Xunit.CollectionDefinition("servers", DisableParallelization = true)]
+    public class ServersCollection { }
+
+    /// <summary>The real PostgreSQL on 127.0.0.1:5432, reached with psql as postgres.</summary>
+    static class Pg
+    {
+        public static readonly string Password = Environment.GetEnvironmentVariable("ASF_PG_PASSWORD") ?? "postgres";
+
+        public static Dictionary<string, string> Env(string password = null) => new Dictionary<string, string>
+        {
+            ["PGHOST"] = "127.0.0.1", ["PGPORT"] = "5432", ["PGUSER"] = "postgres", ["PGPASSWORD"] = password ?? Password,
+        };
+
+        /// <summary>Runs SQL in a database and returns psql's unaligned, tuples-only output.</summary>
+        public static string Sql(string db, string sql)
+        {
+            var r = Proc.Run("psql", Path.GetTempPath(), Env(), 60000, "-X", "-q", "-A", "-t", "-v", "ON_ERROR_STOP=1", "-d", db, "-c", sql);
+            if (r.ExitCode != 0) throw new InvalidOperationException("psql: " + r);
+            return r.Out.Trim();
+        }
+
+        /// <summary>Drops and creates a database, optionally owned by a role.</summary>
+        public static void Recreate(string db, string owner = null)
+        {
+            Sql("postgres", $"DROP DATABASE IF EXISTS \"{db}\" WITH (FORCE)");
+            Sql("postgres", $"CREATE DATABASE \"{db}\"" + (owner == null ? "" : $" OWNER \"{owner}\""));
+        }
+    }
+
     class ProcResult
     {
         public int ExitCode;
