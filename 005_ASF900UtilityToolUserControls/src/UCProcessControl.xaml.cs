@@ -197,18 +197,7 @@ namespace ASF900UtilityTool.UserControls
         //==================================================
         private string ProcQuoteDelBuf(string buf)
         {
-            int bufsize;
-            string tbuf = string.Empty;
-            bufsize = buf.Length;
-
-            // Removes the first and last character whatever they are. For example, "\"abc\""
-            // becomes abc. A string of two or fewer characters gives an empty string.
-            if (bufsize > 2)
-            {
-                tbuf = buf.Substring(1,bufsize -2);
-            }
-
-            return tbuf;
+            return Utility.Utility.Instance.quoteDelBuf(buf);
         }
 
         //==================================================
