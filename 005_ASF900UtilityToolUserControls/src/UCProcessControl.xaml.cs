@@ -8,7 +8,7 @@ using ASF900UtilityTool.Utility.ProcessUnit;
 using System.Diagnostics;
 using System.Windows.Threading;
 using System.Threading;
-using ASF900UtilityTool.SubWindow;
+using ASF900Startup.SubWindows;
 using System.IO;
 using ASF900UtilityTool.Utility.DataBaseUnit;
 
@@ -136,7 +136,7 @@ namespace ASF900UtilityTool.UserControls
         private const short MAX_PROCESS_NUM = 10;//10プロセス
 
         Thread thread = null;  //スレッド
-        ProcMessageWindow MessageProc = null;//操作中メッセージ表示
+        ProcessMessageWindow MessageProc = null;//操作中メッセージ表示
 
         private const string WAIT_MSG = "Please Wait";
 
@@ -1522,7 +1522,7 @@ namespace ASF900UtilityTool.UserControls
         //==================================================
         private void waitDispOn(string msg)
         {
-            MessageProc = new ProcMessageWindow(msg);
+            MessageProc = new ProcessMessageWindow(msg, false, false);
             MessageProc.ShowDialog();
 
         }
