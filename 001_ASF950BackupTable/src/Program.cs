@@ -6,6 +6,7 @@ using System.Reflection;   // Assembly,MethodBase
 using System.Text;
 using log4net;
 using Microsoft.Win32;
+using A9EKM_SME_XT01;
 
 using System.Timers;
 

@@ -2,6 +2,7 @@ using log4net;
 using log4net.Config;
 using log4net.Repository.Hierarchy;
 using Microsoft.Win32;
+using A9EKM_SME_XT01;
 using System;
 using System.Diagnostics;
 using System.IO;
