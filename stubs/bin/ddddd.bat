@@ -1,0 +1,1 @@
+../BatchRunner/cmd.py
