@@ -64,6 +64,19 @@ namespace ASF.Tests
         }
     }
 
+    /// <summary>Mono's file-based registry in a folder of the test's own (the programs get it as MONO_REGISTRY_PATH).</summary>
+    static class MonoRegistry
+    {
+        /// <summary>Writes a key under HKEY_LOCAL_MACHINE holding one string value, e.g. WriteKey(dir, @"SOFTWARE\X", "name", "v").</summary>
+        public static void WriteKey(string registryDir, string key, string name, string value)
+        {
+            var dir = Path.Combine(new[] { registryDir, "LocalMachine" }.Concat(key.ToLowerInvariant().Split('\\')).ToArray());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "values.xml"), "<values>\n<value name=\"" + System.Security.SecurityElement.Escape(name)
+                + "\" type=\"string\">" + System.Security.SecurityElement.Escape(value) + "</value>\n</values>\n");
+        }
+    }
+
     class ProcResult
     {
         public int ExitCode;
