@@ -11,7 +11,7 @@ namespace ASF.Tests
     {
         static readonly object EnvLock = new object();
 
-        /// <summary>The stand-ins read their folder once per process: keep one for the whole run.</summary>
+        /// <summary>The stand-ins and Mono read these folders from the environment, which all tests share: one for the whole run.</summary>
         static string EnvDir(string name)
         {
             lock (EnvLock)
