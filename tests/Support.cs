@@ -64,6 +64,19 @@ namespace ASF.Tests
         }
     }
 
+    /// <summary>The real Redis on 127.0.0.1:6379, reached with redis-cli.</summary>
+    static class RedisCli
+    {
+        /// <summary>Runs one command in a database and returns redis-cli's output.</summary>
+        public static string Run(int db, params string[] args)
+        {
+            var r = Proc.Run("redis-cli", Path.GetTempPath(), null, 30000,
+                new[] { "-h", "127.0.0.1", "-p", "6379", "-n", db.ToString() }.Concat(args).ToArray());
+            if (r.ExitCode != 0) throw new InvalidOperationException("redis-cli: " + r);
+            return r.Out.Trim();
+        }
+    }
+
     class ProcResult
     {
         public int ExitCode;
