@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Xml.Serialization;
+using TeamDev.Redis;
 using ViAlarmSender.Properties;
 
 namespace ViAlarmSender
@@ -28,6 +29,10 @@ namespace ViAlarmSender
         // XMLファイルのパス
         private static string xmlPath = "";
         private static int xmlIf = XML_IF_FILE;
+        // アラームXMLを払い出すRedis (ASF950Monitoring、ASFCheckFvと同じサーバーとDB)
+        private static string redisIP = "127.0.0.1";
+        private static int redisPort = 6379;
+        private static string redisDbIndex = "4";
         /// <summary>
         ///  StringWriterクラスのEncodingプロパティをオーバーライドして、
         ///  UTF-8エンコーディングを返すようにする。
@@ -108,36 +113,7 @@ namespace ViAlarmSender
                     // ファイル展開 ファイルのパラメタ変更
                     using (var filereader = new System.IO.StreamReader(xmlFilePath))
                     {
-                        // VIAlarmModelへ格納
-                        var serialize = new XmlSerializer(typeof(VIAlarmModel));
-                        VIAlarmModel viAlarmModel = (VIAlarmModel)serialize.Deserialize(filereader);
-
-                        // Image1URL Image2URL ファイルパス退避
-                        string Image1URL = viAlarmModel.Image1URL;
-                        string Image2URL = viAlarmModel.Image2URL;
-
-                        // Image1URL Image2URL にnullセット
-                        viAlarmModel.Image1URL = null;
-                        viAlarmModel.Image2URL = null;
-
-                        // 状態通知を復号する
-                        string AlertName = codec.DecryptPostgresData(viAlarmModel.AlertName, Image2URL);
-                        viAlarmModel.AlertName = AlertName;
-
-                        // 画像ファイルより、BASE64暗号化を行う
-                        if (Image1URL != null)
-                            viAlarmModel.Image1Data = codec.ConvertBase64EncryptedFile(Image1URL);
-
-                        if (Image2URL != null)
-                            viAlarmModel.Image2Data = codec.ConvertBase64EncryptedFile(Image2URL);
-
-                        // XMLモデルを文字列へ出力
-                        var stringWriter = new Utf8StringWriter();
-
-                        // XMLモデルを文字列へ出力
-                        var serialize2 = new XmlSerializer(typeof(VIAlarmModel));
-                        serialize2.Serialize(stringWriter, viAlarmModel);
-                        postStr = stringWriter.ToString();
+                        postStr = MakePostStr(filereader, codec);
                     }
 
                     // 元XMLファイル削除
@@ -148,6 +124,17 @@ namespace ViAlarmSender
                 }
                 else
                 {
+                    // Redisのキーから払い出し キーのパラメタ変更
+                    using (var redisreader = new StringReader(RedisXml(xmlPath, false)))
+                    {
+                        postStr = MakePostStr(redisreader, codec);
+                    }
+
+                    // 元XMLのキー削除
+                    RedisXml(xmlPath, true);
+
+                    // xmlPathには空文字をセットしておく
+                    xmlPath = "";
                 }
 
                 builder = new UriBuilder(scheme,
@@ -196,6 +183,70 @@ namespace ViAlarmSender
         }
 
         /// <summary>
+        /// アラームXMLの画像をBASE64で埋め込み、ポストする文字列を作る
+        /// </summary>
+        private static string MakePostStr(TextReader filereader, Codec codec)
+        {
+            string postStr;
+            // VIAlarmModelへ格納
+            var serialize = new XmlSerializer(typeof(VIAlarmModel));
+            VIAlarmModel viAlarmModel = (VIAlarmModel)serialize.Deserialize(filereader);
+
+            // Image1URL Image2URL ファイルパス退避
+            string Image1URL = viAlarmModel.Image1URL;
+            string Image2URL = viAlarmModel.Image2URL;
+
+            // Image1URL Image2URL にnullセット
+            viAlarmModel.Image1URL = null;
+            viAlarmModel.Image2URL = null;
+
+            // 状態通知を復号する
+            string AlertName = codec.DecryptPostgresData(viAlarmModel.AlertName, Image2URL);
+            viAlarmModel.AlertName = AlertName;
+
+            // 画像ファイルより、BASE64暗号化を行う
+            if (Image1URL != null)
+                viAlarmModel.Image1Data = codec.ConvertBase64EncryptedFile(Image1URL);
+
+            if (Image2URL != null)
+                viAlarmModel.Image2Data = codec.ConvertBase64EncryptedFile(Image2URL);
+
+            // XMLモデルを文字列へ出力
+            var stringWriter = new Utf8StringWriter();
+
+            // XMLモデルを文字列へ出力
+            var serialize2 = new XmlSerializer(typeof(VIAlarmModel));
+            serialize2.Serialize(stringWriter, viAlarmModel);
+            postStr = stringWriter.ToString();
+            return postStr;
+        }
+
+        /// <summary>
+        /// RedisのキーのアラームXMLを取得する、delがtrueならキーを削除する
+        /// </summary>
+        private static string RedisXml(string key, bool del)
+        {
+            RedisDataAccessProvider redis = new RedisDataAccessProvider();
+            try
+            {
+                redis.Configuration.Host = redisIP;
+                redis.Configuration.Port = redisPort;
+                redis.Connect();
+                redis.WaitComplete(redis.SendCommand(RedisCommand.SELECT, redisDbIndex));
+                if (del)
+                {
+                    redis.WaitComplete(redis.SendCommand(RedisCommand.DEL, key));
+                    return null;
+                }
+                return redis.Strings[key].Get();
+            }
+            finally
+            {
+                redis.Close();
+            }
+        }
+
+        /// <summary>
         /// 途中で終了する処理を集めたもの
         /// </summary>
         private static void endProc()
@@ -210,6 +261,18 @@ namespace ViAlarmSender
                     File.Delete(@"./" + xmlPath);
                     xmlPath = "";
                 }
+            }
+            else if (xmlPath != "")
+            {
+                // Redisのキーが残っていればキー削除
+                try
+                {
+                    RedisXml(xmlPath, true);
+                }
+                catch (Exception)
+                {
+                }
+                xmlPath = "";
             }
         }
     }
