@@ -304,7 +304,7 @@ namespace ASF950IOManager
         /// <param name="logKind2"></param>
         /// <param name="devInfo"></param>
         /// <returns></returns>
-        public static string GetLogHead(LKind1 logKind1, LKind2 logKind2, string devInfo = "")
+        public static string GetLogHead(LKind1 logKind1, LKind2 logKind2 = LKind2.NONE, string devInfo = "")
         {
             // Example: DBACC, RECV, no devInfo gives "[DB][RECV][-]".
             string wkMessage = string.Empty;
