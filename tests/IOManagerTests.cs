@@ -35,6 +35,7 @@ namespace ASF.Tests
                 Assert.True(WaitFor(() => device.Lines.Contains("coil 0x0012 ON tid=0"), 10000), svc.Log());
                 svc.Stop();
 
+                WaitFor(() => device.Lines.Count == 2, 3000);
                 Assert.Equal(new[] { "coil 0x0012 ON tid=0", "coil 0x0012 OFF tid=1" }, device.Lines);
                 Assert.False(Listening(ListenPort));
             }
