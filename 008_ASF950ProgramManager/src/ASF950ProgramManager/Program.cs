@@ -75,8 +75,7 @@ namespace ASF950ProgramManager
             {
 
                 // TaskService インスタンス生成
-                oType = Type.GetTypeFromCLSID(new Guid("0F87369F-A4E5-4CFC-BD3E-73E6154572DD"));
-                oService = (ITaskService)Activator.CreateInstance(oType);
+                oService = new TaskSchedulerClass();
 
                 // TaskService 接続
                 oService.Connect();

@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace ASF.Tests
+{
+    /// <summary>
+    /// The program managers 006, 007, 008, 011 and 015, run under Mono as the README starts them,
+    /// with the service-manager and Task Scheduler stand-ins and stubs/bin on PATH.
+    /// </summary>
+    public class ProgramManagerTests
+    {
+        static string Exe(string part) => Repo.Exe(part, "ASF950ProgramManager.exe");
+
+        static Dictionary<string, string> Env(string dir) => new Dictionary<string, string>
+        {
+            ["PATH"] = Repo.Stubs("bin") + ":" + Environment.GetEnvironmentVariable("PATH"),
+            ["ASF_SERVICES_DIR"] = Directory.CreateDirectory(Path.Combine(dir, "services")).FullName,
+            ["ASF_TASKS_DIR"] = Directory.CreateDirectory(Path.Combine(dir, "tasks")).FullName,
+            ["ASF_SHUTDOWN_LOG"] = Path.Combine(dir, "shutdown.log"),
+        };
+
+        static string Record(Dictionary<string, string> env, string kind, string name, string text = null)
+        {
+            var file = Path.Combine(env[kind], name);
+            if (text != null) File.WriteAllText(file, text);
+            return File.ReadAllText(file);
+        }
+
+        /// <summary>Runs a program manager and returns the lines it added to its log beside the exe.</summary>
+        static string RunLogged(string part, string dir, Dictionary<string, string> env, params string[] args)
+        {
+            var log = Path.Combine(Path.GetDirectoryName(Exe(part)), "ASF950ProgramManager.log");
+            var before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            Assert.Equal(0, Proc.Mono(Exe(part), dir, env, args).ExitCode);
+            using (var s = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                s.Seek(before, SeekOrigin.Begin);
+                return new StreamReader(s).ReadToEnd();
+            }
+        }
+
+        /// <summary>A running process whose executable file is named <paramref name="name"/>, as Mono names processes.</summary>
+        static Process RunAs(string dir, string name)
+        {
+            var exe = Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "running")).FullName, name);
+            File.Copy("/bin/sleep", exe);
+            return Proc.Start(exe, dir, null, "60");
+        }
+
+        static string Script(string path, string body)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
+            Proc.Run("chmod", "/", null, 10000, "755", path);
+            return path;
+        }
+
+        static bool Appears(string file)
+        {
+            for (var i = 0; i < 50 && !File.Exists(file); i++) Thread.Sleep(100);
+            return File.Exists(file);
+        }
+
+        [Theory]
+        [InlineData("Status=Stopped\nStartType=AUTO_START\n", "Status=Running", "Active Check ---> [ASF950_PPS] Started")]
+        [InlineData("Status=Stopped\nStartType=DEMAND_START\n", "Status=Stopped", "ASF950_PPS < Demand")]
+        [InlineData(null, null, "ASF950_PPS < nothing > ... Service ASF950_PPS was not found")]
+        public void Part006StartsTheStoppedPpsServiceUnlessDemandStartOrNotInstalled(string record, string after, string logged)
+        {
+            var dir = Repo.TempDir();
+            var env = Env(dir);
+            if (record != null) Record(env, "ASF_SERVICES_DIR", "ASF950_PPS", record);
+
+            var log = RunLogged("006_ASF950ProgramManager", dir, env);
+
+            Assert.Contains(logged, log);
+            if (after != null) Assert.Contains(after, Record(env, "ASF_SERVICES_DIR", "ASF950_PPS"));
+            else Assert.Contains("ASF950_PPS Start error", log);
+        }
+
+        [Fact]
+        public void Part007StartsAProgramThatIsNotRunning()
+        {
+            var dir = Repo.TempDir();
+            var program = Script(Path.Combine(dir, "watched"), "touch " + Path.Combine(dir, "started"));
+
+            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), program, "1", "3");
+
+            Assert.True(Appears(Path.Combine(dir, "started")));
+            Assert.Contains("ASF950ProgramMonitor End [watched]", log);
+        }
+
+        [Fact]
+        public void Part007LeavesARunningProgramAlone()
+        {
+            var dir = Repo.TempDir();
+            var program = Script(Path.Combine(dir, "watched"), "touch " + Path.Combine(dir, "started"));
+            using (var running = RunAs(dir, "watched"))
+            {
+                RunLogged("007_ASF950ProgramManager", dir, Env(dir), program, "0", "3");
+                running.Kill();
+            }
+
+            Thread.Sleep(500);
+            Assert.False(File.Exists(Path.Combine(dir, "started")));
+        }
+
+        [Fact]
+        public void Part007StartsAStoppedServiceInServiceMode()
+        {
+            var dir = Repo.TempDir();
+            var env = Env(dir);
+            Record(env, "ASF_SERVICES_DIR", "ASF950_PPS", "Status=Stopped\n");
+
+            var log = RunLogged("007_ASF950ProgramManager", dir, env, Path.Combine(dir, "PPS.exe"), "0", "3", "ASF950_PPS");
+
+            Assert.Contains("Status=Running", Record(env, "ASF_SERVICES_DIR", "ASF950_PPS"));
+            Assert.Contains("[ASF950_PPS] Started", log);
+        }
+
+        [Fact]
+        public void Part008DisablesTheCheckTasksStopsTheServicesPostgresLastAndRestarts()
+        {
+            var dir = Repo.TempDir();
+            var env = Env(dir);
+            var tasks = new[] { "ASF950 Fvcheck", "ASF950 check Shutdown", "ASF950 check PPS" };
+            foreach (var t in tasks.Concat(new[] { "Other" })) Record(env, "ASF_TASKS_DIR", t, "Enabled=True\nState=Running\n");
+            var services = new[] { "ASF950_BRK01", "ASF950_MSM", "ASF950_IOManager", "postgresql-x64-10" };
+            foreach (var s in services) Record(env, "ASF_SERVICES_DIR", s, "Status=Running\n");
+
+            Assert.Equal(0, Proc.Mono(Exe("008_ASF950ProgramManager"), dir, env).ExitCode);
+
+            foreach (var t in tasks) Assert.Equal("Enabled=False\nState=Ready\n", Record(env, "ASF_TASKS_DIR", t));
+            Assert.Contains("Enabled=True", Record(env, "ASF_TASKS_DIR", "Other"));
+            foreach (var s in services) Assert.Equal("Status=Stopped\n", Record(env, "ASF_SERVICES_DIR", s));
+            var stopped = services.Select(s => File.GetLastWriteTimeUtc(Path.Combine(env["ASF_SERVICES_DIR"], s))).ToArray();
+            Assert.Equal(stopped.Max(), stopped.Last());
+            Assert.Equal(Enumerable.Repeat("shutdown -r -t 1", 10), File.ReadAllLines(env["ASF_SHUTDOWN_LOG"]));
+        }
+
+        /// <summary>
+        /// The monitor as 011 and 015 start it, C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe:
+        /// Mono looks the backslash name up as one file in the working folder, then runs the slash path.
+        /// </summary>
+        static void Monitor(string dir, string marker)
+        {
+            var exe = Script(Path.Combine(dir, "C:/ASF900/tool/ASF950ShutdownMonitor/ASF950ShutdownMonitor.exe"), "touch " + marker);
+            File.Copy(exe, Path.Combine(dir, @"C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe"));
+        }
+
+        [Fact]
+        public void Part011StartsTheMonitorAndEnablesItsCheckTask()
+        {
+            var dir = Repo.TempDir();
+            var env = Env(dir);
+            Monitor(dir, Path.Combine(dir, "started"));
+            Record(env, "ASF_TASKS_DIR", "ASF950 check Shutdown", "Enabled=False\n");
+
+            Assert.Equal(0, Proc.Mono(Exe("011_ASF950ProgramManager"), dir, env).ExitCode);
+
+            Assert.True(Appears(Path.Combine(dir, "started")));
+            Assert.Equal("Enabled=True\n", Record(env, "ASF_TASKS_DIR", "ASF950 check Shutdown"));
+        }
+
+        [Fact]
+        public void Part015StartsTheMonitorOnlyWhenItIsNotRunning()
+        {
+            var dir = Repo.TempDir();
+            Monitor(dir, Path.Combine(dir, "started"));
+            using (var running = RunAs(dir, "ASF950ShutdownMonitor"))
+            {
+                Assert.Equal(0, Proc.Mono(Exe("015_ASF950ProgramManager"), dir, null).ExitCode);
+                running.Kill();
+            }
+            Thread.Sleep(500);
+            Assert.False(File.Exists(Path.Combine(dir, "started")));
+
+            Assert.Equal(0, Proc.Mono(Exe("015_ASF950ProgramManager"), dir, null).ExitCode);
+
+            Assert.True(Appears(Path.Combine(dir, "started")));
+        }
+    }
+}
