@@ -26,7 +26,7 @@ namespace System.ServiceProcess
 
     public class ServiceController : IDisposable
     {
-        static readonly string Folder = Environment.GetEnvironmentVariable("ASF_SERVICES_DIR");
+        static string Folder => Environment.GetEnvironmentVariable("ASF_SERVICES_DIR");
         readonly string name;
         readonly string machineName;
 

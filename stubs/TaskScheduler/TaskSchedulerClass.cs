@@ -29,7 +29,7 @@ namespace TaskScheduler
 
     class TaskFolder : ITaskFolder
     {
-        static readonly string Folder = Environment.GetEnvironmentVariable("ASF_TASKS_DIR");
+        static string Folder => Environment.GetEnvironmentVariable("ASF_TASKS_DIR");
 
         public string Path => "\\";
 
