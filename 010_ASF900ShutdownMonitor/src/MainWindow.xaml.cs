@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
+using ASF900Startup;
 using log4net;
 using Microsoft.VisualBasic;
 using Microsoft.Win32;

@@ -36,7 +36,7 @@ namespace ASF900Startup
             {
                 // The folder is resolved against the current working directory, so it depends on
                 // where the process was started from.
-                LangFilePath = Directory.GetCurrentDirectory() + LANG_FILE_PATH;
+                LangFilePath = Path.Combine(Directory.GetCurrentDirectory(), LANG_FILE_PATH);
                 LangFileName = new List<string>();
                 LangFileType = new List<int>();
                 LangFileErr = new List<int>();
