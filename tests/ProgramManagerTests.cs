@@ -16,7 +16,7 @@ namespace ASF.Tests
     {
         static string Exe(string part) => Repo.Exe(part, "ASF950ProgramManager.exe");
 
-        static Dictionary<string, string> Env(string dir) => new Dictionary<string, string>
+        internal static Dictionary<string, string> Env(string dir) => new Dictionary<string, string>
         {
             ["PATH"] = Repo.Stubs("bin") + ":" + Environment.GetEnvironmentVariable("PATH"),
             ["ASF_SERVICES_DIR"] = Directory.CreateDirectory(Path.Combine(dir, "services")).FullName,
@@ -24,7 +24,7 @@ namespace ASF.Tests
             ["ASF_SHUTDOWN_LOG"] = Path.Combine(dir, "shutdown.log"),
         };
 
-        static string Record(Dictionary<string, string> env, string kind, string name, string text = null)
+        internal static string Record(Dictionary<string, string> env, string kind, string name, string text = null)
         {
             var file = Path.Combine(env[kind], name);
             if (text != null) File.WriteAllText(file, text);
@@ -32,7 +32,7 @@ namespace ASF.Tests
         }
 
         /// <summary>Runs a program manager and returns the lines it added to its log beside the exe.</summary>
-        static string RunLogged(string part, string dir, Dictionary<string, string> env, params string[] args)
+        internal static string RunLogged(string part, string dir, Dictionary<string, string> env, params string[] args)
         {
             var log = Path.Combine(Path.GetDirectoryName(Exe(part)), "ASF950ProgramManager.log");
             var before = File.Exists(log) ? new FileInfo(log).Length : 0;
@@ -64,23 +64,6 @@ namespace ASF.Tests
         {
             for (var i = 0; i < 50 && !File.Exists(file); i++) Thread.Sleep(100);
             return File.Exists(file);
-        }
-
-        [Theory]
-        [InlineData("Status=Stopped\nStartType=AUTO_START\n", "Status=Running", "Active Check ---> [ASF950_PPS] Started")]
-        [InlineData("Status=Stopped\nStartType=DEMAND_START\n", "Status=Stopped", "ASF950_PPS < Demand")]
-        [InlineData(null, null, "ASF950_PPS < nothing > ... Service ASF950_PPS was not found")]
-        public void Part006StartsTheStoppedPpsServiceUnlessDemandStartOrNotInstalled(string record, string after, string logged)
-        {
-            var dir = Repo.TempDir();
-            var env = Env(dir);
-            if (record != null) Record(env, "ASF_SERVICES_DIR", "ASF950_PPS", record);
-
-            var log = RunLogged("006_ASF950ProgramManager", dir, env);
-
-            Assert.Contains(logged, log);
-            if (after != null) Assert.Contains(after, Record(env, "ASF_SERVICES_DIR", "ASF950_PPS"));
-            else Assert.Contains("ASF950_PPS Start error", log);
         }
 
         [Fact]
@@ -115,12 +98,12 @@ namespace ASF.Tests
         {
             var dir = Repo.TempDir();
             var env = Env(dir);
-            Record(env, "ASF_SERVICES_DIR", "ASF950_PPS", "Status=Stopped\n");
+            Record(env, "ASF_SERVICES_DIR", "ASF950_IOManager", "Status=Stopped\n");
 
-            var log = RunLogged("007_ASF950ProgramManager", dir, env, Path.Combine(dir, "PPS.exe"), "0", "3", "ASF950_PPS");
+            var log = RunLogged("007_ASF950ProgramManager", dir, env, Path.Combine(dir, "ASF950IOManager.exe"), "0", "3", "ASF950_IOManager");
 
-            Assert.Contains("Status=Running", Record(env, "ASF_SERVICES_DIR", "ASF950_PPS"));
-            Assert.Contains("[ASF950_PPS] Started", log);
+            Assert.Contains("Status=Running", Record(env, "ASF_SERVICES_DIR", "ASF950_IOManager"));
+            Assert.Contains("[ASF950_IOManager] Started", log);
         }
 
         [Fact]
@@ -183,6 +166,31 @@ namespace ASF.Tests
             Assert.Equal(0, Proc.Mono(Exe("015_ASF950ProgramManager"), dir, null).ExitCode);
 
             Assert.True(Appears(Path.Combine(dir, "started")));
+        }
+    }
+
+    /// <summary>
+    /// 006 keeps the service up unless a process named PPS runs; other parts' server tests run
+    /// such processes, so this runs in their collection, one at a time.
+    /// </summary>
+    [Collection("servers")]
+    public class PpsKeeperTests
+    {
+        [Theory]
+        [InlineData("Status=Stopped\nStartType=AUTO_START\n", "Status=Running", "Active Check ---> [ASF950_PPS] Started")]
+        [InlineData("Status=Stopped\nStartType=DEMAND_START\n", "Status=Stopped", "ASF950_PPS < Demand")]
+        [InlineData(null, null, "ASF950_PPS < nothing > ... Service ASF950_PPS was not found")]
+        public void Part006StartsTheStoppedPpsServiceUnlessDemandStartOrNotInstalled(string record, string after, string logged)
+        {
+            var dir = Repo.TempDir();
+            var env = ProgramManagerTests.Env(dir);
+            if (record != null) ProgramManagerTests.Record(env, "ASF_SERVICES_DIR", "ASF950_PPS", record);
+
+            var log = ProgramManagerTests.RunLogged("006_ASF950ProgramManager", dir, env);
+
+            Assert.Contains(logged, log);
+            if (after != null) Assert.Contains(after, ProgramManagerTests.Record(env, "ASF_SERVICES_DIR", "ASF950_PPS"));
+            else Assert.Contains("ASF950_PPS Start error", log);
         }
     }
 }

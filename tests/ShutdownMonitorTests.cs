@@ -9,7 +9,10 @@ namespace ASF.Tests
     /// <summary>
     /// 010 ASF950ShutdownMonitor's classes that run without WPF: the service stop it runs before a
     /// shutdown (through the service-manager stand-in) and its messages through 012's LangManager.
+    /// They set the process's ASF_SERVICES_DIR and working folder, so they run one at a time with
+    /// the other tests that use machine-wide state.
     /// </summary>
+    [Collection("servers")]
     public class ShutdownMonitorTests
     {
         static readonly string Services = Directory.CreateDirectory(Path.Combine(Repo.TempDir(), "services")).FullName;
