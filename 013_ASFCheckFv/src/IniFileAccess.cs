@@ -36,8 +36,8 @@ namespace ASFCheckFv
             /// <param name="nSize">文字列の最大長さ</param>
             /// <param name="lpFileName">iniファイルの名前。フルパスで指定しない場合、Windowsのディレクトリが検索される</param>
             /// <returns></returns>
-            [DllImport("kernel32.dll")]
-            internal static extern int GetPrivateProfileString(
+            // kernel32.dll is the host's; here its stand-in (stubs/Kernel32) does the reading.
+            internal static int GetPrivateProfileString(
                 string lpApplicationName,				// セクション名
                 string lpKeyName,						// キー名
                 string lpDefault,						// 省略時文字列
@@ -45,17 +45,16 @@ namespace ASFCheckFv
                 int nSize,								// 取得した文字列の最大バイト数
                 string lpFileName						// INIファイル名
 
-                );
+                ) => Kernel32.Profile.GetPrivateProfileString(lpApplicationName, lpKeyName, lpDefault, lpReturnedstring, nSize, lpFileName);
 
-            [DllImport("KERNEL32.DLL", EntryPoint = "GetPrivateProfileString", CharSet = CharSet.Auto)]
-            internal static extern int GetPrivateProfileStringByteArr(
+            internal static int GetPrivateProfileStringByteArr(
                 string lpAppName,
                 string lpKeyName,
                 string lpDefault,
                 char[] lpReturnedString,
                 int nSize,
                 string lpFileName
-            );
+            ) => Kernel32.Profile.GetPrivateProfileString(lpAppName, lpKeyName, lpDefault, lpReturnedString, nSize, lpFileName);
         }
 
         #endregion

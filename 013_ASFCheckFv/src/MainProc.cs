@@ -2535,7 +2535,7 @@ namespace ASFCheckFv
 
             try
             {
-                if (!IsProcAlive(GetParamStr("PROCESS_IOMANAGER")))
+                if (!IsProcAlive(GetParamStr("PROCESS_IOMAN")))
                 {
                     // IOManager動作が認められない場合、停止処理は不要なため成功扱いとする
                     Utils.DBGTrace("IOManager is not working.");
