@@ -180,7 +180,8 @@ namespace ASF.Tests
             {
                 var p = Proc.Start(Repo.Stubs("Procs", "proc"), dir, env, name);
                 stubs.Add(p);
-                for (int i = 0; i < 50 && Process.GetProcessesByName(name).Length == 0; i++) System.Threading.Thread.Sleep(100);
+                // Ready once it runs under its own name (the kernel's comm, as /proc/PID/stat shows it).
+                for (int i = 0; i < 50 && !File.ReadAllText("/proc/" + p.Id + "/stat").Contains("(" + name + ")"); i++) System.Threading.Thread.Sleep(100);
                 return p;
             }
 
