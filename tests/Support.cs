@@ -64,6 +64,32 @@ namespace ASF.Tests
         }
     }
 
+    /// <summary>Mono's file-based registry in a folder of the test's own (the programs get it as MONO_REGISTRY_PATH).</summary>
+    static class MonoRegistry
+    {
+        /// <summary>Writes a key under HKEY_LOCAL_MACHINE holding one string value, e.g. WriteKey(dir, @"SOFTWARE\X", "name", "v").</summary>
+        public static void WriteKey(string registryDir, string key, string name, string value)
+        {
+            var dir = Path.Combine(new[] { registryDir, "LocalMachine" }.Concat(key.ToLowerInvariant().Split('\\')).ToArray());
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "values.xml"), "<values>\n<value name=\"" + System.Security.SecurityElement.Escape(name)
+                + "\" type=\"string\">" + System.Security.SecurityElement.Escape(value) + "</value>\n</values>\n");
+        }
+    }
+
+    /// <summary>The real Redis on 127.0.0.1:6379, reached with redis-cli.</summary>
+    static class RedisCli
+    {
+        /// <summary>Runs one command in a database and returns redis-cli's output.</summary>
+        public static string Run(int db, params string[] args)
+        {
+            var r = Proc.Run("redis-cli", Path.GetTempPath(), null, 30000,
+                new[] { "-h", "127.0.0.1", "-p", "6379", "-n", db.ToString() }.Concat(args).ToArray());
+            if (r.ExitCode != 0) throw new InvalidOperationException("redis-cli: " + r);
+            return r.Out.Trim();
+        }
+    }
+
     class ProcResult
     {
         public int ExitCode;
