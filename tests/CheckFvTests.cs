@@ -120,8 +120,7 @@ namespace ASF.Tests
             }
         }
 
-        static string Redis(params string[] args) =>
-            Proc.Run("redis-cli", Path.GetTempPath(), null, 10000, new[] { "-h", "127.0.0.1", "-n", "4", "--raw" }.Concat(args).ToArray()).Out.Trim();
+        static string Redis(params string[] args) => RedisCli.Run(4, args);
 
         /// <summary>A copy of the built program with its own INI, folders, registry, service and task records.</summary>
         sealed class CheckFv : IDisposable
@@ -144,8 +143,7 @@ namespace ASF.Tests
                 // The first of two equal keys counts, so a test's own lines come first.
                 File.WriteAllText(Path.Combine(Dir("conf"), "ASFCheckFv.ini"), "[KEYVALUES]\n" + string.Join("\n", ini) + "\nBASE_FILEPATH=" + Fvc + "\n"
                     + paths + "TOTAL_ERROR_COUNT=1\nCHECKRESULT_RETRY=1\nPROCESS_REDIS=asf-test-no-redis\n");
-                string reg = Dir(Path.Combine("registry", "LocalMachine", "software", "wow6432node", "lorvolin", "asf950"));
-                File.WriteAllText(Path.Combine(reg, "values.xml"), $"<values><value name=\"pq3\" type=\"string\">{OmmPassword}</value></values>");
+                MonoRegistry.WriteKey(Path.Combine(dir, "registry"), @"SOFTWARE\WOW6432Node\Lorvolin\ASF950", "pq3", OmmPassword);
                 env = new Dictionary<string, string>
                 {
                     ["MONO_IOMAP"] = "all", ["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry"),
