@@ -6,10 +6,7 @@ using System.Windows.Media;
 
 using log4net;
 
-using ASF900Startup.DataModel;
-using ASF900Startup.PageManage;
 using ASF900Startup.Utilities;
-using ASF900Startup.Utilities.ExtensionMethods;
 using ASF900Startup.Utilities.SystemUnit;
 using ASF900Startup.Utilities.FileUnit;
 using ASF900Startup.Properties;

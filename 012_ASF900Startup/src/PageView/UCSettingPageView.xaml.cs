@@ -6,10 +6,7 @@ using System.Windows.Controls;
 
 using Npgsql;
 
-using ASF900Startup.DataModel;
-using ASF900Startup.PageManage;
 using ASF900Startup.Utilities;
-using ASF900Startup.Utilities.ProductInfoConfigUnit;
 using ASF900Startup.Utilities.SystemUnit;
 using ASF900Startup.Utilities.FileUnit;
 using ASF900Startup.Utilities.DataBaseUnit;
