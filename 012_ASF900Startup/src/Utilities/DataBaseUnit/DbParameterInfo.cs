@@ -789,7 +789,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
 
             // This fallback is returned when there is no row or the read fails; the return value
             // is false in both cases.
-            string path = "C:ASF900\\img\\alarm\\FMNpde\\unregist\\person.jpg";
+            string path = "C:\\ASF900\\img\\alarm\\FMNode\\unregist\\person.jpg";
 
             try
             {
