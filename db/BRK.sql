@@ -39,3 +39,28 @@ CREATE TABLE iounit_action (
     delete_flg numeric(1) NOT NULL DEFAULT 0,
     update_datetime timestamp NOT NULL DEFAULT now()
 );
+
+-- Settings by key pair, written by the install wizard (012): the graphics board, the minimal-product
+-- flag and request limits, and the server function (unregist_func 1 = Unregist, 0 = RtAlarm).
+CREATE TABLE parameter_info (
+    key1 varchar(64) NOT NULL,
+    key2 varchar(64) NOT NULL,
+    value varchar(256),
+    update_datetime timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (key1, key2)
+);
+INSERT INTO parameter_info (key1, key2, value) VALUES
+    ('gpu', 'product_name', ''),
+    ('server', 'system', '0'),
+    ('request', 'max_receive_count', '90'),
+    ('request', 'max_avg_receive_count', '90'),
+    ('request', 'unregist_status', '2'),
+    ('request', 'unregist_func', '0');
+
+-- Detection areas; area 1 is reset to detect_status 1 when the Unregist function is turned off.
+CREATE TABLE area_info (
+    area_id integer PRIMARY KEY,
+    detect_status integer NOT NULL DEFAULT 1,
+    update_datetime timestamp NOT NULL DEFAULT now()
+);
+INSERT INTO area_info (area_id) VALUES (1);
