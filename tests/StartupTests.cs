@@ -1,0 +1,122 @@
+extern alias startup;
+using System;
+using System.Data;
+using System.IO;
+using startup::ASF900Startup.Utilities;
+using startup::ASF900Startup.Utilities.DataBaseUnit;
+using startup::ASF900Startup.Utilities.FileUnit;
+using startup::ASF900Startup.Utilities.SystemUnit;
+using Npgsql;
+using Xunit;
+
+namespace ASF.Tests
+{
+    /// <summary>012 ASF900Startup: the install wizard's classes that run without WPF.</summary>
+    [Collection("servers")]
+    public class StartupTests
+    {
+        /// <summary>InitRdb reaches the superuser through a password file, as on the installed server.</summary>
+        static InitRdb Rdb()
+        {
+            var pgpass = Path.Combine(Repo.TempDir(), "pgpass");
+            File.WriteAllText(pgpass, "*:*:*:postgres:" + Pg.Password + "\n");
+            Environment.SetEnvironmentVariable("PGPASSFILE", pgpass);
+            return new InitRdb(Path.GetDirectoryName(Repo.Exe("012_ASF900Startup", "ASF900Startup.exe")));
+        }
+
+        [Fact]
+        public void InitRdbCreatesAndInitialisesTheDatabases()
+        {
+            var rdb = Rdb();
+            string emsg;
+            Assert.True(rdb.CheckConnection(out emsg), emsg);
+            Assert.True(rdb.CreateBRK(out emsg), emsg);
+            Assert.True(rdb.initilizeBRK(out emsg), emsg);
+            Assert.True(rdb.CreateMM(out emsg), emsg);
+            Assert.True(rdb.initilizeMM(out emsg), emsg);
+            Assert.Equal("t", Pg.Sql("BRK", "SELECT has_table_privilege('BRK_USER', 'parameter_info', 'UPDATE')"));
+            Assert.Equal("t", Pg.Sql("MM", "SELECT has_table_privilege('MM_USER', 'license_info', 'INSERT')"));
+            Assert.Equal("MM_USER", Pg.Sql("postgres", "SELECT pg_get_userbyid(datdba) FROM pg_database WHERE datname = 'MM'"));
+        }
+
+        [Fact]
+        public void InitRdbReportsAMissingScript()
+        {
+            string emsg;
+            Assert.False(new InitRdb(Repo.TempDir()).initilizeMM(out emsg));
+            Assert.NotEqual("", emsg);
+        }
+
+        [Fact]
+        public void GpuInfoUpdateSetsTheProductAndLimitsTheMinimalOne()
+        {
+            Pg.Recreate("ASF012_PARAM");
+            Pg.Sql("ASF012_PARAM", "CREATE TABLE parameter_info (key1 text, key2 text, value text, update_datetime timestamp);" +
+                "INSERT INTO parameter_info VALUES ('gpu','product_name','',null),('server','system','',null)," +
+                "('request','max_receive_count','90',null),('request','max_avg_receive_count','60',null)");
+            var csb = new NpgsqlConnectionStringBuilder { Host = "127.0.0.1", Username = "postgres", Password = Pg.Password, Database = "ASF012_PARAM" };
+            using (var conn = new NpgsqlConnection(csb.ConnectionString))
+            {
+                conn.Open();
+                string emsg = null;
+                const string values = "SELECT string_agg(value, ',' ORDER BY key1, key2) FROM parameter_info";
+
+                Assert.True(DbParameterInfo.Instance.GpuInfoUpdate(conn, "RTX A2000", "0", ref emsg), emsg);
+                Assert.Equal("RTX A2000,60,90,0", Pg.Sql("ASF012_PARAM", values));
+
+                Assert.True(DbParameterInfo.Instance.GpuInfoUpdate(conn, "T400", "1", ref emsg), emsg);
+                Assert.Equal("T400,45,45,1", Pg.Sql("ASF012_PARAM", values));
+            }
+        }
+
+        [Fact]
+        public void TaskEnableEnablesTheNamedTasksAndReportsAMissingOne()
+        {
+            // The Task Scheduler stand-in reads its folder once per process, so a folder set by an
+            // earlier test stays in use.
+            var dir = Environment.GetEnvironmentVariable("ASF_TASKS_DIR") ?? Repo.TempDir();
+            Environment.SetEnvironmentVariable("ASF_TASKS_DIR", dir);
+            string[] tasks = { "ASF012 check A", "ASF012 check B" };
+            foreach (var task in tasks)
+                File.WriteAllText(Path.Combine(dir, task), "Enabled=False\nState=Ready\n");
+            string emsg = string.Empty;
+
+            TaskSchedulerControl.TaskEnable(new[] { tasks[0], tasks[1], "ASF012 missing" }, 2, ref emsg);
+
+            Assert.Equal("not enabled: ASF012 missing", emsg);
+            foreach (var task in tasks)
+                Assert.Contains("Enabled=True", File.ReadAllText(Path.Combine(dir, task)));
+        }
+
+        [Fact]
+        public void LeftoverFolderIsRenamedWithItsTimestamp()
+        {
+            var dir = Path.Combine(Repo.TempDir(), "batch");
+            Directory.CreateDirectory(dir);
+            Assert.True(FileUtility.Instance.DirectoryRename(dir, dir + "_20250101000000"));
+            Assert.False(Directory.Exists(dir));
+            Assert.True(Directory.Exists(dir + "_20250101000000"));
+        }
+
+        [Fact]
+        public void InstallRowsEndWithTheEnvironmentAndHoldTheBrokerOnlyOnAMaster()
+        {
+            foreach (var master in new[] { true, false })
+            {
+                var table = new DataTable();
+                InstallStart.Instance.installTableRegist(table);
+                string emsg = "", main = "", uninst = "", inst = "", disp = "", sub = "", msg = "", started = "";
+                Assert.True(InstallStart.Instance.installTableSet(table, master, "en-us", "ja-jp", ref emsg));
+                short i = 0;
+                bool broker = false;
+                while (InstallStart.Instance.installTableGet(table, i, ref main, ref uninst, ref inst, ref disp, ref sub, ref msg, ref started, ref emsg))
+                {
+                    broker |= sub == "BRK";
+                    i++;
+                }
+                Assert.Equal(startup::ASF900Startup.Properties.Settings.Default.INSTALL_ENVIRONMENT, main);
+                Assert.Equal(master, broker);
+            }
+        }
+    }
+}
