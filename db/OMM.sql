@@ -8,3 +8,18 @@ CREATE TABLE camera_info (
     mac_address varchar(17) NOT NULL,
     ip_address varchar(64)
 );
+
+-- Settings by key pair, written by the install wizard (012): the graphics board, the minimal-product
+-- flag and the request limits.
+CREATE TABLE parameter_info (
+    key1 varchar(64) NOT NULL,
+    key2 varchar(64) NOT NULL,
+    value varchar(256),
+    update_datetime timestamp NOT NULL DEFAULT now(),
+    PRIMARY KEY (key1, key2)
+);
+INSERT INTO parameter_info (key1, key2, value) VALUES
+    ('gpu', 'product_name', ''),
+    ('server', 'system', '0'),
+    ('request', 'max_receive_count', '90'),
+    ('request', 'max_avg_receive_count', '90');

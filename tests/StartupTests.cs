@@ -34,6 +34,9 @@ namespace ASF.Tests
             Assert.True(rdb.initilizeBRK(out emsg), emsg);
             Assert.True(rdb.CreateMM(out emsg), emsg);
             Assert.True(rdb.initilizeMM(out emsg), emsg);
+            Assert.True(rdb.CreateOMM(out emsg), emsg);
+            Assert.True(rdb.initilizeOMM(out emsg), emsg);
+            Assert.Equal("t", Pg.Sql("OMM", "SELECT has_table_privilege('OMM_USER', 'parameter_info', 'UPDATE')"));
             Assert.Equal("t", Pg.Sql("BRK", "SELECT has_table_privilege('BRK_USER', 'parameter_info', 'UPDATE')"));
             Assert.Equal("t", Pg.Sql("MM", "SELECT has_table_privilege('MM_USER', 'license_info', 'INSERT')"));
             Assert.Equal("MM_USER", Pg.Sql("postgres", "SELECT pg_get_userbyid(datdba) FROM pg_database WHERE datname = 'MM'"));
