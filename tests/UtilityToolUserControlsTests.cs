@@ -55,7 +55,7 @@ namespace ASF.Tests
                     var console = Console.Out;
                     Console.SetOut(output);
                     try { Assert.False(DBLicenseInfo.Instance.IsEnablePPSLicense()); }
-                    finally { Console.SetOut(console); }
+                    finally { Console.SetOut(console); Npgsql.NpgsqlConnection.ClearAllPools(); } // leaves MM free to drop
                     Assert.Equal("", output.ToString()); // connected and queried: no error logged
                 });
             }
