@@ -94,6 +94,18 @@ namespace ASF.Tests
         }
 
         [Fact]
+        public void Part007ReportsAProgramThatDoesNotStartWithinItsTries()
+        {
+            var dir = Repo.TempDir();
+
+            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), Path.Combine(dir, "missing"), "0", "2");
+
+            Assert.Contains("FATAL ASF950ProgramManager.Program - ASF950ProgramMonitor ---> [" + Path.Combine(dir, "missing") + "]", log);
+            Assert.Contains("[Retry Over Times]", log);
+            Assert.DoesNotContain("End [missing]", log);
+        }
+
+        [Fact]
         public void Part007StartsAStoppedServiceInServiceMode()
         {
             var dir = Repo.TempDir();

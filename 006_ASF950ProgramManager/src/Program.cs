@@ -213,11 +213,11 @@ namespace ASF950ProgramManager
                         else
                         {
                             logger.Error(mname + emsg + "  [Retry Over Times]");
+                            ret = false;
                         }
                     }
 
-                    // Reached when retries run out or the process appeared; ret is never set to
-                    // false, so this always returns true.
+                    // Reached when retries run out (false) or the process appeared (true).
                     return ret;
             }
         }

@@ -183,6 +183,7 @@ namespace ASF950ProgramManager
                             else
                             {
                                 emsg = ssCode + emsg  +  " [Retry Over Times]";
+                                pStart = false;
                             }
                         }
                         else
@@ -277,6 +278,7 @@ namespace ASF950ProgramManager
                         else
                         {
                             logger.Error(ssCode + emsg + "  [Retry Over Times]");
+                            pStart = false;
                         }
                     }
                 }
