@@ -1,12 +1,12 @@
 #!/usr/bin/env python3
 """Stand-in for the Windows command interpreter (cmd.exe) running a .bat file.
 
-Started as `cmd [/c] file.bat [args]` (also from a `#!/usr/bin/env cmd` line, which is skipped), or
+Started as `cmd [/c] file.bat` (also from a `#!/usr/bin/env cmd` line, which is skipped), or
 through a link named `X.bat` on PATH: then it runs `X.bat` in the working folder, which is how a
 program's own Process.Start of a bare `X.bat` reaches it under Mono. It handles the lines the
-programs write: `@`, `echo`, `cls`, `rem`, labels, `cd [/d] dir` (a folder that is not there is
+programs write: `@`, `echo off`, `cls`, `rem`, `cd [/d] dir` (a folder that is not there is
 reported and skipped), `set K=V` and `set "K=V"` (an empty value unsets; `set path=` turns `;` into
-`:`), `exit [/b] [n]`, `%VAR%`, `%%`, `%0`-`%9`, `%~dp0`, `^` escapes, a `< file` redirect, and
+`:`), `exit [/b] [n]`, `%VAR%`, `%%`, `%~dp0`, `^` escapes, a `< file` redirect, and
 external programs: a Windows path such as `C:\\PostgreSQL\\10\\bin\\pg_dump.exe` runs the program
 of that name, without `.exe`, found on PATH (here the machine's PostgreSQL client programs), with
 its arguments split as the Microsoft C runtime splits them.
@@ -18,21 +18,19 @@ import subprocess
 import sys
 
 
-def expand(line, args):
-    """Phase 1 of cmd: %% , %n, %~dpn and %NAME% (undefined names expand to nothing)."""
+def expand(line, batch):
+    """Phase 1 of cmd: %%, %~dp0 and %NAME% (undefined names expand to nothing)."""
     def sub(m):
         t = m.group(0)
         if t == "%%":
             return "%"
+        if t == "%~dp0":
+            return os.path.dirname(os.path.abspath(batch)) + os.sep
         if m.group(1) is not None:
-            n = int(m.group(2))
-            a = args[n] if n < len(args) else ""
-            return os.path.dirname(os.path.abspath(a)) + os.sep if m.group(1) == "~dp" else a
-        if m.group(3) is not None:
-            name = m.group(3).upper()
+            name = m.group(1).upper()
             return next((v for k, v in os.environ.items() if k.upper() == name), "")
         return ""
-    return re.sub(r"%%|%(~dp|)([0-9])|%([^%\s]+)%|%", sub, line)
+    return re.sub(r"%%|%~dp0|%([^%\s]+)%|%", sub, line)
 
 
 def unescape(line):
@@ -93,22 +91,19 @@ def split_args(s):
     return args
 
 
-def run(batch, args):
+def run(batch):
     with open(batch, encoding="utf-8", errors="replace") as f:
         lines = f.read().splitlines()
     if lines and lines[0].startswith("#!"):
         lines = lines[1:]
     level = 0
     for raw in lines:
-        line = expand(raw.strip(), [batch] + args).lstrip("@").strip()
+        line = expand(raw.strip(), batch).lstrip("@").strip()
         word = re.split(r"[\s/]", line, maxsplit=1)[0].lower()
         rest = line[len(word):].strip()
-        if word in ("", "cls") or word.startswith(":") or word == "rem":
+        if word in ("", "cls", "rem", "echo"):
             continue
-        if word == "echo":
-            if rest.lower() not in ("off", "on"):
-                print(rest, flush=True)
-        elif word == "cd":
+        if word == "cd":
             target = re.sub(r"^/d\s+", "", rest, flags=re.I).strip('"')
             if target and os.path.isdir(target):
                 os.chdir(target)
@@ -149,14 +144,14 @@ def run(batch, args):
 def main():
     me = os.path.basename(sys.argv[0])
     if me.lower().endswith(".bat"):
-        batch, args = me, sys.argv[1:]
+        batch = me
     else:
         rest = [a for a in sys.argv[1:] if not re.fullmatch(r"/\w", a)]
-        batch, args = rest[0], rest[1:]
+        batch = rest[0]
     if not os.path.isfile(batch):
         print("'%s' is not recognized as an internal or external command," % batch, file=sys.stderr)
         return 1
-    return run(batch, args)
+    return run(batch)
 
 
 if __name__ == "__main__":
