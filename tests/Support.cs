@@ -43,9 +43,9 @@ namespace ASF.Tests
     {
         public static readonly string Password = Environment.GetEnvironmentVariable("ASF_PG_PASSWORD") ?? "postgres";
 
-        public static Dictionary<string, string> Env(string password = null) => new Dictionary<string, string>
+        public static Dictionary<string, string> Env() => new Dictionary<string, string>
         {
-            ["PGHOST"] = "127.0.0.1", ["PGPORT"] = "5432", ["PGUSER"] = "postgres", ["PGPASSWORD"] = password ?? Password,
+            ["PGHOST"] = "127.0.0.1", ["PGPORT"] = "5432", ["PGUSER"] = "postgres", ["PGPASSWORD"] = Password,
         };
 
         /// <summary>Runs SQL in a database and returns psql's unaligned, tuples-only output.</summary>
