@@ -544,7 +544,7 @@ namespace ASF900ShutdownMonitor
         }
 
         //UACで実行する処理
-        private bool ExtUacProcessStartWait(string fname)
+        public static bool ExtUacProcessStartWait(string fname)
         {
             bool bl = false;
             try

@@ -1,12 +1,12 @@
 using System;
 using Npgsql;
-using A9EKM_SME_XT01;
+using ASF900Startup.Utilities.DataBaseUnit;
 
 namespace ASF900UtilityTool.Utility.DataBaseUnit
 {
     /// <summary>
     /// ライセンス情報 (singleton): the licences registered in table license_info of the local MM
-    /// database, reached as MM_USER with the password of the key store (selector "m").
+    /// database, reached through 012's DbConnect.
     /// </summary>
     public class DBLicenseInfo
     {
@@ -34,24 +34,15 @@ namespace ASF900UtilityTool.Utility.DataBaseUnit
         //==================================================
         public bool IsEnablePPSLicense()
         {
+            NpgsqlConnection conn = null;
+            if (!DbConnect.Instance.ConnectPostgre("127.0.0.1", "MM", ref conn))
+            {
+                return false;
+            }
             try
             {
-                string password = string.Empty;
-                A9EK a9ek = new A9EK();
-                a9ek.init();
-                if (a9ek.selpq("m", 2, ref password) != 0)
+                using (conn)
                 {
-                    return false;
-                }
-                NpgsqlConnectionStringBuilder csb = new NpgsqlConnectionStringBuilder();
-                csb.Host = "127.0.0.1";
-                csb.Port = 5432;
-                csb.Username = "MM_USER";
-                csb.Password = password;
-                csb.Database = "MM";
-                using (NpgsqlConnection conn = new NpgsqlConnection(csb.ConnectionString))
-                {
-                    conn.Open();
                     string sql = "SELECT count(*) FROM license_info WHERE product LIKE @product AND license_key_state = @state;";
                     using (NpgsqlCommand cmd = new NpgsqlCommand(sql, conn))
                     {

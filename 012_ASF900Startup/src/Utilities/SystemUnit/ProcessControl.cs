@@ -55,30 +55,10 @@ namespace ASF900Startup.Utilities.SystemUnit
             }
         }
 
-        //UACで実行する処理
+        //UACで実行する処理 (010's, the one copy)
         public bool ExtUacProcessStartWait(string fname)
         {
-            bool bl = false;
-            try
-            {
-                Process proc = new Process
-                {
-                    StartInfo =
-                    {
-                        FileName = fname,
-                        Verb = "RunAs"
-                    }
-                };
-                proc.Start();
-                proc.WaitForExit();
-                proc.Close();
-                bl = true;
-            }
-            catch (System.Exception e)
-            {
-                LogWrite.logWrite(LogNo.Info, "ExtUacProcessStartWait: " + e.Message);
-            }
-            return bl;
+            return ASF900ShutdownMonitor.MainWindow.ExtUacProcessStartWait(fname);
         }
     }
 }
