@@ -21,7 +21,7 @@ namespace ASF900Startup.Utilities.SystemUnit
             List<string> missing = new List<string>(names);
             try
             {
-                    for (short cnt = 0; cnt < retry && missing.Count > 0; cnt++)
+                for (short cnt = 0; cnt < retry && missing.Count > 0; cnt++)
                 {
                     if (cnt > 0)
                     {
