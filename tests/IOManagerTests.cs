@@ -151,9 +151,7 @@ namespace ASF.Tests
                 File.WriteAllText(config, File.ReadAllText(config)
                     .Replace(@"C:\ASF900\FvCheck", Path.Combine(dir, "fvc"))
                     .Replace("<value>30000</value>", "<value>10000</value>"));
-                var key = Path.Combine(dir, "registry", "LocalMachine", "software", "wow6432node", "lorvolin", "asf950");
-                Directory.CreateDirectory(key);
-                File.WriteAllText(Path.Combine(key, "values.xml"), $"<values><value name=\"pq1\" type=\"string\">{Password}</value></values>");
+                MonoRegistry.WriteKey(Path.Combine(dir, "registry"), @"SOFTWARE\WOW6432Node\Lorvolin\ASF950", "pq1", Password);
 
                 var env = new Dictionary<string, string> { ["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry") };
                 var r = Proc.Run("mono-service", dir, env, 30000, "-l:" + lockFile, "-d:" + app, Path.Combine(app, "ASF950IOManager.exe"));

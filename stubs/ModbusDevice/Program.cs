@@ -1,5 +1,5 @@
 // Stand-in for the Modbus TCP I/O unit (a relay output module) that 003 ASF950IOManager drives.
-// Usage: mono ModbusDevice.exe <port> [address, default 127.0.0.1]
+// Usage: mono ModbusDevice.exe <port> (on 127.0.0.1)
 // Answers Write Single Coil (function 05) by echoing the request, keeps each coil's state and
 // prints one line per write, e.g. "coil 0x0012 ON tid=0". Any other function gets exception 01.
 using System;
@@ -15,8 +15,7 @@ static class Program
 
     static void Main(string[] args)
     {
-        var address = args.Length > 1 ? IPAddress.Parse(args[1]) : IPAddress.Loopback;
-        var listener = new TcpListener(address, int.Parse(args[0]));
+        var listener = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
         listener.Start();
         Console.WriteLine("listening " + listener.LocalEndpoint);
         while (true)
