@@ -80,5 +80,19 @@ namespace ASF.Tests
             }
             finally { Unseed(counts); }
         }
+    
+        [Fact]
+        public void RedisOutOfReachIsCaughtAndTheRunEndsNormally()
+        {
+            var file = OutputFile(out var cwd);
+            File.WriteAllText(file, "old\n");
+
+            // A network namespace of its own: nothing answers on 127.0.0.1:6379 there.
+            var r = Proc.Run("unshare", cwd, null, 120000, "-n", "mono", Exe);
+
+            Assert.Equal(0, r.ExitCode);
+            Assert.DoesNotContain("Unhandled", r.Out + r.Err);
+            Assert.Equal("old\n", File.ReadAllText(file));
+        }
     }
 }
