@@ -93,15 +93,16 @@ namespace ASF.Tests
             Assert.False(File.Exists(Path.Combine(dir, "started")));
         }
 
-        [Fact]
-        public void Part007ReportsAProgramThatDoesNotStartWithinItsTries()
+        [Theory]
+        [InlineData("2", @"FATAL ASF950ProgramManager.Program - ASF950ProgramMonitor ---> \[.*/missing\]  Exception Occured .* \[Retry Over Times\]")]
+        [InlineData("1", @"FATAL ASF950ProgramManager.Program -  Exception Occured")] // the first start used the last try
+        public void Part007ReportsAProgramThatDoesNotStartWithinItsTries(string tries, string fatal)
         {
             var dir = Repo.TempDir();
 
-            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), Path.Combine(dir, "missing"), "0", "2");
+            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), Path.Combine(dir, "missing"), "0", tries);
 
-            Assert.Contains("FATAL ASF950ProgramManager.Program - ASF950ProgramMonitor ---> [" + Path.Combine(dir, "missing") + "]", log);
-            Assert.Contains("[Retry Over Times]", log);
+            Assert.Matches(fatal, log);
             Assert.DoesNotContain("End [missing]", log);
         }
 

@@ -158,6 +158,7 @@ namespace ASF950ProgramManager
                     // The first attempt uses up one count. With a count of 3 there is one start
                     // plus at most two retries, each retry after a one-second pause.
                     rcnt = (short)(rcnt-1);
+                    pStart = rcnt > 0;
                     logger.Error(ssCode + emsg);
                     System.Threading.Thread.Sleep(_1SEC); 
 
@@ -224,6 +225,7 @@ namespace ASF950ProgramManager
                             break;
                     }
                     rcnt = (short)(rcnt - 1);
+                    pStart = rcnt > 0;
                     System.Threading.Thread.Sleep(_1SEC);
 
                     logger.Error(ssCode + emsg);

@@ -2,7 +2,7 @@
 // does not implement. Each installed service is a record file named after the service in the
 // folder named by the environment variable ASF_SERVICES_DIR, one "Key=Value" a line:
 //   Status=Stopped|Running|...   the current state
-//   StartType=AUTO_START|DEMAND_START|DISABLED   read by the sc.exe stand-in (stubs/bin/sc)
+//   StartType=AUTO_START|DEMAND_START|DISABLED   read and set by the sc.exe stand-in (stubs/bin/sc)
 //   Command=<shell command>      optional: what starting the service runs (its process is the service)
 //   Pid=<pid>                    written while that process runs
 // A name without a record is not installed and throws as on Windows.
