@@ -2,6 +2,8 @@ extern alias startup;
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using startup::ASF900Startup.Utilities;
 using startup::ASF900Startup.Utilities.DataBaseUnit;
 using startup::ASF900Startup.Utilities.FileUnit;
@@ -92,13 +94,22 @@ namespace ASF.Tests
         }
 
         [Fact]
-        public void LeftoverFolderIsRenamedWithItsTimestamp()
+        public void LeftoverFolderIsRenamedWithItsTimestampAndContigIsNotInOne()
         {
             var dir = Path.Combine(Repo.TempDir(), "batch");
             Directory.CreateDirectory(dir);
             Assert.True(FileUtility.Instance.DirectoryRename(dir, dir + "_20250101000000"));
             Assert.False(Directory.Exists(dir));
             Assert.True(Directory.Exists(dir + "_20250101000000"));
+
+            // Check 1 looks for Contig after check 0 has renamed the leftover folders: in the
+            // built .config and in the settings' defaults.
+            var config = XDocument.Load(Repo.Exe("012_ASF900Startup", "ASF900Startup.exe.config"));
+            Func<string, string> setting = name => config.Descendants("setting").Single(e => (string)e.Attribute("name") == name).Element("value").Value;
+            var defaults = startup::ASF900Startup.Properties.Settings.Default;
+            foreach (var (folders, contig) in new[] { (setting("ASF900_RENAME_FOLDER"), setting("DEFRAG_PROGRAM_PATH")), (defaults.ASF900_RENAME_FOLDER, defaults.DEFRAG_PROGRAM_PATH) })
+                foreach (var folder in folders.Split(','))
+                    Assert.False(contig.StartsWith(folder + @"\", StringComparison.OrdinalIgnoreCase), contig + " is renamed with " + folder);
         }
 
         [Fact]

@@ -36,7 +36,7 @@ namespace ASF900Startup.Properties {
         }
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("C:\\ASF900\\tool\\Contig\\Contig.exe")]
+        [global::System.Configuration.DefaultSettingValueAttribute("C:\\ASF900\\Contig\\Contig.exe")]
         public string DEFRAG_PROGRAM_PATH {
             get {
                 return ((string)(this["DEFRAG_PROGRAM_PATH"]));

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Npgsql;
 using A9EKM_SME_XT01;
 
@@ -36,8 +37,10 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 string password = string.Empty;
                 A9EK a9ek = new A9EK();
                 a9ek.init();
-                // The key store's selectors: b = BRK, m = MM, o = OMM.
-                if (a9ek.selpq(dbKind.Substring(0, 1).ToLowerInvariant(), 2, ref password) != 0)
+                // The key store's selectors: b = BRK, m = MM, o = OMM. Before the install registers
+                // them, the passwords derived on the password page are used.
+                string sel = dbKind.Substring(0, 1).ToLowerInvariant();
+                if (a9ek.selpq(sel, 2, ref password) != 0 && (password = EnteredPassword(sel)) == string.Empty)
                 {
                     return false;
                 }
@@ -56,6 +59,23 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 System.Console.WriteLine("ConnectPostgre: " + e.Message);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The password derived from the code entered on the password page (MainWindow.p1/p2/p3
+        /// for b/m/o); empty when none was entered. Kept out of ConnectPostgre so that the window
+        /// class is loaded only when the key store holds no password.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string EnteredPassword(string sel)
+        {
+            switch (sel)
+            {
+                case "b": return MainWindow.p1;
+                case "m": return MainWindow.p2;
+                case "o": return MainWindow.p3;
+            }
+            return string.Empty;
         }
     }
 }
