@@ -64,9 +64,7 @@ namespace ASF950BackupTable
             dumpCmd = Path.Combine(postgresPath, dumpCmd);
 
             // pg_dump起動
-            tableDump();
-
-            return 0;
+            return tableDump();
         }
 
         private static void passwordCheck()
