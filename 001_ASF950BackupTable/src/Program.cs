@@ -73,8 +73,8 @@ namespace ASF950BackupTable
             try
             {
                 // The version is decided only by whether this key opens. Its contents are never
-                // read.
-                localMachineKey = localMachineKey.OpenSubKey("Software\\WOW6432Node\\Lorvolin", true);
+                // read, so it is opened read-only, which needs no administrator rights.
+                localMachineKey = localMachineKey.OpenSubKey("Software\\WOW6432Node\\Lorvolin", false);
                 if (localMachineKey != null)
                 {
                     // regkey,solutionにWOW6432Node有(9.6FP4,10以降：Ver2)

@@ -55,9 +55,9 @@ namespace ASF950RestoreTable {
 
             try
             {
-                // The key is opened writable, and its presence alone selects FaceVer 2; otherwise
-                // FaceVer is 1.
-                registryKeyData = registryKeyData.OpenSubKey("Software\\WOW6432Node\\Lorvolin", true);
+                // The key is opened read-only (no administrator rights needed), and its presence
+                // alone selects FaceVer 2; otherwise FaceVer is 1.
+                registryKeyData = registryKeyData.OpenSubKey("Software\\WOW6432Node\\Lorvolin", false);
                 if (registryKeyData != null)
                 {
                     FaceVer = 2;
