@@ -44,7 +44,7 @@ namespace ASF950BackupTable
         private static ILog logger0 = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
-        /// The order matters. p must be set before tableDump writes it into the batch file, and the
+        /// The order matters. p must be set before tableDump hands it to the batch it runs, and the
         /// backup folder must exist before pg_dump writes its output files there.
         /// </summary>
         static int Main(string[] args)
@@ -275,9 +275,6 @@ namespace ASF950BackupTable
             // Moves to the batch file's own folder, changing drive as well if needed.
             batchData += "cd /d %~dp0" + Environment.NewLine;
             batchData += "set path=C:\\PostgreSQL\\10\\bin;%PATH%" + Environment.NewLine;
-            // pg_dump reads PGPASSWORD from the environment, so it does not prompt. With the set
-            // "name=value" form, trailing spaces on the line stay out of the value.
-            batchData += "set \"PGPASSWORD=" + p + "\"" + Environment.NewLine;
 
 
             string brkParm="";
@@ -350,6 +347,10 @@ namespace ASF950BackupTable
 
                 // シェルを使用しないようにする。
                 psi.UseShellExecute = false;
+
+                // pg_dump reads PGPASSWORD from the environment, so it does not prompt. The password
+                // is handed to the batch here and never written into the batch file.
+                psi.EnvironmentVariables["PGPASSWORD"] = p;
 
                 // UseShellExecuteがfalseのとき、Verbプロパティの値は常に"open"になるので
                 //設定しても無視される。

@@ -134,9 +134,6 @@ namespace ASF950RestoreTable {
             ommrestoreBatchContents = ommrestoreBatchContents + "cls" + Environment.NewLine;
             ommrestoreBatchContents = ommrestoreBatchContents + "cd / d % ~dp0" + Environment.NewLine;
             ommrestoreBatchContents = ommrestoreBatchContents + "set path=C:\\PostgreSQL\\10\\bin;%PATH%" + Environment.NewLine;
-            // pg_restore reads PGPASSWORD from the environment, so it does not stop at a password
-            // prompt.
-            ommrestoreBatchContents = ommrestoreBatchContents + "set PGPASSWORD=" + p + Environment.NewLine;
             String strArguments = "";
             
             /*
@@ -209,6 +206,9 @@ namespace ASF950RestoreTable {
                 // CreateNoWindow only takes effect when UseShellExecute is false.
                 startInfo.CreateNoWindow = true;
                 startInfo.UseShellExecute = false;
+                // pg_restore reads PGPASSWORD from the environment, so it does not stop at a password
+                // prompt. The password is handed to the script here and never written into it.
+                startInfo.EnvironmentVariables["PGPASSWORD"] = p;
                 startInfo.Verb = "RunAs";
                 if (para != "")
                 {
