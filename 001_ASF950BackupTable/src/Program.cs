@@ -308,8 +308,12 @@ namespace ASF950BackupTable
                 sw.Close();
 
                 // confFileRead has already run at this point, so the wait uses the wait time read
-                // from the settings file.
-                cmdExecuteWait(dumpBatch, "");
+                // from the settings file. A batch that did not start, or is still running when the
+                // wait ends, is a failure, and a running batch file is not deleted under cmd.
+                if (cmdExecuteWait(dumpBatch, "") == false)
+                {
+                    return -1;
+                }
 
                 // バッチファイル削除
                 try
@@ -328,9 +332,9 @@ namespace ASF950BackupTable
         }
 
         //
-        // コマンド実行
+        // コマンド実行 (true: 待ち時間内に終了した)
         //
-        static void cmdExecuteWait(string cmd,string para)
+        static bool cmdExecuteWait(string cmd,string para)
         {
             try
             {
@@ -366,12 +370,13 @@ namespace ASF950BackupTable
                 var process = Process.Start(psi);
                 
                 // 外部アプリケーションが終了するまで待つ。
-                process.WaitForExit(execWaitTime);
+                return process.WaitForExit(execWaitTime);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
+            return false;
         }
 
 

@@ -179,7 +179,12 @@ namespace ASF950RestoreTable {
             writer.Write(ommrestoreBatchContents);
             writer.Close();
             //  Run Batch
-            cmdExecuteWait(restoreBatch, "");
+            if (cmdExecuteWait(restoreBatch, "") == false)
+            {
+                // Not started, or still running when the wait ended: a running script is not
+                // deleted under cmd, which reads it line by line.
+                return;
+            }
 
             //  Batch Delete
             try
@@ -195,7 +200,7 @@ namespace ASF950RestoreTable {
             }
         }
 
-        private static void cmdExecuteWait(string cmd, string para)
+        private static Boolean cmdExecuteWait(string cmd, string para)
         {
             try
             {
@@ -214,16 +219,16 @@ namespace ASF950RestoreTable {
                 {
                     startInfo.Arguments = para;
                 }
-                // WaitForExit returns once the timeout elapses without stopping the script, so a
-                // restore may still be running after this returns. The default 1800000 ms is 30
+                // WaitForExit returns false once the timeout elapses without stopping the script, so
+                // a restore may still be running after this returns. The default 1800000 ms is 30
                 // minutes.
-                Process.Start(startInfo).WaitForExit(execWaitTime);
+                return Process.Start(startInfo).WaitForExit(execWaitTime);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
-            
+            return false;
         }
     }
 }
