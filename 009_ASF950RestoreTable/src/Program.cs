@@ -132,7 +132,7 @@ namespace ASF950RestoreTable {
             string cBatchFileFullPath = Directory.GetCurrentDirectory() + "\\" + restoreBatch;
             String ommrestoreBatchContents = "@echo off" + Environment.NewLine;
             ommrestoreBatchContents = ommrestoreBatchContents + "cls" + Environment.NewLine;
-            ommrestoreBatchContents = ommrestoreBatchContents + "cd / d % ~dp0" + Environment.NewLine;
+            ommrestoreBatchContents = ommrestoreBatchContents + "cd /d %~dp0" + Environment.NewLine;
             ommrestoreBatchContents = ommrestoreBatchContents + "set path=C:\\PostgreSQL\\10\\bin;%PATH%" + Environment.NewLine;
             String strArguments = "";
             
