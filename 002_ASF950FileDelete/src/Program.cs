@@ -201,12 +201,19 @@ namespace ASF950FileDelete
 
                 foreach (String fname in dirPath)
                 {
-                    directory_delete_loop(fname);
+                    try
+                    {
+                        directory_delete_loop(fname);
+                    }
+                    catch (Exception dex)
+                    {
+                        // A locked entry leaves its directory in place for the next pass; only the
+                        // message of the last failure in this pass is kept.
+                        emsg = " fname[" + dex.Message + "] ";
+                    }
 
                 }
 
-                // Directories whose deletion threw never reach this check. It only counts those
-                // still present after a pass with no exception.
                 Int16 iexfcnt = 0;
                 foreach (String fname in dirPath)
                 {
@@ -225,8 +232,7 @@ namespace ASF950FileDelete
                 rcnt--;
                 if (rcnt <= 0)
                 {
-                    // Per-item errors are not collected here, so the message is only "Retry Times
-                    // Over."
+                    // The message is the last delete error of this pass plus "Retry Times Over."
                     emsg += "Retry Times Over.";
                     break;
                 }
@@ -261,8 +267,8 @@ namespace ASF950FileDelete
             }
 
             // Non-recursive delete succeeds only because the files and subdirectories were removed
-            // above. If anything is left or locked, this throws, and the exception escapes
-            // directory_delete, ending the retry loop and reaching the catch in Main.
+            // above. If anything is left or locked, this throws, and directory_delete tries the
+            // directory again in its next pass.
             Directory.Delete(dname, false);
         }
         #endregion
