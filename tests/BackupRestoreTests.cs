@@ -38,40 +38,76 @@ namespace ASF.Tests
             ["MONO_IOMAP"] = "all", ["MONO_REGISTRY_PATH"] = Path.Combine(dir, "reg"), ["PGHOST"] = "127.0.0.1", ["PGPORT"] = "5432",
         };
 
+        /// <summary>Sets a wait time of the config that Prepare wrote, e.g. WaitTime(dir, "RestoreExecWaitTime", "1").</summary>
+        static void WaitTime(string dir, string node, string ms)
+        {
+            var config = Path.Combine(dir, "config.xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<" + node + ">1800000<", "<" + node + ">" + ms + "<"));
+        }
+
         static string Dump(string dir, string db) => Path.Combine(dir, BackupDir + "\\" + db + "_backup.dat");
 
         static string TableList(string dump) => Proc.Run("pg_restore", Path.GetTempPath(), null, 60000, "-l", dump).Out;
 
-        [Fact]
-        public void BackupDumpsTheListedTablesOfBrkAndAllOfAnUnlistedDatabaseAndDeletesTheBatch()
+        /// <summary>With a wait time of 1 ms the batch is still running when 001 stops waiting: it is left
+        /// to finish (Proc.Mono returns once it has, as it holds 001's output) and 001 returns -1.</summary>
+        [Theory]
+        [InlineData("1800000", 0)]
+        [InlineData("1", 255)]
+        public void BackupDumpsTheListedTablesOfBrkAndAllOfAnUnlistedDatabase(string waitTime, int exitCode)
         {
             var dir = Prepare(true);
+            WaitTime(dir, "DumpExecWaitTime", waitTime);
 
             var r = Proc.Mono(Backup, dir, Env(dir), "config.xml");
 
-            Assert.Equal(0, r.ExitCode);
+            Assert.Equal(exitCode, r.ExitCode);
             Assert.True(File.Exists(Dump(dir, "MM")), r.ToString());
             Assert.Contains("TABLE public backup_t1", TableList(Dump(dir, "BRK")));
             Assert.DoesNotContain("backup_t2", TableList(Dump(dir, "BRK")));
             Assert.Contains("TABLE public backup_t2", TableList(Dump(dir, "OMM")));
             Assert.Contains("TABLE public backup_t1", TableList(Dump(dir, "OMM")));
-            Assert.False(File.Exists(Path.Combine(dir, "ddddd.bat")));
+            var batch = Path.Combine(dir, "ddddd.bat");
+            if (exitCode == 0)
+                Assert.False(File.Exists(batch));
+            else
+                Assert.DoesNotContain("PGPASSWORD", File.ReadAllText(batch));
         }
 
         [Fact]
-        public void RestoreBringsBackADroppedTableAndDeletedRows()
+        public void BackupWithoutItsConfigMakesNoDumpAndReturnsMinusOne()
+        {
+            var dir = Repo.TempDir();
+
+            var r = Proc.Mono(Backup, dir, Env(dir), "missing.xml");
+
+            Assert.Equal(255, r.ExitCode);
+            Assert.False(File.Exists(Dump(dir, "BRK")));
+            Assert.False(File.Exists(Path.Combine(dir, "ddddd.bat")));
+        }
+
+        /// <summary>With a wait time of 1 ms the script is still running when 009 stops waiting, and is left to finish.</summary>
+        [Theory]
+        [InlineData("1800000")]
+        [InlineData("1")]
+        public void RestoreBringsBackADroppedTableAndDeletedRows(string waitTime)
         {
             var dir = Prepare(true);
             Assert.Equal(0, Proc.Mono(Backup, dir, Env(dir), "config.xml").ExitCode);
             Pg.Sql("BRK", "DROP TABLE backup_t1");
             Pg.Sql("OMM", "DELETE FROM backup_t2");
+            WaitTime(dir, "RestoreExecWaitTime", waitTime);
 
             var r = Proc.Mono(Restore, dir, Env(dir), "config.xml");
 
             Assert.Equal(0, r.ExitCode);
             Assert.Equal("2", Pg.Sql("BRK", "SELECT count(*) FROM backup_t1"));
             Assert.Equal("1", Pg.Sql("OMM", "SELECT count(*) FROM backup_t2"));
-            Assert.False(File.Exists(Path.Combine(dir, "rrrrr.bat")));
+            var batch = Path.Combine(dir, "rrrrr.bat");
+            if (waitTime == "1800000")
+                Assert.False(File.Exists(batch));
+            else
+                Assert.DoesNotContain("PGPASSWORD", File.ReadAllText(batch));
         }
 
         [Fact]
