@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace ASF.Tests
@@ -40,6 +41,37 @@ namespace ASF.Tests
             var r = Proc.Mono(Exe, dir, null, "1", "3", tree);
 
             Assert.Equal(0, r.ExitCode);
+            Assert.False(Directory.Exists(tree));
+        }
+
+        /// <summary>A file made immutable (chattr +i: not even root may change or delete it) stands for a
+        /// locked one; it is released once the first pass has met it.</summary>
+        [Fact]
+        public void Mode1RetriesATreeWithALockedFileUntilItIsReleased()
+        {
+            var dir = Repo.TempDir();
+            var tree = Path.Combine(dir, "tree");
+            Directory.CreateDirectory(Path.Combine(tree, "sub"));
+            var first = Path.Combine(tree, "a.txt");
+            var locked = Path.Combine(tree, "sub", "locked.txt");
+            File.WriteAllText(first, "a");
+            File.WriteAllText(locked, "l");
+            Proc.Run("chattr", dir, null, 10000, "+i", locked);
+            try
+            {
+                using (var p = Proc.Start("mono", dir, null, Exe, "1", "3000", tree))
+                {
+                    for (var i = 0; i < 300 && File.Exists(first); i++) Thread.Sleep(100);
+                    Thread.Sleep(500);
+                    Proc.Run("chattr", dir, null, 10000, "-i", locked);
+
+                    Assert.True(p.WaitForExit(60000));
+                }
+            }
+            finally
+            {
+                Proc.Run("chattr", dir, null, 10000, "-i", locked);
+            }
             Assert.False(Directory.Exists(tree));
         }
 
