@@ -15,7 +15,7 @@ namespace ASF.Tests
     [Collection("servers")]
     public class IOManagerTests
     {
-        const int ListenPort = 47021, OtherPort = 47022, DevicePort = 47502;
+        const int ListenPort = 47021, OtherPort = 47022, DevicePort = 47502, OtherDevicePort = 47503;
         const string Guid = "cam-guid-1";
 
         [Fact]
@@ -63,13 +63,40 @@ namespace ASF.Tests
         }
 
         [Fact]
-        public void ChangedTerminalPortIsFollowedAfterTheNextPoll()
+        public void ChangesOfEachTableAreFollowedAfterTheNextPollAlsoBesideRowsWithoutAnUpdateTime()
         {
             Brk(1500);
+            // A deleted row without an update time in each table; the newest time must still be found.
+            BrkSql($@"ALTER TABLE terminal_info ALTER update_datetime DROP NOT NULL;
+                ALTER TABLE iounit_info ALTER update_datetime DROP NOT NULL;
+                ALTER TABLE camera_info ALTER update_datetime DROP NOT NULL;
+                ALTER TABLE iounit_action ALTER update_datetime DROP NOT NULL;
+                INSERT INTO terminal_info (type, host, port, delete_flg, update_datetime) VALUES (999000001, '127.0.0.1', '{OtherPort}', 1, NULL);
+                INSERT INTO iounit_info (ip_address, port, model_name, delete_flg, update_datetime) VALUES ('127.0.0.1', '{OtherDevicePort}', 'relay', 1, NULL);
+                INSERT INTO camera_info (guid, delete_flg, update_datetime) VALUES ('{Guid}', 1, NULL);
+                INSERT INTO iounit_action (camera_info_id, iounit_info_id, bitpos, dwell_time, delete_flg, update_datetime) VALUES (1, 1, 3, 1500, 1, NULL);");
+            using (var device = new Device())
+            using (var other = new Device(OtherDevicePort))
             using (var svc = new Service())
             {
                 Assert.True(WaitFor(() => Listening(ListenPort), 30000), svc.Log());
-                BrkSql($"UPDATE terminal_info SET port = '{OtherPort}', update_datetime = now()");
+
+                BrkSql("UPDATE iounit_action SET bitpos = 4, update_datetime = now() WHERE delete_flg = 0");
+                Assert.True(WaitFor(() => Count(svc.Log(), "I/O action table reloaded.") == 1, 25000), svc.Log());
+                Send(Guid);
+                Assert.True(WaitFor(() => device.Lines.Contains("coil 0x0013 ON tid=0"), 10000), svc.Log());
+
+                BrkSql("UPDATE camera_info SET guid = 'cam-guid-2', update_datetime = now() WHERE delete_flg = 0");
+                Assert.True(WaitFor(() => Count(svc.Log(), "Camera table reloaded.") == 2, 25000), svc.Log());
+                Send("cam-guid-2");
+                Assert.True(WaitFor(() => device.Lines.Contains("coil 0x0013 ON tid=2"), 10000), svc.Log());
+
+                BrkSql($"UPDATE iounit_info SET port = '{OtherDevicePort}', update_datetime = now() WHERE delete_flg = 0");
+                Assert.True(WaitFor(() => Count(svc.Log(), "Restarted with the new configuration.") == 2, 25000), svc.Log());
+                Send("cam-guid-2");
+                Assert.True(WaitFor(() => other.Lines.Contains("coil 0x0013 ON tid=0"), 10000), svc.Log());
+
+                BrkSql($"UPDATE terminal_info SET port = '{OtherPort}', update_datetime = now() WHERE delete_flg = 0");
                 Assert.True(WaitFor(() => Listening(OtherPort), 25000), svc.Log());
                 Assert.False(Listening(ListenPort));
             }
@@ -121,6 +148,8 @@ namespace ASF.Tests
             try { using (new TcpClient("127.0.0.1", port)) return true; }
             catch (SocketException) { return false; }
         }
+
+        static int Count(string text, string part) => text.Split(new[] { part }, StringSplitOptions.None).Length - 1;
 
         static bool WaitFor(Func<bool> done, int ms)
         {
@@ -181,7 +210,7 @@ namespace ASF.Tests
             public void Dispose() => Stop();
         }
 
-        /// <summary>The Modbus device stand-in on DevicePort; its output lines and when they came (ms).</summary>
+        /// <summary>The Modbus device stand-in (on DevicePort unless told); its output lines and when they came (ms).</summary>
         class Device : IDisposable
         {
             readonly Process p;
@@ -189,9 +218,9 @@ namespace ASF.Tests
             public readonly List<string> Lines = new List<string>();
             public readonly List<long> Times = new List<long>();
 
-            public Device()
+            public Device(int port = DevicePort)
             {
-                p = Proc.Start("mono", Path.GetTempPath(), null, Repo.Stubs("ModbusDevice", "bin", Repo.Configuration, "ModbusDevice.exe"), DevicePort.ToString());
+                p = Proc.Start("mono", Path.GetTempPath(), null, Repo.Stubs("ModbusDevice", "bin", Repo.Configuration, "ModbusDevice.exe"), port.ToString());
                 bool ready = false;
                 p.OutputDataReceived += (s, e) =>
                 {

@@ -387,7 +387,7 @@ namespace ASF950IOManager
 
             // Unlike GetTerminalInfoForIOMgr, deleted rows are included, so a soft delete that
             // touches update_datetime is still seen as a change.
-            query += " ORDER BY update_datetime DESC";
+            query += " ORDER BY update_datetime DESC NULLS LAST";
 
             query += " LIMIT 1 OFFSET 0";
 
@@ -428,7 +428,7 @@ namespace ASF950IOManager
 
             string query = "SELECT update_datetime FROM camera_info";
 
-            query += " ORDER BY update_datetime DESC";
+            query += " ORDER BY update_datetime DESC NULLS LAST";
 
             query += " LIMIT 1 OFFSET 0";
 
@@ -468,7 +468,7 @@ namespace ASF950IOManager
             // time.
             string query = "SELECT update_datetime FROM iounit_info";
 
-            query += " ORDER BY update_datetime DESC";
+            query += " ORDER BY update_datetime DESC NULLS LAST";
 
             query += " LIMIT 1 OFFSET 0";
 
@@ -506,7 +506,7 @@ namespace ASF950IOManager
 
             string query = "SELECT update_datetime FROM iounit_action";
 
-            query += " ORDER BY update_datetime DESC";
+            query += " ORDER BY update_datetime DESC NULLS LAST";
 
             query += " LIMIT 1 OFFSET 0";
 
