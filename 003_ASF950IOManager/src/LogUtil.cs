@@ -119,12 +119,12 @@ namespace ASF950IOManager
                     _syncEventsLog.InitializedThreadEvent.Set();
                 }
 
-                // WaitAny returns the lowest signalled index, so new items win over exit when both
-                // are set; exit is still checked after each drain.
+                // WaitAny returns the lowest signalled index, so exit wins over new items when both
+                // are set; the exit branch still drains the queue once more.
                 WaitHandle[] waitHandles = new WaitHandle[2]
                 {
-                _syncEventsLog.EventArray[1],		// for new item in queue
-				_syncEventsLog.EventArray[0]		// for exit cmd
+                _syncEventsLog.EventArray[1],		// for exit cmd
+				_syncEventsLog.EventArray[0]		// for new item in queue
 				};
 
                 while (!fLEnd)
