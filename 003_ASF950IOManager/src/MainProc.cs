@@ -631,7 +631,8 @@ namespace ASF950IOManager
                         mtcb.threadInstance.Start();
 
                         // Each client gets up to 1 s to report that it is running. A client that
-                        // is not running at that point is not added, and the loop stops.
+                        // is not running at that point is told to exit and joined, not added, and
+                        // the loop stops.
                         mtcb.syncEvents.InitializedThreadEvent.WaitOne(1000);
                         if (mtcb.threadClass.IsRunning)
                         {
@@ -639,6 +640,8 @@ namespace ASF950IOManager
                         }
                         else
                         {
+                            mtcb.syncEvents.ExitThreadEvent.Set();
+                            mtcb.threadInstance.Join();
                             flagRet = false;
                             break;
                         }
