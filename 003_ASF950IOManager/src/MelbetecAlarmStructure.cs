@@ -344,6 +344,7 @@ namespace ASF950IOManager
             }
             catch
             {
+                return false;
             }
             return true;
         }
