@@ -508,8 +508,11 @@ namespace ASF950IOManager
             }
 
             // Reply errors are logged and may close the socket, but do not change the returned
-            // value.
-            SendAndWaitSub(bitpos, onoff, keepConnection);
+            // value; a send that fails returns false, so it is tried again.
+            if (!SendAndWaitSub(bitpos, onoff, keepConnection))
+            {
+                return false;
+            }
 
             if (!keepConnection)
             {	// 通信状態保持しない設定の場合はソケットクローズする
@@ -574,7 +577,7 @@ namespace ASF950IOManager
         }
 
         // モドバスTCP/IPで送信の実体部分
-        private void SendAndWaitSub(int bitpos, int onoff, bool keepConnection = false)
+        private bool SendAndWaitSub(int bitpos, int onoff, bool keepConnection = false)
         {
             try
             {
@@ -597,7 +600,7 @@ namespace ASF950IOManager
                     ns.Dispose();
                     ns = null;
                     CloseTCP();
-                    return;
+                    return false;
                 }
 				LogUtil.Info(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.SEND, SearchID.ToString()) +
 							 Properties.Resources.LOG_MODBUSC_006 + string.Format("ID={0} IPA={1} Port={2} bitpos={3} onoff={4}", 
@@ -649,10 +652,14 @@ namespace ASF950IOManager
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+				LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE, SearchID.ToString()) +
+					  Properties.Resources.ERRLOG_EXCEPTION + ex.ToString());
                 CloseTCP();
+                return false;
             }
+            return true;
         }
 
         /// <summary>
