@@ -848,7 +848,7 @@ namespace ASF950IOManager
                             int packetId = (this._rcvBuf[0] << 8) + this._rcvBuf[1];
                             // A reply for any other transaction is treated as a receive error, not
                             // skipped.
-                            if ((this._trID - 1) != packetId)
+                            if ((UInt16)(this._trID - 1) != packetId)
                             {
                                 // トランザクションID不一致
                                 CtrlQueItem ctrlQitem = new CtrlQueItem(CtrlQueItem.CONT_CODE.MODBUS_RECVERROR);
