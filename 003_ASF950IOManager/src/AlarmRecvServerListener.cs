@@ -50,6 +50,7 @@ namespace ASF950IOManager
                     TcpClient client = _listener.AcceptTcpClient();
                     if (_syncEvents.ExitThreadEvent.WaitOne(0, true))
                     {
+                        client.Close();
                         ExitFlag = true;
                         continue;
                     }
