@@ -615,6 +615,9 @@ namespace ASF950IOManager
                 int waitResult = WaitHandle.WaitAny(waitHandle, this._recvTimeout);
                 if (waitResult == WaitHandle.WaitTimeout)
                 {	// 受信タイムアウト
+                    // Closed so the receive task still reading this socket ends before the next
+                    // send starts another one; with keep-connect the next send connects again.
+                    CloseTCP();
 					LogUtil.Info(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE, SearchID.ToString()) +
 								 Properties.Resources.LOG_MODBUSC_004 + string.Format(" ID={0} IPA={1} Port={2} bitpos={3} onoff={4}", 
 								 SearchID, IPA, Port, bitpos, onoff));
