@@ -577,6 +577,7 @@ namespace ASF950IOManager
                     }
                     _serverListenerTread.Join();
                     _serverListenerTread = null;
+                    _serverListener.Dispose();
                     _serverListener = null;
                 }
             }
@@ -692,6 +693,7 @@ namespace ASF950IOManager
                             mtcb.syncEvents.ExitThreadEvent.Set();
                             mtcb.threadInstance.Join();
                             mtcb.threadInstance = null;
+                            mtcb.threadClass.Dispose();
                             mtcb.threadClass = null;
                         }
                     }
