@@ -449,13 +449,13 @@ namespace ASF950IOManager
                 {
                     if (_syncEventsMainProc != null)
                     {
-                        // The field is set to null before Join, so Enqueue calls made during
-                        // shutdown only queue the item and no longer signal the stopping thread.
                         _syncEventsMainProc.ExitThreadEvent.Set();
-                        _syncEventsMainProc = null;
                     }
                     _mainProcTread.Join();
                     _mainProcTread = null;
+                    // The field is set to null after Join, as the stopping thread still uses it;
+                    // later Enqueue calls only queue the item.
+                    _syncEventsMainProc = null;
                 }
             }
             catch (Exception e)
@@ -1010,9 +1010,10 @@ namespace ASF950IOManager
             }
 
             _mainQueue.Enqueue(qitem);
-            if (_syncEventsMainProc != null)
+            var syncEvents = _syncEventsMainProc;
+            if (syncEvents != null)
             {
-                _syncEventsMainProc.NewItemEvent.Set();
+                syncEvents.NewItemEvent.Set();
             }
         }
 
@@ -1085,9 +1086,10 @@ namespace ASF950IOManager
                 if (!_mainQueue.Contains(ctrlQitem, comparer))
                 {
                     _mainQueue.Enqueue(ctrlQitem);
-                    if (_syncEventsMainProc != null)
+                    var syncEvents = _syncEventsMainProc;
+                    if (syncEvents != null)
                     {
-                        _syncEventsMainProc.NewItemEvent.Set();
+                        syncEvents.NewItemEvent.Set();
                     }
                     flagRet = true;
                 }
