@@ -52,17 +52,27 @@ namespace ASF.Tests
             Assert.NotEqual("", emsg);
         }
 
+        /// <summary>
+        /// A fresh ASF012_PARAM database with the given tables, and a connection to it as postgres
+        /// (unpooled: recreating the database ends the connections of an earlier test).
+        /// </summary>
+        static NpgsqlConnection ParamDb(string sql)
+        {
+            Pg.Recreate("ASF012_PARAM");
+            Pg.Sql("ASF012_PARAM", sql);
+            var csb = new NpgsqlConnectionStringBuilder { Host = "127.0.0.1", Username = "postgres", Password = Pg.Password, Database = "ASF012_PARAM", Pooling = false };
+            var conn = new NpgsqlConnection(csb.ConnectionString);
+            conn.Open();
+            return conn;
+        }
+
         [Fact]
         public void GpuInfoUpdateSetsTheProductAndLimitsTheMinimalOne()
         {
-            Pg.Recreate("ASF012_PARAM");
-            Pg.Sql("ASF012_PARAM", "CREATE TABLE parameter_info (key1 text, key2 text, value text, update_datetime timestamp);" +
+            using (var conn = ParamDb("CREATE TABLE parameter_info (key1 text, key2 text, value text, update_datetime timestamp);" +
                 "INSERT INTO parameter_info VALUES ('gpu','product_name','',null),('server','system','',null)," +
-                "('request','max_receive_count','90',null),('request','max_avg_receive_count','60',null)");
-            var csb = new NpgsqlConnectionStringBuilder { Host = "127.0.0.1", Username = "postgres", Password = Pg.Password, Database = "ASF012_PARAM" };
-            using (var conn = new NpgsqlConnection(csb.ConnectionString))
+                "('request','max_receive_count','90',null),('request','max_avg_receive_count','60',null)"))
             {
-                conn.Open();
                 string emsg = null;
                 const string values = "SELECT string_agg(value, ',' ORDER BY key1, key2) FROM parameter_info";
 
@@ -71,6 +81,47 @@ namespace ASF.Tests
 
                 Assert.True(DbParameterInfo.Instance.GpuInfoUpdate(conn, "T400", "1", ref emsg), emsg);
                 Assert.Equal("T400,45,45,1", Pg.Sql("ASF012_PARAM", values));
+            }
+        }
+
+        [Fact]
+        public void ParameterReadsLeaveTheConnectionFreeForTheUpdateThatFollows()
+        {
+            using (var conn = ParamDb("CREATE TABLE parameter_info (use_class integer, key1 varchar(64) NOT NULL, key2 varchar(64) NOT NULL, value varchar(256)," +
+                " synchronism_flg integer, delete_flg integer, create_user text, create_datetime timestamp, update_user text," +
+                " update_datetime timestamp NOT NULL DEFAULT now(), PRIMARY KEY (key1, key2));" +
+                "INSERT INTO parameter_info (key1, key2, value) VALUES ('broker_1','ip_address','192.168.0.10'),('server','ip_address','192.168.0.20')," +
+                "('srh01_save_flag','srh01_save_flag','0'),('img_save_path','alarm_history','/var/asf/img/alarmHistory')," +
+                "('request','unregist_status','2'),('request','unregist_func','0'),('img_save_path','unregist_person','/var/asf/person.jpg')"))
+            {
+                var p = DbParameterInfo.Instance;
+                string ip = "", key, path, unregistValue = "", emsg = "";
+                bool unregist = true;
+
+                // Each read is followed by another command on the same connection.
+                Assert.True(p.brokerIpAddressGet(conn, ref ip));
+                Assert.Equal("192.168.0.10", ip);
+                Assert.True(p.faceMatchIpAddressGet(conn, ref ip));
+                Assert.Equal("192.168.0.20", ip);
+                Assert.False(p.encryptKeyCheck(conn, out key));
+                Assert.True(p.encryptKeySet(conn, "K1"));
+                Assert.True(p.encryptKeyCheck(conn, out key));
+                Assert.Equal("K1", key);
+                Assert.True(p.encryptKeyUpdate(conn, "K2"));
+                Assert.False(p.faceSaveCheck(conn));
+                Assert.True(p.faceSaveOn(conn));
+                Assert.True(p.faceSavePathGet(conn, out path));
+                Assert.Equal("/var/asf/img", path);
+                Assert.True(p.faceSavePathUpdate(conn, "/srv/img"));
+                Assert.True(p.unregistFuncGet(conn, ref unregist, ref unregistValue, ref emsg), emsg);
+                Assert.False(unregist);
+                Assert.True(p.unregFuncSet(conn, true, ref emsg), emsg);
+                Assert.True(p.unregistPersonPathGet(conn, ref path, ref emsg), emsg);
+                Assert.Equal("/var/asf/person.jpg", path);
+                Assert.True(p.unregistPersonPathUpdate(conn, "/srv/person.jpg", ref emsg), emsg);
+
+                Assert.Equal("/srv/img/alarmHistory,/srv/person.jpg,K2,1,0,1", Pg.Sql("ASF012_PARAM",
+                    "SELECT string_agg(value, ',' ORDER BY key1, key2) FROM parameter_info WHERE key2 <> 'ip_address'"));
             }
         }
 

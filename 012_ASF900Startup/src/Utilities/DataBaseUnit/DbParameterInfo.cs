@@ -116,10 +116,9 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_IP_ADR + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
                 // With no matching row, the ref argument keeps its incoming value and false is
                 // returned. With several rows, the last one wins.
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     // A NULL value makes this cast throw, which is reported as false.
@@ -155,10 +154,9 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_IP_ADR + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
                 // The row rules match brokerIpAddressGet: no row leaves fmIpAddress untouched and
                 // returns false, and the last row wins.
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     String getVal = (String)sqlDataReader.GetValue(0);      //IPアドレス
@@ -193,10 +191,9 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_ECNRYPT + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
                 // Any existing row counts, including one soft-deleted by encryptKeyDelete, because
                 // delete_flg is not filtered. In that case the result is true with an empty key.
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     regKey = (String)sqlDataReader.GetValue(0);
@@ -392,8 +389,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_FACESAVE + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     String getVal = (String)sqlDataReader.GetValue(0);      //顔照合結果登録保存が1
@@ -483,8 +479,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_ALARMHISTORY + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     String alarmPath = (String)sqlDataReader.GetValue(0);
@@ -689,8 +684,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " AND key2='" + KEY2_UNREG_FUNC + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     unregVal = (String)sqlDataReader.GetValue(0);     //未登録機能フラグ
@@ -797,8 +791,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                              " WHERE key1='" + KEY1_IMAGE_PATH + "'" +
                              " AND key2='" + KEY2_UNREG_PERSON + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
-                NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
-
+                using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
                     path = (String)sqlDataReader.GetValue(0);     //未登録通知人物画像の格納先
