@@ -126,6 +126,24 @@ namespace ASF.Tests
         }
 
         [Fact]
+        public void SslParameterUpdateSwitchesTheUrisAndReportsAMissingOne()
+        {
+            using (var conn = ParamDb("CREATE TABLE parameter_info (key1 text, key2 text, value text, update_datetime timestamp);" +
+                "INSERT INTO parameter_info VALUES ('broker_1','img_save_path_uri','http://192.168.0.10:80',null)," +
+                "('img_save_path','URI','http://192.168.0.10:80',null),('cgi','alarm','http://192.168.0.20/cgi/alarm',null)"))
+            {
+                const string values = "SELECT string_agg(value, ',' ORDER BY key1, key2) FROM parameter_info";
+
+                Assert.True(DbParameterInfo.Instance.SslParameterUpdate(conn, true, "443"));
+                Assert.Equal("https://192.168.0.10:443,https://192.168.0.20/cgi/alarm,https://192.168.0.10:443", Pg.Sql("ASF012_PARAM", values));
+
+                Pg.Sql("ASF012_PARAM", "DELETE FROM parameter_info WHERE key1 = 'cgi'");
+                Assert.False(DbParameterInfo.Instance.SslParameterUpdate(conn, false, "80"));
+                Assert.Equal("https://192.168.0.10:443,https://192.168.0.10:443", Pg.Sql("ASF012_PARAM", values));
+            }
+        }
+
+        [Fact]
         public void TaskEnableEnablesTheNamedTasksAndReportsAMissingOne()
         {
             // The Task Scheduler stand-in reads its folder once per process, so a folder set by an

@@ -1017,13 +1017,16 @@ namespace ASF900Startup.Utilities.DataBaseUnit
             ParameterInfoGet(conn, KEY1_IMAGE_PATH, KEY2_URI, ref image_url);        // 画像データ取得先URI
             ParameterInfoGet(conn, KEY1_CGI, KEY2_ALARM, ref aram_url);              // 画像または照合結果画像
 
-            // Each of the three values must contain a colon. An empty or colon-free value makes
-            // index 1 out of range, and nothing in this method catches that exception, so it
-            // leaves the method before any row is rewritten. A failed or missing read leaves the
-            // variable empty, which hits exactly this case.
+            // Each of the three values must contain a colon. An empty or colon-free value gives
+            // false before any row is rewritten. A failed or missing read leaves the variable
+            // empty, which hits exactly this case.
             string[] tempArray = url.Split(':');                 // 照合結果イメージ格納URI
             string[] tempArray1 = image_url.Split(':');          // 画像データ取得先URI
             string[] tempArray2 = aram_url.Split(':');          // 画像または照合結果画像
+            if (tempArray.Length < 2 || tempArray1.Length < 2 || tempArray2.Length < 2)
+            {
+                return ret;
+            }
 
             // 接続先をSSLの有無に応じた切替
             if (ssl)
@@ -1040,19 +1043,18 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 aram_url = "http:" + tempArray2[1];
             }
 
-            ParameterInfoUpdate(conn, KEY1_BROKER1, KEY2_IMAGE_PATH, url);           // 照合結果イメージ格納URI
-            ParameterInfoUpdate(conn, KEY1_IMAGE_PATH, KEY2_URI, image_url);         // 画像データ取得先URI
-            ParameterInfoUpdate(conn, KEY1_CGI, KEY2_ALARM, aram_url);          // 画像または照合結果画像
+            ret = ParameterInfoUpdate(conn, KEY1_BROKER1, KEY2_IMAGE_PATH, url);           // 照合結果イメージ格納URI
+            ret &= ParameterInfoUpdate(conn, KEY1_IMAGE_PATH, KEY2_URI, image_url);         // 画像データ取得先URI
+            ret &= ParameterInfoUpdate(conn, KEY1_CGI, KEY2_ALARM, aram_url);          // 画像または照合結果画像
 
             // 設定に応じてブローカのポートを更新
             if (ASF900Startup.Properties.Settings.Default.BRK_FM_HTTPS) 
             {
-                ParameterInfoUpdate(conn, KEY1_BROKER1, KEY2_PORT, port);                //ブローカ用ポート
+                ret &= ParameterInfoUpdate(conn, KEY1_BROKER1, KEY2_PORT, port);                //ブローカ用ポート
             }
 
-            // The result is true whenever no exception escapes, whatever the three or four updates
-            // returned.
-            ret = true;
+            // The result is true only when all three or four updates succeeded; a failed one
+            // does not stop the others.
             return ret;
         }
     }
