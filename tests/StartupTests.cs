@@ -144,6 +144,17 @@ namespace ASF.Tests
         }
 
         [Fact]
+        public void FileCopyCopiesUnderTheCameraNumberAndReportsIt()
+        {
+            var src = Path.Combine(Repo.TempDir(), "face.jpg");
+            File.WriteAllText(src, "jpeg");
+            var dst = Repo.TempDir();
+
+            Assert.True(FileUtility.Instance.fileCopy(7, src, dst));
+            Assert.Equal("jpeg", File.ReadAllText(Path.Combine(dst, "007_face.jpg")));
+        }
+
+        [Fact]
         public void TaskEnableEnablesTheNamedTasksAndReportsAMissingOne()
         {
             // The Task Scheduler stand-in reads its folder once per process, so a folder set by an

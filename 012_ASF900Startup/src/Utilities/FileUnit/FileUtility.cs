@@ -400,6 +400,7 @@ namespace ASF900Startup.Utilities.FileUnit
             {
                 // フォルダは作成しない
                 FileInfo dstInfo = fileInf.CopyTo(dstPath);
+                ret = true;
             }
             catch (Exception e)
             {
