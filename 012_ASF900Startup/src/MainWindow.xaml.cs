@@ -603,9 +603,9 @@ namespace ASF900Startup
 						try_count++;
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql Connecting....[" + try_count.ToString() + "]");
 						bExec = rdb.CheckConnection(out tmpEmsg);
-						// Attempts are 5 s apart. After the 13th (about 65 s) the database setup
-						// gives up and the remaining install rows are skipped.
-						if (try_count > 12)
+						// Attempts are 5 s apart. After the 13th (about 65 s) fails the database
+						// setup gives up and the remaining install rows are skipped.
+						if (!bExec && try_count > 12)
 						{
 							LogWrite.logWrite(LogNo.Error, "[programInstallStart] postgresql cannnot Connect !!!");
 							bProgInstallResult = false;
@@ -1178,11 +1178,11 @@ namespace ASF900Startup
 		private void WorkerInstall_end(object sender, RunWorkerCompletedEventArgs e)
 		{
 			// 正常終了
-			if (bProgInstallResult)
+			if (bProgInstallResult && e.Error == null)
 			{
 				// Runs on the UI thread after WorkerInstall_doing returns, so bProgInstallResult
-				// is final here. Only a fully successful install shows the Next button; on failure
-				// the wizard cannot go on.
+				// is final here. Only a fully successful install shows the Next button; on failure,
+				// including an exception that ended the worker (e.Error), the wizard cannot go on.
 				doingInformationWrite(Properties.Resources.stpMsg02010, string.Empty, Properties.Resources.stpMsg02011);
 				// 完了で[次へ]ﾎﾞﾀﾝ表示
 				Dispatcher.Invoke(new messageDelegate(nextButtonEnable));
