@@ -109,7 +109,7 @@ namespace ASF900Startup.PageView
                 // 保管件数
                 retentionCounts = Settings.Default.MINIMAL_PRODUCT_FACEDATA;
                 // バッチConfigファイル作成
-                FaceRetentionDataSet(retentionDays, retentionCounts, timeDifference);
+                FaceRetentionDataSet(retentionDays, retentionCounts, timeDifference == "0" ? "'0'" : timeDifference);
                 // 最大処理数
                 FaceMaxProcDataSet(Settings.Default.MINIMAL_PRODUCT_PROCDATA);
                 uuid = "1";
@@ -129,6 +129,7 @@ namespace ASF900Startup.PageView
                 if (DbConnect.Instance.ConnectPostgre(MainWindow.strBrokerIpAddress, "BRK", ref brkNpgsqlCon))
                 {
                     DbParameterInfo.Instance.GpuInfoUpdate(brkNpgsqlCon, gpuModel, uuid, ref gpuDbModel);
+                    brkNpgsqlCon.Close();
                 }
             }
             
@@ -136,6 +137,7 @@ namespace ASF900Startup.PageView
             if (DbConnect.Instance.ConnectPostgre(MainWindow.strFaceMatchIpAddress, "OMM", ref ommNpgsqlCon))
             {
                 DbParameterInfo.Instance.GpuInfoUpdate(ommNpgsqlCon, gpuModel, uuid, ref gpuDbModel);
+                ommNpgsqlCon.Close();
             }
 
         }
@@ -614,6 +616,12 @@ namespace ASF900Startup.PageView
                                     cWriter.WriteLine(tmpBuf);
                                     tmpFlag = true;
                                     Console.WriteLine("timeDifference[" + timeDifference + " ---> " + dtime + "]");
+                                }
+                                else
+                                {
+                                    // A line without a value element is copied as is, as in
+                                    // ConfigFileDataSet.
+                                    cWriter.WriteLine(tmpBuf);
                                 }
                             }
 
