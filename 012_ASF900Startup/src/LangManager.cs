@@ -200,7 +200,6 @@ namespace ASF900Startup
                         source = i;
                         break;
                     }
-                    LangErrorCode = LANG_ERR_NOTFOUND;
                 }
                 else
                 {
