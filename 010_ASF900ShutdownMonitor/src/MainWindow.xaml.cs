@@ -401,7 +401,8 @@ namespace ASF900ShutdownMonitor
                 {
                     // Names are process names without ".exe". sendcount counts names that still
                     // had processes, not the processes themselves. Kill does not wait for the
-                    // exit, so the next pass rechecks after the sleep.
+                    // exit, so the next pass rechecks after the sleep. A process that has already
+                    // exited or refuses the kill is logged and rechecked on the next pass too.
                     Process[] ps = Process.GetProcessesByName(pname);
                     if (ps.Length == 0)
                     {
@@ -410,7 +411,14 @@ namespace ASF900ShutdownMonitor
                     foreach (Process p in ps)
                     {
                         logger.Info("強制停止します ---> " + pname + "[" + p.Id.ToString() + "]");
-                        p.Kill();
+                        try
+                        {
+                            p.Kill();
+                        }
+                        catch (System.Exception e)
+                        {
+                            logger.Info("強制停止できませんでした ---> " + pname + "[" + p.Id.ToString() + "]: " + e.Message);
+                        }
                     }
                     sendcount++;
                 }
