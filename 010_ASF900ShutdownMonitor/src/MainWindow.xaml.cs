@@ -98,6 +98,11 @@ namespace ASF900ShutdownMonitor
             e.Cancel = false; //シャットダウン実行許可
 
             //シャットダウン時に終了できなかった時の備え
+            // A timer from an earlier session-ending event is replaced, not left running beside it.
+            if (wTimer != null)
+            {
+                wTimer.Dispose();
+            }
             wTimer = new System.Windows.Forms.Timer();
             wTimer.Enabled = true;
             // 1800000 ms = 30 min.
