@@ -29,6 +29,7 @@ namespace DeviceInfoGet
         {
             // Cleared first so repeated clicks replace the rows rather than append to them.
             lviewGpu.Items.Clear();
+            tbkReason.Text = string.Empty;
             gpuInfo = new GpuInfo();
             gpuInfo.SetGpuInfo();
             int count = 0;
@@ -67,6 +68,7 @@ namespace DeviceInfoGet
         {
             // Both buttons share this ListView, so it is cleared here too.
             lviewGpu.Items.Clear();
+            tbkReason.Text = string.Empty;
             gpuInfo = new GpuInfo();
             gpuInfo.SetDeviceInfo();
             int count = 0;
