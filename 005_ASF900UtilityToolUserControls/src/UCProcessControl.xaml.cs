@@ -27,8 +27,8 @@ namespace ASF900UtilityTool.UserControls
             // プロセス名の設定
             procNameSet();
 
-            // procStatusSet below runs later and sets each row's radio button visibility again
-            // from the service state, so it overrides this call for every row.
+            // procStatusSet below runs later and hides further rows from the service state; it
+            // shows a row's radio button only in individual display.
             if (bIndCtrl)
             {
                 rbtnProcessDisp(true);
@@ -425,7 +425,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc1Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc1.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc1.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -445,7 +445,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc2Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc2.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc2.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -465,7 +465,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc3Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc3.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc3.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -485,7 +485,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc4Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc4.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc4.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -505,7 +505,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc5Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc5.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc5.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -525,7 +525,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc6Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc6.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc6.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -545,7 +545,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc7Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc7.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc7.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -565,7 +565,7 @@ namespace ASF900UtilityTool.UserControls
             if (ChkProc)
             {
                 this.lblProc8Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc8.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc8.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
             else
             {
@@ -590,7 +590,7 @@ namespace ASF900UtilityTool.UserControls
                 {
                     //PPSが有効なら表示
                     this.lblProc9Status.Visibility = System.Windows.Visibility.Visible;
-                    this.rbtnProc9.Visibility = System.Windows.Visibility.Visible;
+                    this.rbtnProc9.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
                 }
                 else
                 {
@@ -630,7 +630,7 @@ namespace ASF900UtilityTool.UserControls
             else
             {
                 this.lblProc10Status.Visibility = System.Windows.Visibility.Visible;
-                this.rbtnProc10.Visibility = System.Windows.Visibility.Visible;
+                this.rbtnProc10.Visibility = bIndCtrl ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
             }
         }
         #endregion
