@@ -644,6 +644,7 @@ namespace ASF900UtilityTool.UserControls
         private bool processStatusMessageGet(string procname, ref string stsmsg)
         {
             bool chk = false;
+            ServiceController sctl = null;
 
             // The default message stays in place when the service cannot be queried or is in none
             // of the listed states.
@@ -653,7 +654,7 @@ namespace ASF900UtilityTool.UserControls
             {
                 // The ServiceController constructor does not validate the name. A missing service
                 // throws on the Status read, which lands in the catch and returns false.
-                ServiceController sctl = new ServiceController(procname);
+                sctl = new ServiceController(procname);
 
                 if (sctl.Status == ServiceControllerStatus.StartPending)
                 {
@@ -696,6 +697,13 @@ namespace ASF900UtilityTool.UserControls
             catch (Exception e)
             {
                 Console.WriteLine("processStatusMessageGet: " + e.Message);
+            }
+            finally
+            {
+                if (sctl != null)
+                {
+                    sctl.Dispose();
+                }
             }
 
             // False means the service could not be queried. The callers then hide that process
@@ -857,6 +865,7 @@ namespace ASF900UtilityTool.UserControls
         private bool processStart(string procname)
         {
             bool chk = true;
+            ServiceController sctl = null;
 
             try
             {
@@ -888,7 +897,7 @@ namespace ASF900UtilityTool.UserControls
                         chk = false;
                         return chk;
                     }
-                    ServiceController sctl = new ServiceController(procname);
+                    sctl = new ServiceController(procname);
 
                     //  プロセスの起動完了まで，設定時間待つ
                     string[] timacm = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
@@ -939,6 +948,13 @@ namespace ASF900UtilityTool.UserControls
 
                 chk = false;
             }
+            finally
+            {
+                if (sctl != null)
+                {
+                    sctl.Dispose();
+                }
+            }
 
             return chk;
         }
@@ -953,6 +969,7 @@ namespace ASF900UtilityTool.UserControls
         private bool processStop(string procname)
         {
             bool chk = true;
+            ServiceController sctl = null;
 
             try
             {
@@ -984,7 +1001,7 @@ namespace ASF900UtilityTool.UserControls
                         chk = false;
                         return chk;
                     }
-                    ServiceController sctl = new ServiceController(procname);
+                    sctl = new ServiceController(procname);
 
                     //  プロセスの停止完了まで，設定時間待つ
                     string[] timacm = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
@@ -1029,6 +1046,13 @@ namespace ASF900UtilityTool.UserControls
 
                 chk = false;
             }
+            finally
+            {
+                if (sctl != null)
+                {
+                    sctl.Dispose();
+                }
+            }
 
             return chk;
         }
@@ -1043,6 +1067,7 @@ namespace ASF900UtilityTool.UserControls
         private int processStartReqCheck(string procname)
         {
             int chk = -1;
+            ServiceController sctl = null;
 
             // The PPS service is skipped entirely while PPS is disabled. This happens before any
             // service query.
@@ -1054,7 +1079,7 @@ namespace ASF900UtilityTool.UserControls
 
             try
             {
-                ServiceController sctl = new ServiceController(procname);
+                sctl = new ServiceController(procname);
 
                 if (sctl.Status == ServiceControllerStatus.StartPending)
                 {
@@ -1095,6 +1120,13 @@ namespace ASF900UtilityTool.UserControls
                 chk = 0;
                 Console.WriteLine("processStartReqCheck: " + e.Message);
             }
+            finally
+            {
+                if (sctl != null)
+                {
+                    sctl.Dispose();
+                }
+            }
 
             return chk;
         }
@@ -1109,6 +1141,7 @@ namespace ASF900UtilityTool.UserControls
         private int processStopReqCheck(string procname)
         {
             int chk = -1;
+            ServiceController sctl = null;
 
             // The PPS service is left alone while PPS is disabled, and the caller treats that as
             // success.
@@ -1120,7 +1153,7 @@ namespace ASF900UtilityTool.UserControls
 
             try
             {
-                ServiceController sctl = new ServiceController(procname);
+                sctl = new ServiceController(procname);
 
                 if (sctl.Status == ServiceControllerStatus.StartPending)
                 {
@@ -1158,6 +1191,13 @@ namespace ASF900UtilityTool.UserControls
                 // sequence continues.
                 chk = 0;
                 Console.WriteLine("processStopReqCheck: " + e.Message);
+            }
+            finally
+            {
+                if (sctl != null)
+                {
+                    sctl.Dispose();
+                }
             }
 
             return chk;
