@@ -94,13 +94,15 @@ namespace ASF.Tests
         }
 
         [Theory]
-        [InlineData("2", @"FATAL ASF950ProgramManager.Program - ASF950ProgramMonitor ---> \[.*/missing\]  Exception Occured .* \[Retry Over Times\]")]
-        [InlineData("1", @"FATAL ASF950ProgramManager.Program -  Exception Occured")] // the first start used the last try
-        public void Part007ReportsAProgramThatDoesNotStartWithinItsTries(string tries, string fatal)
+        [InlineData("2", @"FATAL ASF950ProgramManager.Program - ASF950ProgramMonitor ---> \[.*/missing\]  Exception Occured .* \[Retry Over Times\]", null)]
+        [InlineData("1", @"FATAL ASF950ProgramManager.Program -  Exception Occured", null)] // the first start used the last try
+        [InlineData("2", @"FATAL ASF950ProgramManager.Program -  Exception Occured ... Service ASF950_Missing was not found", "ASF950_Missing")] // service mode, not installed
+        public void Part007ReportsAProgramThatDoesNotStartWithinItsTries(string tries, string fatal, string service)
         {
             var dir = Repo.TempDir();
+            var args = new[] { Path.Combine(dir, "missing"), "0", tries, service }.Where(a => a != null).ToArray();
 
-            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), Path.Combine(dir, "missing"), "0", tries);
+            var log = RunLogged("007_ASF950ProgramManager", dir, Env(dir), args);
 
             Assert.Matches(fatal, log);
             Assert.DoesNotContain("End [missing]", log);
