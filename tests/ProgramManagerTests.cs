@@ -195,6 +195,7 @@ namespace ASF.Tests
         [InlineData("Status=Stopped\nStartType=AUTO_START\n", "Status=Running", "Active Check ---> [ASF950_PPS] Started")]
         [InlineData("Status=Stopped\nStartType=DEMAND_START\n", "Status=Stopped", "ASF950_PPS < Demand")]
         [InlineData(null, null, "ASF950_PPS < nothing > ... Service ASF950_PPS was not found")]
+        [InlineData("Status=StopPending\nStartType=AUTO_START\n", "Status=StopPending", "ASF950_PPS Start error")] // stuck stopping: no try starts it
         public void Part006StartsTheStoppedPpsServiceUnlessDemandStartOrNotInstalled(string record, string after, string logged)
         {
             var dir = Repo.TempDir();

@@ -225,9 +225,10 @@ namespace ASF950ProgramManager
               
 
         /// <summary>
-        /// Returns 0 when the service is running or was already in any state other than Stopped, -1
-        /// when the start timed out, and 1 when Start or the status read threw. emsg is only
-        /// written on an exception, so a timeout leaves the previous message in place.
+        /// Returns 0 when the service is running or was already in any state other than Stopped or
+        /// StopPending, -1 when the start timed out, and 1 when the service is stopping or Start or
+        /// the status read threw. emsg is only written on an exception, so a timeout leaves the
+        /// previous message in place.
         /// </summary>
         private static int service_start(string svcName, ref string emsg)
         {
@@ -274,8 +275,12 @@ namespace ASF950ProgramManager
                         ret = 0;
                         break;
 
-                    // Any other state, such as StopPending or ContinuePending, is also treated as
-                    // success.
+                    // A stopping service cannot be started yet, so the caller tries again.
+                    case ServiceControllerStatus.StopPending:
+                        ret = 1;
+                        break;
+
+                    // Any other state, such as ContinuePending, is treated as success.
                     default:
                         ret = 0;                        
                         break;

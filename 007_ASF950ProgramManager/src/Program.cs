@@ -361,8 +361,8 @@ namespace ASF950ProgramManager
                         }
                         break;
 
-                    // Every status other than Stopped returns 0. A pending, paused or stopping
-                    // service therefore counts as started, and no call is made.
+                    // Every status other than Stopped and StopPending returns 0. A pending or
+                    // paused service therefore counts as started, and no call is made.
                     case ServiceControllerStatus.StartPending:// - 실행이 보류중
                     case ServiceControllerStatus.Running:
                         ret = 0; // already started
@@ -371,6 +371,11 @@ namespace ASF950ProgramManager
                     case ServiceControllerStatus.PausePending:// - 일시중지가 보류중
                     case ServiceControllerStatus.Paused:
                         ret = 0;
+                        break;
+
+                    // A stopping service cannot be started yet: retry.
+                    case ServiceControllerStatus.StopPending:
+                        ret = 1;
                         break;
 
                     default:
