@@ -162,9 +162,8 @@ namespace ASF950ProgramManager
                     rcnt--;
                     System.Threading.Thread.Sleep(delay);
                     logger.Error(mname + emsg);
-                    // Each pass may call service_start twice but decrements rcnt once, so up to
-                    // about 2 * 9 further attempts follow the first. The rcnt > 0 test inside the
-                    // loop is always true, so its else branch never runs.
+                    // Each pass may call service_start twice, and each call uses up one count, so
+                    // nine further attempts follow the first.
                     while (rcnt > 0)
                     {
                         Process[] process_list1 = Process.GetProcessesByName(pName);
@@ -187,6 +186,7 @@ namespace ASF950ProgramManager
                                 break;
                         }
 
+                        rcnt--;
                         if (rcnt > 0)
                         {
                             logger.Error(mname + emsg);
@@ -195,6 +195,8 @@ namespace ASF950ProgramManager
                         else
                         {
                             logger.Error(mname + emsg + "  [Retry Over Times]");
+                            ret = false;
+                            break;
                         }
 
                         err_flag = service_start(svcName, ref emsg);

@@ -251,8 +251,7 @@ namespace ASF950ProgramManager
                                         break;
                         }
 
-                        // rcnt has not changed since the loop test, so this branch always logs and
-                        // sleeps.
+                        rcnt = (short)(rcnt-1);
                         if (rcnt > 0)
                         {
                             logger.Error(ssCode + emsg);
@@ -261,10 +260,12 @@ namespace ASF950ProgramManager
                         else
                         {
                             logger.Error(ssCode + emsg + "  [Retry Over Times]");
+                            pStart = false;
+                            break;
                         }
                         
-                        // Each loop pass can make two start attempts, at 205 and here, but the
-                        // count drops only once, at 234.
+                        // Each loop pass can make two start attempts, above and here, and each
+                        // uses up one count.
                         if (service_start(svcName, ref emsg) == 0)
                         {
                             pStart = true; // started
