@@ -288,6 +288,7 @@ namespace ASF950ProgramManager
                         break;
 
                 }  // end of switch
+                svc.Dispose();
 
                 
             }

@@ -309,6 +309,7 @@ namespace ASF950ProgramManager
                 // Start does not wait for the program to run or finish. Success only means the
                 // launch call did not throw.
                 p.Start();
+                p.Close();
                 pStart = true;
             }
             catch (Exception ex)
@@ -384,6 +385,7 @@ namespace ASF950ProgramManager
                         break;
 
                 }
+                sc.Dispose();
             }
             catch (Exception ex)
             {
