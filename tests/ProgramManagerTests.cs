@@ -142,21 +142,18 @@ namespace ASF.Tests
         }
 
         /// <summary>
-        /// The monitor as 011 and 015 start it, C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe:
-        /// Mono looks the backslash name up as one file in the working folder, then runs the slash path.
+        /// The monitor as 011 and 015 start it, C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe,
+        /// through the shell (as administrator): Mono's shell start drops the drive letter.
         /// </summary>
-        static void Monitor(string dir, string marker)
-        {
-            var exe = Script(Path.Combine(dir, "C:/ASF900/tool/ASF950ShutdownMonitor/ASF950ShutdownMonitor.exe"), "touch " + marker);
-            File.Copy(exe, Path.Combine(dir, @"C:\ASF900\tool\ASF950ShutdownMonitor\ASF950ShutdownMonitor.exe"));
-        }
+        static void Monitor(string marker) =>
+            Script("/ASF900/tool/ASF950ShutdownMonitor/ASF950ShutdownMonitor.exe", "touch " + marker);
 
         [Fact]
         public void Part011StartsTheMonitorAndEnablesItsCheckTask()
         {
             var dir = Repo.TempDir();
             var env = Env(dir);
-            Monitor(dir, Path.Combine(dir, "started"));
+            Monitor(Path.Combine(dir, "started"));
             Record(env, "ASF_TASKS_DIR", "ASF950 check Shutdown", "Enabled=False\n");
 
             Assert.Equal(0, Proc.Mono(Exe("011_ASF950ProgramManager"), dir, env).ExitCode);
@@ -169,7 +166,7 @@ namespace ASF.Tests
         public void Part015StartsTheMonitorOnlyWhenItIsNotRunning()
         {
             var dir = Repo.TempDir();
-            Monitor(dir, Path.Combine(dir, "started"));
+            Monitor(Path.Combine(dir, "started"));
             using (var running = RunAs(dir, "ASF950ShutdownMonitor"))
             {
                 Assert.Equal(0, Proc.Mono(Exe("015_ASF950ProgramManager"), dir, null).ExitCode);

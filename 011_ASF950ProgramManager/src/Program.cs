@@ -44,15 +44,14 @@ namespace ASF950ProgramManager
             {
                 try
                 {
-                    // With UseShellExecute false the RunAs verb has no effect, so the monitor
-                    // starts with this program's own rights; a failed start is only printed and
-                    // task enabling still runs.
+                    // The RunAs verb takes effect only through the shell, so the monitor starts as
+                    // administrator; a failed start is only printed and task enabling still runs.
                     Process.Start(new ProcessStartInfo()
                     {
                         FileName = fname,
                         Verb = "RunAs",
                         CreateNoWindow = true,
-                        UseShellExecute = false,
+                        UseShellExecute = true,
                         WindowStyle = ProcessWindowStyle.Minimized,
                     }
                         );

@@ -61,7 +61,7 @@ namespace ASF950ProgramManager
                 //ウィンドウを表示しないで起動
                 pInfo.CreateNoWindow = true;
                 //シェルを使用するときはtrue、しないときはfalse
-                pInfo.UseShellExecute = false;
+                pInfo.UseShellExecute = true;
                 //最小化で起動
                 pInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Minimized;
 
