@@ -85,8 +85,8 @@ namespace ASF950ProgramManager
 
                 TaskScheduler.IRegisteredTaskCollection taskcol = null;
 
-                // Any failure in connecting or enabling ends in the empty catch, so the program
-                // exits silently.
+                // Any failure in connecting or enabling ends in the catch below, which prints the
+                // message as the other steps do.
                 try
                 {
                     foreach (string tasksch in enable_task)
@@ -133,6 +133,7 @@ namespace ASF950ProgramManager
             }
             catch (Exception e)
             {
+                Console.WriteLine(e.Message);
             }
 
         }
