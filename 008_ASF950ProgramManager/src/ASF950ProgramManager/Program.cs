@@ -108,8 +108,17 @@ namespace ASF950ProgramManager
                                 // Stop ends a running instance and clearing Enabled keeps the
                                 // scheduler from starting a new one before the reboot; a name not
                                 // found in the root folder is passed over silently.
-                                oTask.Stop(0);
-                                oTask.Enabled = false;
+                                try
+                                {
+                                    oTask.Stop(0);
+                                    oTask.Enabled = false;
+                                }
+                                catch (System.Exception)
+                                {
+                                    // A task that cannot be stopped or disabled is passed over, so
+                                    // the tasks after it are still disabled.
+                                    continue;
+                                }
 
                                 // Polls until the scheduler reports the task disabled, waiting at
                                 // most 10 x 500 ms = 5 seconds per task.
