@@ -120,6 +120,22 @@ namespace ASF.Tests
             }
         }
 
+        [Fact]
+        public void AnExceptionInTheCheckEndsWithExitCode1()
+        {
+            // Without the test picture its copy fails, and the pause before the next try, a
+            // negative INITFOLDER_INTERVAL, throws out of the check.
+            using (var t = new CheckFv("INITFOLDER_INTERVAL=-1000"))
+            {
+                t.Started(10);
+                File.Delete(Path.Combine(Path.GetDirectoryName(t.Fvc), "bin", "20190921143016_00000_00000.jpg"));
+
+                var r = t.Run(1);
+
+                Assert.Contains("[Main] Exception:System.ArgumentOutOfRangeException", r.Out);
+            }
+        }
+
         static string Redis(params string[] args) => RedisCli.Run(4, args);
 
         /// <summary>A copy of the built program with its own INI, folders, registry, service and task records.</summary>
@@ -186,10 +202,12 @@ namespace ASF.Tests
             public void Service(string name, string status, Process p = null) =>
                 File.WriteAllText(Path.Combine(Svc, name), "Status=" + status + "\n" + (p == null ? "" : "Pid=" + p.Id + "\n"));
 
-            public ProcResult Run(params string[] args)
+            public ProcResult Run(params string[] args) => Run(0, args);
+
+            public ProcResult Run(int exitCode, params string[] args)
             {
                 var r = Proc.Mono(Path.Combine(dir, "bin", "ASFCheckFv.exe"), dir, env, args);
-                Assert.True(r.ExitCode == 0, r.ToString());
+                Assert.True(r.ExitCode == exitCode, r.ToString());
                 return r;
             }
 

@@ -18,6 +18,7 @@ namespace ASFCheckFv
             catch (Exception e)
             {
                 Utils.DBGTrace("Exception:" + e.ToString());
+                Environment.ExitCode = 1;
             }
             finally
             {
