@@ -85,8 +85,8 @@ namespace ASFCheckFv
                         try
                         {
                             object dataObj = npgsqlCommand.ExecuteScalar();
-                            fHasError = false;
                             rtnBool = (dataObj != null) ? (bool)dataObj : false;
+                            fHasError = false;
                             Utils.DBGTrace("Success ExecScalarBool:ret=" + rtnBool.ToString() + ":Query=" + query, LogW.LVL.Info);
                         }
                         catch (Exception ex)

@@ -1022,6 +1022,7 @@ namespace ASFCheckFv
                 return false;
             }
 
+            ret = true;
             return ret;
         }
 
@@ -1205,6 +1206,7 @@ namespace ASFCheckFv
                 return false;
             }
 
+            ret = true;
             return ret;
         }
         /// <summary>
