@@ -8,8 +8,6 @@ using log4net;
 using Microsoft.Win32;
 using A9EKM_SME_XT01;
 
-using System.Timers;
-
 namespace ASF950BackupTable
 {
     class Program
@@ -41,7 +39,7 @@ namespace ASF950BackupTable
         /// <summary>
         /// log4net object
         /// </summary>
-        private static ILog logger0 = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        private static ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// The order matters. p must be set before tableDump hands it to the batch it runs, and the
@@ -142,25 +140,25 @@ namespace ASF950BackupTable
                 brkParm = "";
                 // If no tables are listed, the parameter stays empty and pg_dump is run on that
                 // database with no -t, which dumps the whole database.
-                foreach (var node in nodeListBrkPrm)
+                foreach (XmlNode node in nodeListBrkPrm)
                 {
-                    brkParm += " -t " + batchArg(((System.Xml.XmlNode)(node)).InnerText);
+                    brkParm += " -t " + batchArg(node.InnerText);
                 }
 
                 // OMMバックアップ対象テーブルを指定するパラメタを作る
                 XmlNodeList nodeListOMMPrm = xmlDocument.SelectNodes("BackupTableList/OMM/BackupTable");
                 ommParm = "";
-                foreach (var node in nodeListOMMPrm)
+                foreach (XmlNode node in nodeListOMMPrm)
                 {
-                    ommParm += " -t " + batchArg(((System.Xml.XmlNode)(node)).InnerText);
+                    ommParm += " -t " + batchArg(node.InnerText);
                 }
 
                 // MMバックアップ対象テーブルを指定するパラメタを作る
-                XmlNodeList nodeListMM1Prm = xmlDocument.SelectNodes("BackupTableList/MM/BackupTable");
+                XmlNodeList nodeListMMPrm = xmlDocument.SelectNodes("BackupTableList/MM/BackupTable");
                 mmParm = "";
-                foreach (var node in nodeListMM1Prm)
+                foreach (XmlNode node in nodeListMMPrm)
                 {
-                    mmParm += " -t " + batchArg(((System.Xml.XmlNode)(node)).InnerText);
+                    mmParm += " -t " + batchArg(node.InnerText);
                 }
 
                 // This is reached only if the file loaded. A bad wait time alone does not make the
@@ -285,17 +283,17 @@ namespace ASF950BackupTable
             {
                 // BRK
                 string args = " -Fc -U postgres -d BRK -f " + bkupPath + "\\" + brkBkupFname + brkParm;
-                logger0.Debug(dumpCmd + args);
+                logger.Debug(dumpCmd + args);
                 batchData += dumpCmd + args + Environment.NewLine;
 
                 // OMM
                 args = " -Fc -U postgres -d OMM -f " + bkupPath + "\\" + ommBkupFname + ommParm;
-                logger0.Debug(dumpCmd + args);
+                logger.Debug(dumpCmd + args);
                 batchData += dumpCmd + args + Environment.NewLine;
 
                 // MM
                 args = " -Fc -U postgres -d MM -f " + bkupPath + "\\" + mmBkupFname + mmParm;
-                logger0.Debug(dumpCmd + args);
+                logger.Debug(dumpCmd + args);
                 batchData += dumpCmd + args + Environment.NewLine;
 
                 // The three dumps run one after another, and exit /b follows them whatever their
@@ -322,7 +320,7 @@ namespace ASF950BackupTable
                 }
                 catch (Exception ex)
                 {
-                    logger0.Fatal("Delete Batch ... " + ex.Message);
+                    logger.Fatal("Delete Batch ... " + ex.Message);
                 }
 
                 return 0;
