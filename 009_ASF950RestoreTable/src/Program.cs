@@ -1,6 +1,4 @@
 using log4net;
-using log4net.Config;
-using log4net.Repository.Hierarchy;
 using Microsoft.Win32;
 using A9EKM_SME_XT01;
 using System;
@@ -43,7 +41,7 @@ namespace ASF950RestoreTable {
             }
             // The full path is rebuilt here so the script calls this pg_restore even though the
             // script also prepends the bin folder to PATH.
-            restoreCmd = Path.Combine(postgresPath, "pg_restore.exe");
+            restoreCmd = Path.Combine(postgresPath, restoreCmd);
             //  Restore Table Datas
             tableRestore();
             return 0;
@@ -129,54 +127,54 @@ namespace ASF950RestoreTable {
             /*
                 Batch Make
             */
-            string cBatchFileFullPath = Directory.GetCurrentDirectory() + "\\" + restoreBatch;
-            String ommrestoreBatchContents = "@echo off" + Environment.NewLine;
-            ommrestoreBatchContents = ommrestoreBatchContents + "cls" + Environment.NewLine;
-            ommrestoreBatchContents = ommrestoreBatchContents + "cd /d %~dp0" + Environment.NewLine;
-            ommrestoreBatchContents = ommrestoreBatchContents + "set path=C:\\PostgreSQL\\10\\bin;%PATH%" + Environment.NewLine;
+            string batchPath = Directory.GetCurrentDirectory() + "\\" + restoreBatch;
+            String batchData = "@echo off" + Environment.NewLine;
+            batchData = batchData + "cls" + Environment.NewLine;
+            batchData = batchData + "cd /d %~dp0" + Environment.NewLine;
+            batchData = batchData + "set path=C:\\PostgreSQL\\10\\bin;%PATH%" + Environment.NewLine;
             String strArguments = "";
             
             /*
              *  BRK Back
              */
-            string sOSTableBackupPath = bkupPath + "\\" + brkBkupFname;
+            string backupFilePath = bkupPath + "\\" + brkBkupFname;
             // Each dump is added only if its file exists, in the order BRK, OMM, MM. If none
             // exist, the script still runs with only its setup lines.
-            if (File.Exists(sOSTableBackupPath))
+            if (File.Exists(backupFilePath))
             {
-                strArguments = restoreCmd + " -d BRK -U postgres < " + sOSTableBackupPath;
+                strArguments = restoreCmd + " -d BRK -U postgres < " + backupFilePath;
                 logger.Debug(strArguments);
-                ommrestoreBatchContents = ommrestoreBatchContents + strArguments + Environment.NewLine;
+                batchData = batchData + strArguments + Environment.NewLine;
             }
 
             /*
              *  OMM Back
              */
-            sOSTableBackupPath = bkupPath + "\\" + ommBkupFname;
-            if (File.Exists(sOSTableBackupPath))
+            backupFilePath = bkupPath + "\\" + ommBkupFname;
+            if (File.Exists(backupFilePath))
             {
-                strArguments = restoreCmd + " -d OMM -U postgres < " + sOSTableBackupPath;
+                strArguments = restoreCmd + " -d OMM -U postgres < " + backupFilePath;
                 logger.Debug(strArguments);
-                ommrestoreBatchContents = ommrestoreBatchContents + strArguments + Environment.NewLine;
+                batchData = batchData + strArguments + Environment.NewLine;
             }
 
             /*
              *  MM Back
              */
-            sOSTableBackupPath = bkupPath + "\\" + mmBkupFname;
-            if (File.Exists(sOSTableBackupPath))
+            backupFilePath = bkupPath + "\\" + mmBkupFname;
+            if (File.Exists(backupFilePath))
             {
-                strArguments = restoreCmd + " -d MM -U postgres < " + sOSTableBackupPath;
+                strArguments = restoreCmd + " -d MM -U postgres < " + backupFilePath;
                 logger.Debug(strArguments);
-                ommrestoreBatchContents = ommrestoreBatchContents + strArguments + Environment.NewLine;
+                batchData = batchData + strArguments + Environment.NewLine;
             }
             // exit /b ends the script and hands control back to the waiting process instead of
             // leaving cmd open.
-            ommrestoreBatchContents = ommrestoreBatchContents + "exit /b" + Environment.NewLine;
+            batchData = batchData + "exit /b" + Environment.NewLine;
 
             // An existing script with the same name is overwritten.
-            StreamWriter writer = new StreamWriter(cBatchFileFullPath);
-            writer.Write(ommrestoreBatchContents);
+            StreamWriter writer = new StreamWriter(batchPath);
+            writer.Write(batchData);
             writer.Close();
             //  Run Batch
             if (cmdExecuteWait(restoreBatch, "") == false)
