@@ -14,8 +14,8 @@ namespace ASF950FileDelete
         static void Main(string[] args)
         {
             string vMode = string.Empty;
-            string vCopyCnt = string.Empty;
-            Int16 v_recursive_cnt = 10;
+            string vPassCnt = string.Empty;
+            Int16 passCnt = 10;
             string emsg = string.Empty;
             string trmsg = string.Empty;
             string rommsg = "ASF950FileDelete ";
@@ -44,10 +44,10 @@ namespace ASF950FileDelete
                     return;
                 }
 
-                vCopyCnt = args[1];
+                vPassCnt = args[1];
                 // A count that is not a number or falls outside the Int16 range is ignored, and
                 // the default of 10 stays.
-                try { v_recursive_cnt = Convert.ToInt16(vCopyCnt); } catch (Exception) { }
+                try { passCnt = Convert.ToInt16(vPassCnt); } catch (Exception) { }
 
                 string[] a_name = new string[arg_len - 2];
 
@@ -67,7 +67,7 @@ namespace ASF950FileDelete
 
                 try
                 {
-                    if (delete(vMode, a_name, v_recursive_cnt, ref trmsg) == true)
+                    if (delete(vMode, a_name, passCnt, ref trmsg) == true)
                     {
                         emsg = rommsg + "---<< End >--- " + a_msg;
                         logger.Debug(emsg);
@@ -120,7 +120,6 @@ namespace ASF950FileDelete
         private static bool file_delete(string[] filePath, Int16 rcnt, ref string emsg)
         {
             bool bResult = true;
-            string tmpmsg = string.Empty;
 
             while (true)
             {
@@ -133,8 +132,7 @@ namespace ASF950FileDelete
                     {
                         File.SetAttributes(fname, FileAttributes.Normal);
                         File.Delete(fname);
-                        tmpmsg = " fname[" + fname + " deleted.] ";
-                        logger.Debug(tmpmsg);
+                        logger.Debug(" fname[" + fname + " deleted.] ");
                     }
                     catch (Exception fex)
                     {
