@@ -40,13 +40,13 @@ namespace ASF900ShutdownMonitor
             logger.Info("ASF950ShutdownMonitor 起動");
 
             #region 言語リソース取得
-            // 1 is used only for the exact culture ja-JP; every other culture gets 0.
-            int cltype = 0;
+            // LANG_JPN is used only for the exact culture ja-JP; every other culture gets LANG_ENG.
+            int cltype = LangManager.LANG_ENG;
             try
             {
                 if (System.Globalization.CultureInfo.CurrentCulture.Name == "ja-JP")
                 {
-                    cltype = 1;
+                    cltype = LangManager.LANG_JPN;
                 }
                 LangManager.Instance.InitLangFileSelect(cltype);
             }
