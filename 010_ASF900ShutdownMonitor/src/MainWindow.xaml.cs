@@ -133,7 +133,7 @@ namespace ASF900ShutdownMonitor
 
             // These literals are used only if a settings read throws. The fallback service list
             // leaves out ASF950_IOManager, which the settings default includes.
-            string svstatus = "ASF950_EXT01,ASF950_EXT06,ASF950_PPS,ASF950_MSM,ASF950_BRK01,ASF950_BRK03,ASF950_BrokerManager,ASF950_Redis,ASF950_httpd";
+            string svnames = "ASF950_EXT01,ASF950_EXT06,ASF950_PPS,ASF950_MSM,ASF950_BRK01,ASF950_BRK03,ASF950_BrokerManager,ASF950_Redis,ASF950_httpd";
             string svlogchk = "ASF950_PPS,ASF950_MSM";
             // Per the format comment below (HH,MM,SS,MS,0), "0,0,25,0,0" means 25 seconds.
             // chkinterval is in ms, so 60000 = 60 s.
@@ -141,7 +141,7 @@ namespace ASF900ShutdownMonitor
             string chkinterval = "60000";
             string chklevel = "0";
 
-            string[] svs = svstatus.Split(',');
+            string[] svs = svnames.Split(',');
             string[] logchk = svlogchk.Split(',');
 
             // Settings are read in order. If one read throws, the values already read are kept and
@@ -149,9 +149,9 @@ namespace ASF900ShutdownMonitor
             try
             {
                 //実行するサービス
-                svstatus = Properties.Settings.Default.ASF900_SERVICE_NAME;
-                logger.Info("停止するサービス--->" + svstatus);
-                svs = svstatus.Split(',');
+                svnames = Properties.Settings.Default.ASF900_SERVICE_NAME;
+                logger.Info("停止するサービス--->" + svnames);
+                svs = svnames.Split(',');
                 //ログ監視するサービス
                 svlogchk = Properties.Settings.Default.ASF900_LOGCHECK_SVC;
                 logger.Info("ログ監視するサービス--->" + svlogchk);
@@ -168,7 +168,7 @@ namespace ASF900ShutdownMonitor
             }
             catch (System.Exception)
             {
-                logger.Info("停止するサービス[初期]--->" + svstatus);
+                logger.Info("停止するサービス[初期]--->" + svnames);
                 logger.Info("ログ監視するサービス[初期]--->" + svlogchk);
                 logger.Info("ログ監視タイムアウト時間[初期]--->" + waittime);
                 logger.Info("ログ監視インターバル[初期]--->" + chkinterval);
@@ -215,31 +215,31 @@ namespace ASF900ShutdownMonitor
             logger.Info("サービスを停止します");
             tbkdisp.Text = "Stop PostgreSQL service...";
 
-            string svstatus = "postgresql-x64-10";
+            string svname = "postgresql-x64-10";
             string waittime = "0,0,25,0,0";
             string chkinterval = "60000";
             string chklevel = "0";
 
             //サービス名
-            svstatus = Properties.Settings.Default.POSTGRESQL_SERVICE_NAME;
-            logger.Info("停止するサービス--->" + svstatus);
+            svname = Properties.Settings.Default.POSTGRESQL_SERVICE_NAME;
+            logger.Info("停止するサービス--->" + svname);
 
             asf900ServiceStop svstop = new asf900ServiceStop();
             try
             {
                 string retMessage = string.Empty;
-                if (svstop.OtherServiceStop(svstatus, chkinterval, waittime, chklevel, out retMessage))
+                if (svstop.OtherServiceStop(svname, chkinterval, waittime, chklevel, out retMessage))
                 {
-                    logger.Info(svstatus + "サービスを停止しました");
+                    logger.Info(svname + "サービスを停止しました");
                 }
                 else
                 {
-                    logger.Info(svstatus + "サービスの停止に失敗しました: " + retMessage);
+                    logger.Info(svname + "サービスの停止に失敗しました: " + retMessage);
                 }
             }
             catch (System.Exception e)
             {
-                logger.Info(svstatus + "サービスの停止に失敗しました: " + e.Message);
+                logger.Info(svname + "サービスの停止に失敗しました: " + e.Message);
             }
 
         }
