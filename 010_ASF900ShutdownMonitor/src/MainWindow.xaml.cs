@@ -367,7 +367,6 @@ namespace ASF900ShutdownMonitor
         private bool taskScheduleProgramStop()
         {
             bool blret = false;
-            string szProcessName = string.Empty;
             //リトライ回数
             short rty_cnt = 5;
             //リトライインターバル(ミリ秒)
@@ -384,17 +383,17 @@ namespace ASF900ShutdownMonitor
                 logger.Info("プログラム強制停止リトライ回数読出し失敗(5固定になります)");
             }
             //強制停止対象のタスクスケジューラ名
-            string szTaskName = "ASFCheckFv";
+            string szProcessName = "ASFCheckFv";
             try
             {
-                szTaskName = Properties.Settings.Default.TASK_SCH_STOP_PROGRAM;
-                logger.Info("強制停止する実行プログラム ---> " + szTaskName);
+                szProcessName = Properties.Settings.Default.TASK_SCH_STOP_PROGRAM;
+                logger.Info("強制停止する実行プログラム ---> " + szProcessName);
             }
             catch (System.Exception)
             {
-                logger.Info("強制停止する実行プログラム(固定) ---> " + szTaskName);
+                logger.Info("強制停止する実行プログラム(固定) ---> " + szProcessName);
             }
-            string[] tks = szTaskName.Split(',');
+            string[] pnames = szProcessName.Split(',');
 
             //回数のセット
             rty_cnt++;
@@ -402,7 +401,7 @@ namespace ASF900ShutdownMonitor
             {
                 blret = false;
                 short sendcount = 0;
-                foreach (string pname in tks)
+                foreach (string pname in pnames)
                 {
                     // Names are process names without ".exe". sendcount counts names that still
                     // had processes, not the processes themselves. Kill does not wait for the
