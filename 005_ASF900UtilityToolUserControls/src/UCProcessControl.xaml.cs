@@ -1266,7 +1266,7 @@ namespace ASF900UtilityTool.UserControls
         private void StartProcExe(object args)
         {
             //引数を配列に分割
-            short[] a = (short[])((object[])args)[0];
+            short[] seq = (short[])((object[])args)[0];
 
             //プロセス設定
             int pr_ctrl_num;            //プロセス処理数
@@ -1317,12 +1317,12 @@ namespace ASF900UtilityTool.UserControls
                 // For a single selection, the selected process number is looked up in the sequence
                 // array. Its 1-based position becomes both the start and the end of the loop, so
                 // exactly one process is handled. For example, with the default start order
-                // {1..10} and Process3 selected, num = 3 and a[2] = 3. If the number is not in the
+                // {1..10} and Process3 selected, num = 3 and seq[2] = 3. If the number is not in the
                 // array, num ends at 11 and pr_ctrl_num stays 0, so the loop does nothing.
                 pr_ctrl_num = SEL_PROC_ALL;
-                foreach (short stime_buf in a)
+                foreach (short procNo in seq)
                 {
-                    if (iDoProcess == stime_buf)
+                    if (iDoProcess == procNo)
                     {
                         pr_ctrl_num = num;//プロセス決定
                         break;
@@ -1334,7 +1334,7 @@ namespace ASF900UtilityTool.UserControls
             while (num <= pr_ctrl_num)
             {
                 //プロセス起動
-                iDoProcess = a[num - 1];
+                iDoProcess = seq[num - 1];
                 // iDoProcess is reused here to hold a process number, not the selection. Sequence
                 // values must be 1 to 10, because they index strProcName as value − 1.
                 result = processStart(strProcName[iDoProcess - 1]);
@@ -1418,7 +1418,7 @@ namespace ASF900UtilityTool.UserControls
         private void StopProcExe(object args)
         {
             //引数を配列に分割
-            short[] a = (short[])((object[])args)[0];
+            short[] seq = (short[])((object[])args)[0];
 
             //プロセス設定
             int pr_ctrl_num;            //プロセス処理数
@@ -1466,11 +1466,11 @@ namespace ASF900UtilityTool.UserControls
             else
             {
                 // This uses the same lookup as for starting, but on the stop order. With the
-                // default {10..1} and Process3 selected, num = 8 and a[7] = 3.
+                // default {10..1} and Process3 selected, num = 8 and seq[7] = 3.
                 pr_ctrl_num = SEL_PROC_ALL;
-                foreach (short stime_buf in a)
+                foreach (short procNo in seq)
                 {
-                    if (iDoProcess == stime_buf)
+                    if (iDoProcess == procNo)
                     {
                         pr_ctrl_num = num;//プロセス決定
                         break;
@@ -1482,7 +1482,7 @@ namespace ASF900UtilityTool.UserControls
             while (num <= pr_ctrl_num)
             {
                 //プロセス停止
-                iDoProcess = a[num - 1];
+                iDoProcess = seq[num - 1];
 
                 //スケジュールタスクを無効にする
                 string procname;
