@@ -211,10 +211,10 @@ namespace ASF900UtilityTool.UserControls
             string P_buf;
 
             short sts = 0;
-            short[] stime = new short[MAX_PROCESS_NUM];
-            short[] etime = new short[MAX_PROCESS_NUM];
-            short stmcnt = 0;
-            short etmcnt = 0;
+            short[] startSeq = new short[MAX_PROCESS_NUM];
+            short[] stopSeq = new short[MAX_PROCESS_NUM];
+            short startSeqCount = 0;
+            short stopSeqCount = 0;
             short cnt = 0;
 
             try
@@ -311,13 +311,13 @@ namespace ASF900UtilityTool.UserControls
                             {
                                 // A sequence is applied only when exactly 10 numbers came before
                                 // END. Otherwise the default order stays in place.
-                                if (stmcnt == MAX_PROCESS_NUM)
+                                if (startSeqCount == MAX_PROCESS_NUM)
                                 {
                                     //起動順序が設定分であれば設定
                                     cnt = 0;
-                                    foreach (short stime_buf in stime)
+                                    foreach (short procNo in startSeq)
                                     {
-                                        iStartSeq[cnt] = stime_buf;
+                                        iStartSeq[cnt] = procNo;
                                         cnt++;
                                     }
                                 }
@@ -326,24 +326,24 @@ namespace ASF900UtilityTool.UserControls
                             else
                             {
                                 P_buf = Utility.Utility.Instance.quoteDelBuf(buf.Substring(0));
-                                // An 11th number overflows stime, and a non-numeric line makes
+                                // An 11th number overflows startSeq, and a non-numeric line makes
                                 // Convert throw. Either way the catch ends all reading, and lines
                                 // after that point are ignored.
-                                stime[stmcnt] = Convert.ToInt16(P_buf);
-                                stmcnt++;
+                                startSeq[startSeqCount] = Convert.ToInt16(P_buf);
+                                startSeqCount++;
                             }
                             break;
 
                         case 2://停止シーケンス取得
                             if (buf.StartsWith(PROC_SEQEND_CTRL))
                             {
-                                if (etmcnt == MAX_PROCESS_NUM)
+                                if (stopSeqCount == MAX_PROCESS_NUM)
                                 {
                                     //停止順序が設定分であれば設定
                                     cnt = 0;
-                                    foreach (short etime_buf in etime)
+                                    foreach (short procNo in stopSeq)
                                     {
-                                        iStopSeq[cnt] = etime_buf;
+                                        iStopSeq[cnt] = procNo;
                                         cnt++;
                                     }
                                 }
@@ -354,8 +354,8 @@ namespace ASF900UtilityTool.UserControls
                                 P_buf = Utility.Utility.Instance.quoteDelBuf(buf.Substring(0));
                                 // The same limits apply as for the start order: more than 10
                                 // entries or a bad number stops reading the file.
-                                etime[etmcnt] = Convert.ToInt16(P_buf);
-                                etmcnt++;
+                                stopSeq[stopSeqCount] = Convert.ToInt16(P_buf);
+                                stopSeqCount++;
                             }
                             break;
                     }
