@@ -325,7 +325,7 @@ namespace ASF900UtilityTool.UserControls
                             }
                             else
                             {
-                                P_buf = Utility.Utility.Instance.quoteDelBuf(buf.Substring(0));
+                                P_buf = Utility.Utility.Instance.quoteDelBuf(buf);
                                 // An 11th number overflows startSeq, and a non-numeric line makes
                                 // Convert throw. Either way the catch ends all reading, and lines
                                 // after that point are ignored.
@@ -351,7 +351,7 @@ namespace ASF900UtilityTool.UserControls
                             }
                             else
                             {
-                                P_buf = Utility.Utility.Instance.quoteDelBuf(buf.Substring(0));
+                                P_buf = Utility.Utility.Instance.quoteDelBuf(buf);
                                 // The same limits apply as for the start order: more than 10
                                 // entries or a bad number stops reading the file.
                                 stopSeq[stopSeqCount] = Convert.ToInt16(P_buf);
