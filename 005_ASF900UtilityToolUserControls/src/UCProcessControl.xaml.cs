@@ -1358,37 +1358,37 @@ namespace ASF900UtilityTool.UserControls
                     SchTaskControl.Instance.ScheduleStart(bm_mon_task);
                 }
                 //BK1/BK3/BK6起動によるスケジュールタスク有効
-                string brk;
-                brk = "";
+                string monTask;
+                monTask = "";
                 // This is an else-if chain, so a name matching several of these settings enables
                 // only the first matching monitor task. The three checks above are independent
                 // ifs, so each of them can fire.
                 if (procname == brk01_task)
                 {
-                    brk = brk01_mon_task;
+                    monTask = brk01_mon_task;
                 }
                 else if (procname == brk03_task)
                 {
-                    brk = brk03_mon_task;
+                    monTask = brk03_mon_task;
                 }
                 else if (procname == brk06_task)
                 {
-                    brk = brk06_mon_task;
+                    monTask = brk06_mon_task;
                 }
                 //PPS
                 else if (procname == pps_task)
                 {
-                    brk = pps_mon_task;
+                    monTask = pps_mon_task;
                 }
                 //IOMサーバー
                 else if (procname == iom_task)
                 {
-                    brk = iom_mon_task;
+                    monTask = iom_mon_task;
                 }
-                // An empty brk means the process has no broker, PPS or IOM monitor task.
-                if (brk != "")
+                // An empty monTask means the process has no broker, PPS or IOM monitor task.
+                if (monTask != "")
                 {
-                    SchTaskControl.Instance.ScheduleStart(brk);
+                    SchTaskControl.Instance.ScheduleStart(monTask);
                 }
                 // Status labels are updated after each process through the UI thread's dispatcher.
                 // Invoke blocks the worker until the update is done.
@@ -1504,33 +1504,33 @@ namespace ASF900UtilityTool.UserControls
                     SchTaskControl.Instance.ScheduleStop(bm_mon_task);
                 }
                 //BK1/BK3/BK6停止によるスケジュールタスク無効
-                string brk;
-                brk = "";
+                string monTask;
+                monTask = "";
                 if (procname == brk01_task)
                 {
-                    brk = brk01_mon_task;
+                    monTask = brk01_mon_task;
                 }
                 else if (procname == brk03_task)
                 {
-                    brk = brk03_mon_task;
+                    monTask = brk03_mon_task;
                 }
                 else if (procname == brk06_task)
                 {
-                    brk = brk06_mon_task;
+                    monTask = brk06_mon_task;
                 }
                 //PPS
                 else if (procname == pps_task)
                 {
-                    brk = pps_mon_task;
+                    monTask = pps_mon_task;
                 }
                 //IOMサーバー
                 else if (procname == iom_task)
                 {
-                    brk = iom_mon_task;
+                    monTask = iom_mon_task;
                 }
-                if (brk != "")
+                if (monTask != "")
                 {
-                    SchTaskControl.Instance.ScheduleStop(brk);
+                    SchTaskControl.Instance.ScheduleStop(monTask);
                 }
 
                 // The stop runs after the related scheduled tasks have already been disabled, even
