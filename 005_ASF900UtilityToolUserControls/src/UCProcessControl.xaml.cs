@@ -900,12 +900,12 @@ namespace ASF900UtilityTool.UserControls
                     sctl = new ServiceController(procname);
 
                     //  プロセスの起動完了まで，設定時間待つ
-                    string[] timacm = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
+                    string[] waitTimeParts = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
                     // PROCESS_WAIT_TIME must hold five comma-separated integers: days, hours,
                     // minutes, seconds and milliseconds. For example, "0,0,1,30,0" waits 90
                     // seconds. Fewer fields or non-numbers throw, and the general catch below
                     // reports that as a start error.
-                    TimeSpan waittime = new TimeSpan(Convert.ToInt32(timacm[0]), Convert.ToInt32(timacm[1]), Convert.ToInt32(timacm[2]), Convert.ToInt32(timacm[3]), Convert.ToInt32(timacm[4]));
+                    TimeSpan waittime = new TimeSpan(Convert.ToInt32(waitTimeParts[0]), Convert.ToInt32(waitTimeParts[1]), Convert.ToInt32(waitTimeParts[2]), Convert.ToInt32(waitTimeParts[3]), Convert.ToInt32(waitTimeParts[4]));
 
                     //起動
                     switch (pret)
@@ -1004,10 +1004,10 @@ namespace ASF900UtilityTool.UserControls
                     sctl = new ServiceController(procname);
 
                     //  プロセスの停止完了まで，設定時間待つ
-                    string[] timacm = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
+                    string[] waitTimeParts = Properties.Settings.Default.PROCESS_WAIT_TIME.Split(',');   // カンマで分割して配列に格納する
                     // This uses the same five-field days,hours,minutes,seconds,milliseconds format
                     // as for starting.
-                    TimeSpan waittime = new TimeSpan(Convert.ToInt32(timacm[0]), Convert.ToInt32(timacm[1]), Convert.ToInt32(timacm[2]), Convert.ToInt32(timacm[3]), Convert.ToInt32(timacm[4]));
+                    TimeSpan waittime = new TimeSpan(Convert.ToInt32(waitTimeParts[0]), Convert.ToInt32(waitTimeParts[1]), Convert.ToInt32(waitTimeParts[2]), Convert.ToInt32(waitTimeParts[3]), Convert.ToInt32(waitTimeParts[4]));
 
                     //停止
                     switch (pret)
