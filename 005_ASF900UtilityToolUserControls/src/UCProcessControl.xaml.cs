@@ -934,10 +934,10 @@ namespace ASF900UtilityTool.UserControls
                     }
                 }
             }
-            catch (System.ServiceProcess.TimeoutException exx)
+            catch (System.ServiceProcess.TimeoutException ex)
             {
-                Console.WriteLine("processStart(" + procname + "): " + exx.Message);
-                MessageBox.Show("Process Start failed !!" + Environment.NewLine + procname + ": " + exx.Message, Properties.Resources.dmsg0030, MessageBoxButton.OK, MessageBoxImage.Warning);
+                Console.WriteLine("processStart(" + procname + "): " + ex.Message);
+                MessageBox.Show("Process Start failed !!" + Environment.NewLine + procname + ": " + ex.Message, Properties.Resources.dmsg0030, MessageBoxButton.OK, MessageBoxImage.Warning);
 
                 chk = false;
             }
@@ -1032,10 +1032,10 @@ namespace ASF900UtilityTool.UserControls
                     }
                 }
             }
-            catch (System.ServiceProcess.TimeoutException exx)
+            catch (System.ServiceProcess.TimeoutException ex)
             {
-                Console.WriteLine("processStop(" + procname + "): " + exx.Message);
-                MessageBox.Show("Process Stop failed !!" + Environment.NewLine + procname + ": " + exx.Message, Properties.Resources.dmsg0030, MessageBoxButton.OK, MessageBoxImage.Warning);
+                Console.WriteLine("processStop(" + procname + "): " + ex.Message);
+                MessageBox.Show("Process Stop failed !!" + Environment.NewLine + procname + ": " + ex.Message, Properties.Resources.dmsg0030, MessageBoxButton.OK, MessageBoxImage.Warning);
 
                 chk = false;
             }
