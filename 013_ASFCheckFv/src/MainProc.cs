@@ -928,20 +928,20 @@ namespace ASFCheckFv
 
             try
             {
-                string sErrorFile = Path.Combine(GetParamStr("PCRESET_REQUEST_FILEPATH"), GetParamStr("PCRESET_FILENAME"));
+                string sResetReqFile = Path.Combine(GetParamStr("PCRESET_REQUEST_FILEPATH"), GetParamStr("PCRESET_FILENAME"));
 
                 for (int i = 0; i < GetParamInt("ERRCOUNT_RETRY"); i++)
                 {
                     // ファイルが存在しなければ、成功と判断して、処理終了
-                    if (!File.Exists(sErrorFile))
+                    if (!File.Exists(sResetReqFile))
                     {
                         break;
                     }
 
                     // 削除が成功すれば終了
-                    if (Utils.ForceDeleteFile(sErrorFile))
+                    if (Utils.ForceDeleteFile(sResetReqFile))
                     {
-                        Utils.DBGTrace("Delete File:" + sErrorFile);
+                        Utils.DBGTrace("Delete File:" + sResetReqFile);
                         break;
                     }
 
@@ -1064,18 +1064,18 @@ namespace ASFCheckFv
 
             try
             {
-                string sResultFile = Path.Combine(GetParamStr("BASE_FILEPATH"), GetParamStr("MDDB_CLOSED_FILENAME"));
-                if (!File.Exists(sResultFile))
+                string sClosedFile = Path.Combine(GetParamStr("BASE_FILEPATH"), GetParamStr("MDDB_CLOSED_FILENAME"));
+                if (!File.Exists(sClosedFile))
                 {
                     // 存在しなければ何も削除しない
-                    Utils.DBGTrace("File Not Exists:" + sResultFile);
+                    Utils.DBGTrace("File Not Exists:" + sClosedFile);
                     return true;
                 }
 
                 // ファイル削除
                 for (int i = 0; i < GetParamInt("FILEDELETE_RETRY"); i++)
                 {
-                    if (Utils.ForceDeleteFile(sResultFile))
+                    if (Utils.ForceDeleteFile(sClosedFile))
                     {
                         ret = true;
                         break;
@@ -1597,7 +1597,7 @@ namespace ASFCheckFv
             try
             {
                 // ファイルパスの作成
-                string sResetReqFile = Path.Combine(GetParamStr("SERVICE_RESTART_FILEPATH"), GetParamStr("SERVICE_RESTART_FILENAME"));
+                string sServiceRestartFile = Path.Combine(GetParamStr("SERVICE_RESTART_FILEPATH"), GetParamStr("SERVICE_RESTART_FILENAME"));
 
                 for (int i = 0; i < GetParamInt("ERRCOUNT_RETRY"); i++)
                 {
@@ -1607,8 +1607,8 @@ namespace ASFCheckFv
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
                         // ファイル書き込み
-                        File.WriteAllText(sResetReqFile, sData.ToString(), Encoding.UTF8);
-                        Utils.DBGTrace("File:" + sResetReqFile, LibLog.LogW.LVL.Wrn);
+                        File.WriteAllText(sServiceRestartFile, sData.ToString(), Encoding.UTF8);
+                        Utils.DBGTrace("File:" + sServiceRestartFile, LibLog.LogW.LVL.Wrn);
                         break;
                     }
                     catch (Exception ex)
@@ -1634,12 +1634,12 @@ namespace ASFCheckFv
             try
             {
                 // ファイルパスの作成
-                string sResetReqFile = Path.Combine(GetParamStr("SERVICE_START_FILEPATH"), GetParamStr("SERVICE_START_FILENAME"));
+                string sServiceStartFile = Path.Combine(GetParamStr("SERVICE_START_FILEPATH"), GetParamStr("SERVICE_START_FILENAME"));
 
-                if (File.Exists(sResetReqFile))
+                if (File.Exists(sServiceStartFile))
                 {
                     // 存在していれば、何もしない
-                    Utils.DBGTrace("Already file exists:" + sResetReqFile);
+                    Utils.DBGTrace("Already file exists:" + sServiceStartFile);
                     return;
                 }
 
@@ -1651,8 +1651,8 @@ namespace ASFCheckFv
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
                         // ファイル書き込み
-                        File.WriteAllText(sResetReqFile, sData.ToString(), Encoding.UTF8);
-                        Utils.DBGTrace("File:" + sResetReqFile, LibLog.LogW.LVL.Wrn);
+                        File.WriteAllText(sServiceStartFile, sData.ToString(), Encoding.UTF8);
+                        Utils.DBGTrace("File:" + sServiceStartFile, LibLog.LogW.LVL.Wrn);
                         break;
                     }
                     catch (Exception ex)
@@ -1679,8 +1679,8 @@ namespace ASFCheckFv
 
             try
             {
-                string sResultFile = Path.Combine(GetParamStr("SERVICE_START_FILEPATH"), GetParamStr("SERVICE_START_FILENAME"));
-                if (!File.Exists(sResultFile))
+                string sServiceStartFile = Path.Combine(GetParamStr("SERVICE_START_FILEPATH"), GetParamStr("SERVICE_START_FILENAME"));
+                if (!File.Exists(sServiceStartFile))
                 {
                     // 存在しなければ何も削除しない
                     return true;
@@ -1689,7 +1689,7 @@ namespace ASFCheckFv
                 // ファイル削除
                 for (int i = 0; i < GetParamInt("FILEDELETE_RETRY"); i++)
                 {
-                    if (Utils.ForceDeleteFile(sResultFile))
+                    if (Utils.ForceDeleteFile(sServiceStartFile))
                     {
                         ret = true;
                         break;
@@ -1716,8 +1716,8 @@ namespace ASFCheckFv
 
             try
             {
-                string sResultFile = Path.Combine(GetParamStr("MDDB_REPAIRSTART_FILEPATH"), GetParamStr("MDDB_REPAIRSTART_FILENAME"));
-                if (!File.Exists(sResultFile))
+                string sMDDBRepairStartFile = Path.Combine(GetParamStr("MDDB_REPAIRSTART_FILEPATH"), GetParamStr("MDDB_REPAIRSTART_FILENAME"));
+                if (!File.Exists(sMDDBRepairStartFile))
                 {
                     // 存在しなければ何も削除しない
                     return true;
@@ -1726,7 +1726,7 @@ namespace ASFCheckFv
                 // ファイル削除
                 for (int i = 0; i < GetParamInt("FILEDELETE_RETRY"); i++)
                 {
-                    if (Utils.ForceDeleteFile(sResultFile))
+                    if (Utils.ForceDeleteFile(sMDDBRepairStartFile))
                     {
                         ret = true;
                         break;
@@ -2027,8 +2027,8 @@ namespace ASFCheckFv
 
             try
             {
-                string sResultFile = Path.Combine(GetParamStr("BASE_FILEPATH"), fileName);
-                if (!File.Exists(sResultFile))
+                string sStartedFile = Path.Combine(GetParamStr("BASE_FILEPATH"), fileName);
+                if (!File.Exists(sStartedFile))
                 {
                     // 存在しなければ何も削除しない
                     return true;
@@ -2037,7 +2037,7 @@ namespace ASFCheckFv
                 // ファイル削除
                 for (int i = 0; i < GetParamInt("FILEDELETE_RETRY"); i++)
                 {
-                    if (Utils.ForceDeleteFile(sResultFile))
+                    if (Utils.ForceDeleteFile(sStartedFile))
                     {
                         ret = true;
                         break;
