@@ -1469,17 +1469,17 @@ namespace ASFCheckFv
                             Utils.DBGTrace("---", LibLog.LogW.LVL.Dbg);
 
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string.", LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                // dtUTC is already local time, so it is compared with
+                                // dtLocal is local time, so it is compared with
                                 // DateTime.Now. For example, a start at 10:00 with a limit of 30
                                 // triggers from 10:30 onward.
-                                TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                 int repairWaitMinute = GetParamInt("MSM_STARTING_WAIT_MIN");
@@ -1488,7 +1488,7 @@ namespace ASFCheckFv
                                     // MDDB修復開始ファイル削除
                                     DeleteMDDBRepairStart();
 
-                                    Utils.DBGTrace("### Detect MDDB repair timeout!! MSM starting time(local)=" + dtUTC.ToString());
+                                    Utils.DBGTrace("### Detect MDDB repair timeout!! MSM starting time(local)=" + dtLocal.ToString());
 
                                     WriteMDDBErrDetect();
                                 }
@@ -1966,14 +1966,14 @@ namespace ASFCheckFv
                         if (strArray.Length > 0)
                         {
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string.readLines[0]=" + strArray[0], LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                dtAns = dtUTC;
+                                dtAns = dtLocal;
                                 Utils.DBGTrace("Parse DateTime = " + dtAns.ToString("yyyy/MM/dd HH:mm:ss.fff"));
                             }
                         }
@@ -2077,20 +2077,20 @@ namespace ASFCheckFv
                         if (strArray.Length > 0)
                         {
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string. Contents=" + strArray[0], LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                 int repairWaitMinute = GetParamInt("BM_STARTING_WAIT_MIN");
                                 if (tsdiff.TotalMinutes > repairWaitMinute)
                                 {
-                                    Utils.DBGTrace("### Detect BM starting timeout!! BM starting time(local)=" + dtUTC.ToString());
+                                    Utils.DBGTrace("### Detect BM starting timeout!! BM starting time(local)=" + dtLocal.ToString());
 
                                     _pcResetErrCode = ECODE.ERR_BM_TO;
                                     CreatePCResetReqFile();
@@ -2142,20 +2142,20 @@ namespace ASFCheckFv
                         if (strArray.Length > 0)
                         {
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string. Contents=" + strArray[0], LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                 int repairWaitMinute = GetParamInt("EXT01_STARTING_WAIT_MIN");
                                 if (tsdiff.TotalMinutes > repairWaitMinute)
                                 {
-                                    Utils.DBGTrace("### Detect EXT01 starting timeout!! EXT01 starting time(local)=" + dtUTC.ToString());
+                                    Utils.DBGTrace("### Detect EXT01 starting timeout!! EXT01 starting time(local)=" + dtLocal.ToString());
 
                                     _pcResetErrCode = ECODE.ERR_EXT01_TO;
                                     CreatePCResetReqFile();
@@ -2313,14 +2313,14 @@ namespace ASFCheckFv
                         if (strArray.Length > 0)
                         {
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string. Contents=" + strArray[0], LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                 int repairWaitMinute = GetParamInt("IOMAN_STARTING_WAIT_MIN");
@@ -2331,7 +2331,7 @@ namespace ASFCheckFv
 
                                     if (!ret)
                                     {
-                                        Utils.DBGTrace("### Detect IOManager starting timeout!! IOManager starting time(local)=" + dtUTC.ToString());
+                                        Utils.DBGTrace("### Detect IOManager starting timeout!! IOManager starting time(local)=" + dtLocal.ToString());
                                     }
                                 }
                                 else
@@ -2403,14 +2403,14 @@ namespace ASFCheckFv
                         if (strArray.Length > 0)
                         {
                             // UTCのDateTimeを解析
-                            DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                            if (dtUTC == DateTime.MinValue)
+                            DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                            if (dtLocal == DateTime.MinValue)
                             {
                                 Utils.DBGTrace("Could not parse datetime from string. Contents=" + strArray[0], LibLog.LogW.LVL.Ftl);
                             }
                             else
                             {
-                                TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                 int repairWaitMinute = GetParamInt("IOMAN_WORKING_TIMEOUT_MIN");
@@ -2421,7 +2421,7 @@ namespace ASFCheckFv
 
                                     if (!ret)
                                     {
-                                        Utils.DBGTrace("### Detect IOManager working timeout!! Last IOManager working time(local)=" + dtUTC.ToString());
+                                        Utils.DBGTrace("### Detect IOManager working timeout!! Last IOManager working time(local)=" + dtLocal.ToString());
                                     }
                                 }
                                 else
@@ -2653,14 +2653,14 @@ namespace ASFCheckFv
                                 Utils.DBGTrace("---", LibLog.LogW.LVL.Dbg);
 
                                 // UTCのDateTimeを解析
-                                DateTime dtUTC = GetLocalDateTimeFromUTCStr(strArray[0]);
-                                if (dtUTC == DateTime.MinValue)
+                                DateTime dtLocal = GetLocalDateTimeFromUTCStr(strArray[0]);
+                                if (dtLocal == DateTime.MinValue)
                                 {
                                     Utils.DBGTrace("Could not parse datetime from string.", LibLog.LogW.LVL.Ftl);
                                 }
                                 else
                                 {
-                                    TimeSpan tsdiff = DateTime.Now - dtUTC;
+                                    TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                     // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
                                     int repairWaitMinute = GetParamInt("MSM_STARTING_WAIT_MIN_DB");
@@ -2669,7 +2669,7 @@ namespace ASFCheckFv
                                         // DB修復開始ファイル削除
                                         DeleteDBRepairStart();
 
-                                        Utils.DBGTrace("### Detect DB repair timeout!! DBRepair starting time(local)=" + dtUTC.ToString());
+                                        Utils.DBGTrace("### Detect DB repair timeout!! DBRepair starting time(local)=" + dtLocal.ToString());
 
                                         WriteDBErrDetect();
                                     }
