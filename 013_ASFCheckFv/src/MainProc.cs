@@ -977,7 +977,7 @@ namespace ASFCheckFv
                         sData += "\r\n" + sECODE;
                         sData += "\r\n";
                         // ファイル書き込み
-                        File.WriteAllText(sResetReqFile, sData.ToString(), Encoding.UTF8);
+                        File.WriteAllText(sResetReqFile, sData, Encoding.UTF8);
                         Utils.DBGTrace("Write Restart Request File:" + sResetReqFile + " ECODE=" + sECODE, LibLog.LogW.LVL.Wrn);
                         break;
                     }
@@ -1567,7 +1567,7 @@ namespace ASFCheckFv
                         // ファイル書き込み
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                         sData += "\r\n" + "MDDB Repair wait timeout.";
-                        File.WriteAllText(sErrDetectPath, sData.ToString(), Encoding.UTF8);
+                        File.WriteAllText(sErrDetectPath, sData, Encoding.UTF8);
                         Utils.DBGTrace("File:" + sErrDetectPath, LibLog.LogW.LVL.Wrn);
                         break;
                     }
@@ -1607,7 +1607,7 @@ namespace ASFCheckFv
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
                         // ファイル書き込み
-                        File.WriteAllText(sServiceRestartFile, sData.ToString(), Encoding.UTF8);
+                        File.WriteAllText(sServiceRestartFile, sData, Encoding.UTF8);
                         Utils.DBGTrace("File:" + sServiceRestartFile, LibLog.LogW.LVL.Wrn);
                         break;
                     }
@@ -1651,7 +1651,7 @@ namespace ASFCheckFv
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
                         // ファイル書き込み
-                        File.WriteAllText(sServiceStartFile, sData.ToString(), Encoding.UTF8);
+                        File.WriteAllText(sServiceStartFile, sData, Encoding.UTF8);
                         Utils.DBGTrace("File:" + sServiceStartFile, LibLog.LogW.LVL.Wrn);
                         break;
                     }
@@ -2762,7 +2762,7 @@ namespace ASFCheckFv
                         // ファイル書き込み
                         string sData = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                         sData += "\r\n" + "DB Repair wait timeout.";
-                        File.WriteAllText(sErrDetectPath, sData.ToString(), Encoding.UTF8);
+                        File.WriteAllText(sErrDetectPath, sData, Encoding.UTF8);
                         Utils.DBGTrace("File:" + sErrDetectPath, LibLog.LogW.LVL.Wrn);
                         break;
                     }
