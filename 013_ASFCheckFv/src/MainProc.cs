@@ -2087,8 +2087,8 @@ namespace ASFCheckFv
                                 TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
-                                int repairWaitMinute = GetParamInt("BM_STARTING_WAIT_MIN");
-                                if (tsdiff.TotalMinutes > repairWaitMinute)
+                                int startingWaitMinute = GetParamInt("BM_STARTING_WAIT_MIN");
+                                if (tsdiff.TotalMinutes > startingWaitMinute)
                                 {
                                     Utils.DBGTrace("### Detect BM starting timeout!! BM starting time(local)=" + dtLocal.ToString());
 
@@ -2152,8 +2152,8 @@ namespace ASFCheckFv
                                 TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
-                                int repairWaitMinute = GetParamInt("EXT01_STARTING_WAIT_MIN");
-                                if (tsdiff.TotalMinutes > repairWaitMinute)
+                                int startingWaitMinute = GetParamInt("EXT01_STARTING_WAIT_MIN");
+                                if (tsdiff.TotalMinutes > startingWaitMinute)
                                 {
                                     Utils.DBGTrace("### Detect EXT01 starting timeout!! EXT01 starting time(local)=" + dtLocal.ToString());
 
@@ -2323,8 +2323,8 @@ namespace ASFCheckFv
                                 TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
-                                int repairWaitMinute = GetParamInt("IOMAN_STARTING_WAIT_MIN");
-                                if (tsdiff.TotalMinutes > repairWaitMinute)
+                                int startingWaitMinute = GetParamInt("IOMAN_STARTING_WAIT_MIN");
+                                if (tsdiff.TotalMinutes > startingWaitMinute)
                                 {
                                     // IOManと自身を修復する
                                     ret = IOManErrProc();
@@ -2413,8 +2413,8 @@ namespace ASFCheckFv
                                 TimeSpan tsdiff = DateTime.Now - dtLocal;
 
                                 // ファイルがあり、最終更新時間から指定分以上過ぎていれば修復失敗と判定する
-                                int repairWaitMinute = GetParamInt("IOMAN_WORKING_TIMEOUT_MIN");
-                                if (tsdiff.TotalMinutes > repairWaitMinute)
+                                int workingTimeoutMinute = GetParamInt("IOMAN_WORKING_TIMEOUT_MIN");
+                                if (tsdiff.TotalMinutes > workingTimeoutMinute)
                                 {
                                     // IOManと自身を修復処理
                                     ret = IOManErrProc();
