@@ -47,7 +47,7 @@ namespace ASFCheckFv
 
                 ) => Kernel32.Profile.GetPrivateProfileString(lpApplicationName, lpKeyName, lpDefault, lpReturnedstring, nSize, lpFileName);
 
-            internal static int GetPrivateProfileStringByteArr(
+            internal static int GetPrivateProfileStringCharArr(
                 string lpAppName,
                 string lpKeyName,
                 string lpDefault,
@@ -113,7 +113,7 @@ namespace ASFCheckFv
                 }
 
                 char[] buff = new char[10240];
-                int bufLen = NativeMethods.GetPrivateProfileStringByteArr(
+                int bufLen = NativeMethods.GetPrivateProfileStringCharArr(
                     section,
                     null,
                     null,
