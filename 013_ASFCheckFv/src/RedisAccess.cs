@@ -71,7 +71,7 @@ namespace ASFCheckFv
                 string createDttmStr = createDttm.ToString(@"yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                 // The camera id fills the first key segment and the camera_id field. Port and
                 // sensor number are both fixed at 0.
-                string wIpAddress = camId.ToString();
+                string wCamId = camId.ToString();
                 string wPort = "0";
                 string wSensatNo = wPort;
                 string contentNumber = "1";
@@ -80,7 +80,7 @@ namespace ASFCheckFv
 
                 // keyの生成
                 string tKey
-                    = wIpAddress + "_" + wPort + "_" + wSensatNo + "_" + startDt
+                    = wCamId + "_" + wPort + "_" + wSensatNo + "_" + startDt
                       + "_" + recvDt + "_" + contentNumber;
 
                 string tHashKey = CASHE_KEY_RCVDAT + ":" + tKey;
@@ -96,7 +96,7 @@ namespace ASFCheckFv
 
                 // key = rcvdat:1_0_0_20210224145015106_20210224145616405_1 (数値_数値_数値_日時_日時_数値)
                 // 1_0_0_20210224145015106_20210224145616405_1
-                redis.WaitComplete(RedisHSet(redis, tHashKey, "camera_id", wIpAddress));
+                redis.WaitComplete(RedisHSet(redis, tHashKey, "camera_id", wCamId));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "guid", camGuid));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "mac_address", camMacAddr));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "adjust_threshold", "0"));
@@ -236,7 +236,7 @@ namespace ASFCheckFv
                 DateTime createDttm = DateTime.UtcNow;
                 string recvDt = createDttm.ToString(@"yyyyMMddHHmmssfff", CultureInfo.InvariantCulture);
                 string createDttmStr = createDttm.ToString(@"yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-                string wIpAddress = camId.ToString();
+                string wCamId = camId.ToString();
                 string wPort = "0";
                 string wSensatNo = wPort;
                 string contentNumber = "1";
@@ -245,7 +245,7 @@ namespace ASFCheckFv
 
                 // keyの生成
                 string tKey
-                    = wIpAddress + "_" + wPort + "_" + wSensatNo + "_" + startDt
+                    = wCamId + "_" + wPort + "_" + wSensatNo + "_" + startDt
                       + "_" + recvDt + "_" + contentNumber;
 
                 string tHashKey = CASHE_KEY_RCVDAT + ":" + tKey;
@@ -260,7 +260,7 @@ namespace ASFCheckFv
 
                 // key = rcvdat:1_0_0_20210224145015106_20210224145616405_1 (数値_数値_数値_日時_日時_数値)
                 // 1_0_0_20210224145015106_20210224145616405_1
-                redis.WaitComplete(RedisHSet(redis, tHashKey, "camera_id", wIpAddress));
+                redis.WaitComplete(RedisHSet(redis, tHashKey, "camera_id", wCamId));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "guid", camGuid));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "mac_address", camMacAddr));
                 redis.WaitComplete(RedisHSet(redis, tHashKey, "adjust_threshold", "0"));
@@ -535,20 +535,20 @@ namespace ASFCheckFv
             try
             {
                 // INFO lines end with CRLF; empty entries are dropped.
-                string[] retList = result.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = result.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                 usedMem = 0;
-                foreach (string ret in retList)
+                foreach (string line in lines)
                 {
                     // The trailing colon keeps lines such as used_memory_rss: and
                     // used_memory_peak: from matching.
-                    if (ret.StartsWith("used_memory:"))
+                    if (line.StartsWith("used_memory:"))
                     {
-                        string[] sp2 = ret.Split(new string[] { ":" }, StringSplitOptions.None);
+                        string[] parts = line.Split(new string[] { ":" }, StringSplitOptions.None);
                         // Exactly one colon is expected, so used_memory:1048576 gives 1048576. Any
                         // other shape is skipped and the search goes on.
-                        if (sp2.Length == 2)
+                        if (parts.Length == 2)
                         {
-                            usedMem = Utils.GetLong(sp2[1]);
+                            usedMem = Utils.GetLong(parts[1]);
                             Utils.DBGTrace("usedMemoryBytes=" + usedMem);
                             break;
                         }
