@@ -111,8 +111,8 @@ namespace ASF950Monitoring
                     for(int t = 0;t < executeIntervalMinute;t++)
                     {
                         string strBaseTime = baseTime.ToString("yyyy-MM-dd HH:mm");
-                        string postfix = strBaseTime + limitedSuffix;
-                        string value = redis.Strings[postfix].Get();
+                        string limitedKey = strBaseTime + limitedSuffix;
+                        string value = redis.Strings[limitedKey].Get();
                         // A missing key or a count of "0" adds no line, so an idle window returns
                         // "".
                         if (value != null && value != "0")
