@@ -34,15 +34,15 @@ namespace DeviceInfoGet
             gpuInfo.SetGpuInfo();
             int count = 0;
            
-            foreach (GpuInfoData datas in gpuInfo.GpuDevice)
+            foreach (GpuInfoData device in gpuInfo.GpuDevice)
             {
                 count++;
 
                 // Order matters: the columns bind to [0] for device name and [1] for driver
                 // version, so swapping these swaps the columns.
                 string[] contents = new string[] {
-                    datas.DeviceName,
-                    datas.DriverVersion,
+                    device.DeviceName,
+                    device.DriverVersion,
                 };
 
                 lviewGpu.Items.Add(contents);
@@ -73,14 +73,14 @@ namespace DeviceInfoGet
             gpuInfo.SetDeviceInfo();
             int count = 0;
 
-            foreach (GpuInfoData datas in gpuInfo.GpuDevice)
+            foreach (GpuInfoData device in gpuInfo.GpuDevice)
             {
                 count++;
 
                 // Kept in the same order as in GetGpuInfo, since columns bind by index.
                 string[] contents = new string[] {
-                    datas.DeviceName,
-                    datas.DriverVersion,
+                    device.DeviceName,
+                    device.DriverVersion,
                 };
 
                 lviewGpu.Items.Add(contents);
