@@ -67,9 +67,8 @@ namespace ViAlarmSender
 
             // XMLの受け渡しパターンの確認 ファイルであればXMLファイルのパス、REDISのキーであれば拡張子無し
             xmlIf = XML_IF_FILE; // ファイル
-            string aa = null;
-            aa = System.IO.Path.GetExtension(xmlPath);
-            if (aa == "")
+            string extension = System.IO.Path.GetExtension(xmlPath);
+            if (extension == "")
             {
                 // ファイルでないのでRedisから払い出しとする
                 xmlIf = XML_IF_REDIS;
@@ -156,9 +155,9 @@ namespace ViAlarmSender
                 request.Credentials = new NetworkCredential(vms_user, vms_pw);
 
                 // POST送信する文字列をストリームに書き込む
-                using (Stream sw = request.GetRequestStream())
+                using (Stream requestStream = request.GetRequestStream())
                 {
-                    sw.Write(buf, 0, buf.Length);
+                    requestStream.Write(buf, 0, buf.Length);
                 }
 
                 // レスポンスの取得
@@ -185,12 +184,12 @@ namespace ViAlarmSender
         /// <summary>
         /// アラームXMLの画像をBASE64で埋め込み、ポストする文字列を作る
         /// </summary>
-        private static string MakePostStr(TextReader filereader, Codec codec)
+        private static string MakePostStr(TextReader reader, Codec codec)
         {
             string postStr;
             // VIAlarmModelへ格納
             var serialize = new XmlSerializer(typeof(VIAlarmModel));
-            VIAlarmModel viAlarmModel = (VIAlarmModel)serialize.Deserialize(filereader);
+            VIAlarmModel viAlarmModel = (VIAlarmModel)serialize.Deserialize(reader);
 
             // Image1URL Image2URL ファイルパス退避
             string Image1URL = viAlarmModel.Image1URL;
