@@ -47,10 +47,8 @@ namespace ViAlarmSender
 
         public static void Main(string[] args)
         {
-            int nChk = args.Length;
-
             // コマンド引数チェック
-            if (nChk < 7) return;
+            if (args.Length < 7) return;
 
             // 引数のセット
             vms_host = args[0];
@@ -140,7 +138,7 @@ namespace ViAlarmSender
                       vms_host, vms_port_No, Settings.Default.VI_ENHANCED_ALARM_CMD);
 
                 // WebRequestオブジェクトの作成
-                HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp(builder.Uri);
+                HttpWebRequest request = WebRequest.CreateHttp(builder.Uri);
 
                 // ヘッダ情報の設定
                 request.Method = "POST";
@@ -186,7 +184,6 @@ namespace ViAlarmSender
         /// </summary>
         private static string MakePostStr(TextReader reader, Codec codec)
         {
-            string postStr;
             // VIAlarmModelへ格納
             var serialize = new XmlSerializer(typeof(VIAlarmModel));
             VIAlarmModel viAlarmModel = (VIAlarmModel)serialize.Deserialize(reader);
@@ -216,8 +213,7 @@ namespace ViAlarmSender
             // XMLモデルを文字列へ出力
             var serialize2 = new XmlSerializer(typeof(VIAlarmModel));
             serialize2.Serialize(stringWriter, viAlarmModel);
-            postStr = stringWriter.ToString();
-            return postStr;
+            return stringWriter.ToString();
         }
 
         /// <summary>
