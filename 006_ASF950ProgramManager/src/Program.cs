@@ -18,8 +18,7 @@ namespace ASF950ProgramManager
             string svc_emsg = string.Empty;
             try
             {
-                string mname = svcname + " Starting ... ";
-                logger.Info(mname);
+                logger.Info(svcname + " Starting ... ");
                 if (!service_start_check(svcname, pname, retrycnt, ref svc_emsg))
                 {
                     logger.Info("ASF950_PPS Start error ... " + svc_emsg);
@@ -97,7 +96,7 @@ namespace ASF950ProgramManager
         {
             bool ret = true;
             // Pause in milliseconds between start attempts.
-            short delay = (short)1000;
+            short delay = 1000;
             string mname = "";
 
             // Reading Status throws when no service of this name is installed, which ends the
@@ -125,16 +124,16 @@ namespace ASF950ProgramManager
                 // A match at index 0 counts as not found, so demand-start is detected only when
                 // the text appears after the start of the sc.exe output. An empty msg, left when
                 // the command fails, also falls through to the process check.
-                if ((int)msg.IndexOf(ret_str) > 0)
+                if (msg.IndexOf(ret_str) > 0)
                 {
                     logger.Info(svcName + " < Demand　start > .... exit");
                     return true;
                 }
 
             }
-            catch (System.Exception ex2)
+            catch (System.Exception ex)
             {
-                Console.WriteLine(ex2.Message ?? "");
+                Console.WriteLine(ex.Message ?? "");
             }
             mname = "Active Check ---> [" + svcName + "] ";
             // Activity is judged by process name, not service status, so any process named pName
@@ -238,10 +237,9 @@ namespace ASF950ProgramManager
             try
             {
                 // One minute, the limit WaitForStatus waits for Running after Start.
-                System.TimeSpan to = new TimeSpan(0, 1, 00);
+                System.TimeSpan timeout = new TimeSpan(0, 1, 00);
                 // define the service
                 ServiceController svc = new ServiceController(svcName);
-                var curstatus = svc.Status;
                 // if the service is stoped
                 switch (svc.Status)
                 {
@@ -250,7 +248,7 @@ namespace ASF950ProgramManager
                         try
                         {
                             svc.Start();
-                            svc.WaitForStatus(ServiceControllerStatus.Running, to);
+                            svc.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             ret = 0; // success
                         }
                         catch (System.ServiceProcess.TimeoutException) //"Service cannot spawn. 1 minute timeout has elapsed."
