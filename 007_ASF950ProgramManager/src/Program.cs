@@ -31,7 +31,7 @@ namespace ASF950ProgramManager
             string pName = pPath;
             string login = @"args2 error";
             string rcnt = @"args3 error";
-            string pType = string.Empty;
+            string svcName = string.Empty;
             // This default is used only if parsing throws, and then no check runs.
             short rtryCnt = 10;
             string emsg = string.Empty;
@@ -46,7 +46,7 @@ namespace ASF950ProgramManager
                 rcnt = args[2];
                 if (args_cnt >= 4)
                 {
-                    pType = args[3];
+                    svcName = args[3];
                 }
 
                pName = System.IO.Path.GetFileNameWithoutExtension(pPath);
@@ -63,7 +63,7 @@ namespace ASF950ProgramManager
                        ssCode += login + " " + rcnt;
                        break;
                     case 4:
-                       ssCode += login + " " + rcnt + " " + pType;
+                       ssCode += login + " " + rcnt + " " + svcName;
                        break;
                 }
                 logger.Info(ssCode);
@@ -79,7 +79,7 @@ namespace ASF950ProgramManager
 
                 // On failure, emsg holds the last start error, with the retry-over tag added where
                 // the loop ran out.
-                if (!program_check(pName, pPath, rtryCnt, pType, ref emsg))
+                if (!program_check(pName, pPath, rtryCnt, svcName, ref emsg))
                 {
                     logger.Fatal(emsg);
                     return;
@@ -338,7 +338,7 @@ namespace ASF950ProgramManager
             {
                 // Arguments are days, hours, minutes, seconds, milliseconds, so this waits up to
                 // one minute for Running.
-                TimeSpan _10sec = new TimeSpan(0, 0, 1, 0, 0); //day,hour,min,sec 
+                TimeSpan timeout = new TimeSpan(0, 0, 1, 0, 0); //day,hour,min,sec 
                 ServiceController sc = new ServiceController(svcName);
 
                 switch (sc.Status)
@@ -348,7 +348,7 @@ namespace ASF950ProgramManager
                         try
                         {
                             sc.Start();
-                            sc.WaitForStatus(ServiceControllerStatus.Running, _10sec);
+                            sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             ret = 0;
                         }
                         catch (System.ServiceProcess.TimeoutException) //time out - retry
