@@ -48,14 +48,11 @@ namespace ASF950ProgramManager
         static void Main(string[] args)
         {
 
-            /* 1 */
             taskSchedulerStop();
 
-            /* 2 */
             serviceStop();
 
 
-            /* 3 */
             serverRestart();
 
         }
@@ -66,7 +63,6 @@ namespace ASF950ProgramManager
             short retry = Program.MAX_RETRY_COUNT;
             short waittime = Program.CHECK_INTERVAL;
 
-            Type oType = null;
             ITaskService oService = null;
             ITaskFolder oTaskFolder = null;
             IRegisteredTaskCollection oTasks = null;
@@ -124,7 +120,7 @@ namespace ASF950ProgramManager
                                 // most 10 x 500 ms = 5 seconds per task.
                                 while (cnt > 0)
                                 {
-                                    System.Threading.Thread.Sleep((int)waittime);
+                                    System.Threading.Thread.Sleep(waittime);
                                     cnt--;
 
                                     if (oTask.Enabled == false) { break; }
@@ -191,7 +187,7 @@ namespace ASF950ProgramManager
                                     // straight to the next name.
                                     if (cnt == 0) break;
 
-                                    System.Threading.Thread.Sleep((int)waittime);
+                                    System.Threading.Thread.Sleep(waittime);
                                     continue;
                                 }
                                 srvContllor.Dispose();
@@ -252,7 +248,7 @@ namespace ASF950ProgramManager
             while (retry > 0)
             {
                 shutdownFunc("r");
-                System.Threading.Thread.Sleep((int)waittime);
+                System.Threading.Thread.Sleep(waittime);
                 retry--;
             }
         }
@@ -319,7 +315,7 @@ namespace ASF950ProgramManager
                 psi.WindowStyle = System.Diagnostics.ProcessWindowStyle.Minimized;
 
                 //プロセスを作成する
-                System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi);
+                System.Diagnostics.Process.Start(psi);
 
             }
             catch (Exception ex)
