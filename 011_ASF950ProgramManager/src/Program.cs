@@ -26,8 +26,7 @@ namespace ASF950ProgramManager
                 // sighting of the monitor on any pass is enough to skip the launch below.
                 while (rcnt > 0)
                 {
-                    Process[] p1 = Process.GetProcessesByName(pName);
-                    if (p1.Length > 0)
+                    if (Process.GetProcessesByName(pName).Length > 0)
                     {
                         bActive = true;
                     }
@@ -68,9 +67,8 @@ namespace ASF950ProgramManager
         private static void taskSchedulerStart()
         {
 
-            string message = String.Empty;
-            Int16 ocnt = 10;
-            Int16 icnt = 10;
+            Int16 retry = 10;
+            Int16 waittime = 10;
 
             try
             {
@@ -89,31 +87,31 @@ namespace ASF950ProgramManager
                 // message as the other steps do.
                 try
                 {
-                    foreach (string tasksch in enable_task)
+                    foreach (string taskName in enable_task)
                     {
                         // The wait budget is reset per task name so one slow task cannot use up
                         // the next one's checks.
-                        Int16 o = ocnt;
+                        Int16 cnt = retry;
                         //タスクを取得
                         taskcol = folder.GetTasks(0);
                         //登録されているタスクをループで処理
                         foreach (TaskScheduler.IRegisteredTask task in taskcol)
                         {
                             //有効状態を設定
-                            if (task.Name == tasksch)
+                            if (task.Name == taskName)
                             {
                                 // bEnableStart keeps the state before enabling but is not read
                                 // afterwards.
                                 bool bEnableStart = task.Enabled;
                                 task.Enabled = true;
 
-                                // Waits at most ten checks of icnt (10) ms each, about 100 ms,
+                                // Waits at most ten checks of waittime (10) ms each, about 100 ms,
                                 // stopping early once Enabled reads back true; if it never does,
                                 // nothing is reported.
-                                while (o > 0)
+                                while (cnt > 0)
                                 {
-                                    Thread.Sleep(icnt);
-                                    --o;
+                                    Thread.Sleep(waittime);
+                                    --cnt;
                                     if (task.Enabled == true)
                                     {
                                         break;
