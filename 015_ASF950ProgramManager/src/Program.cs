@@ -52,7 +52,7 @@ namespace ASF950ProgramManager
             // only printed.
             try
             {
-                System.Diagnostics.ProcessStartInfo pInfo = new ProcessStartInfo(); ;
+                System.Diagnostics.ProcessStartInfo pInfo = new ProcessStartInfo();
 
                 //起動ファイルのパスを設定
                 pInfo.FileName = fname;
