@@ -61,23 +61,23 @@ namespace ASF950IOManager
                         string rndstr = _rnd.Next(1, 99999).ToString("D5");
                         System.Threading.Tasks.Task.Factory.StartNew(() => { ReceiveTask(client, rndstr); });
                     }
-                    catch (Exception e9)
+                    catch (Exception ex)
                     {
                         if (_syncEvents != null && _syncEvents.ExitThreadEvent != null && !_syncEvents.ExitThreadEvent.WaitOne(0, true)) 
                         {
-                            DBGWrite("AlarmRecvServerListener Thread: Error:" + e9.Message);
-                            LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + e9.ToString());
+                            DBGWrite("AlarmRecvServerListener Thread: Error:" + ex.Message);
+                            LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + ex.ToString());
                         }
                     }
 
                 }
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
                 if (_syncEvents != null && _syncEvents.ExitThreadEvent != null && !_syncEvents.ExitThreadEvent.WaitOne(0, true))
                 {
-                    DBGWrite("AlarmRecvServerListener Thread: Error:" + e9.Message);
-                    LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + e9.ToString());
+                    DBGWrite("AlarmRecvServerListener Thread: Error:" + ex.Message);
+                    LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + ex.ToString());
                 }
             }
 
@@ -113,14 +113,14 @@ namespace ASF950IOManager
                 ns.Close();
                 ns = null;
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
                 try
                 {
                     if (_syncEvents != null && _syncEvents.ExitThreadEvent != null && !_syncEvents.ExitThreadEvent.WaitOne(0, true))
                     {
-                        DBGWrite("AlarmRecvServerListener Thread: ReceiveTask: Error:" + e9.Message);
-                        LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.CONT, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + e9.ToString());
+                        DBGWrite("AlarmRecvServerListener Thread: ReceiveTask: Error:" + ex.Message);
+                        LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.CONT, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + ex.ToString());
                     }
                 }
                 catch
@@ -171,12 +171,12 @@ namespace ASF950IOManager
                     }
                 }
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
                 if (_syncEvents != null && _syncEvents.ExitThreadEvent != null && !_syncEvents.ExitThreadEvent.WaitOne(0, true))
                 {
-                    DBGWrite("AlarmRecvServerListener Thread: ProcessMesRead: Error:" + e9.Message);
-                    LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + e9.ToString());
+                    DBGWrite("AlarmRecvServerListener Thread: ProcessMesRead: Error:" + ex.Message);
+                    LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + ex.ToString());
                 }
             }
             return ret;
@@ -192,10 +192,10 @@ namespace ASF950IOManager
                     Common.EnqueMainProc( new CtrlQueItem(CtrlQueItem.CONT_CODE.RECV_FACEALARM, melbetecAlm.extended.ext_mes) );
                 }
             }
-            catch (Exception e9)
+            catch (Exception ex)
             {
-                DBGWrite("AlarmRecvServerListener Thread: RecvMessage: Error:" + e9.Message);
-                LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + e9.ToString());
+                DBGWrite("AlarmRecvServerListener Thread: RecvMessage: Error:" + ex.Message);
+                LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.COMM, LogUtil.LKind2.NONE) + Resources.ERRLOG_EXCEPTION + ex.ToString());
             }
         }
 
