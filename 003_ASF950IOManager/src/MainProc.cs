@@ -610,12 +610,12 @@ namespace ASF950IOManager
                     // Rows with a null id get id 0, and 0 still passes this check.
                     if (iodid >= 0)
                     {
-                        string set_value = row.Field<string>("ip_address");
+                        string ipAddress = row.Field<string>("ip_address");
                         string port = row.Field<string>("port");
                         string name = row.Field<string>("model_name");
 
                         // 入力に問題ない場合、ModbusTCPClientクラスのインスタンス作成
-                        if (string.IsNullOrWhiteSpace(set_value) || string.IsNullOrWhiteSpace(port))
+                        if (string.IsNullOrWhiteSpace(ipAddress) || string.IsNullOrWhiteSpace(port))
                         {
                             flagRet = false;
                             // The first unit with a missing address or port stops the loop.
@@ -627,7 +627,7 @@ namespace ASF950IOManager
                         ModbusCThreadBase mtcb = new ModbusCThreadBase();
                         mtcb.syncEvents = new ThreadSyncEvents();
                         mtcb.threadClass = new
-                            ModbusClient(mtcb.syncEvents, iodid, set_value, port, name);
+                            ModbusClient(mtcb.syncEvents, iodid, ipAddress, port, name);
                         mtcb.threadInstance = new Thread(new ThreadStart(mtcb.threadClass.ThreadRun));
                         mtcb.threadInstance.Start();
 
@@ -669,7 +669,7 @@ namespace ASF950IOManager
             {
                 try
                 {
-                    ModbusCThreadBase mtcb = (ModbusCThreadBase)kvp.Value;
+                    ModbusCThreadBase mtcb = kvp.Value;
                     if (mtcb != null)
                     {
                         if (mtcb.syncEvents != null)
@@ -685,7 +685,7 @@ namespace ASF950IOManager
             {
                 try
                 {
-                    ModbusCThreadBase mtcb = (ModbusCThreadBase)kvp.Value;
+                    ModbusCThreadBase mtcb = kvp.Value;
                     if (mtcb != null)
                     {
                         if (mtcb.syncEvents != null)
@@ -844,7 +844,7 @@ namespace ASF950IOManager
             {
                 // 該当のカメラアラーム
                 camid = _dicCamGuidToCamId[camguid];
-                ExceuteIOAction(camid);
+                ExecuteIOAction(camid);
             }
         }
 
@@ -852,16 +852,16 @@ namespace ASF950IOManager
         /// 実際にデバイスに対する制御を行う
         /// </summary>
         /// <param name="camid"></param>
-        private void ExceuteIOAction(long camid)
+        private void ExecuteIOAction(long camid)
         {
             try
             {
-                var ArecordIOAUTIONs =
+                var actionRows =
                     from row in _dtIOAction.AsEnumerable()
                     where row.Field<long?>("camera_info_id") == camid
                     select row;
 
-                foreach (var row in ArecordIOAUTIONs)
+                foreach (var row in actionRows)
                 {
                     long iounitid = row.Field<long?>("iounit_info_id") ?? 0;
                     // A null bit position becomes 0 and a null dwell time becomes 0.
