@@ -41,10 +41,10 @@ namespace ASF950IOManager
         private DataTable _dtIOAction;
         private TcpListener _serverSock;
         private AlarmRecvServerListener _serverListener;
-        private ThreadSyncEvents _syncEventsListner;
-        private Thread _serverListenerTread;
+        private ThreadSyncEvents _syncEventsListener;
+        private Thread _serverListenerThread;
         private ThreadSyncEvents _syncEventsMainProc;
-        private Thread _mainProcTread;
+        private Thread _mainProcThread;
         private System.Timers.Timer _dbUpdateTimer;
         private int _dbUpdateInterval = 30000;
         private bool disposedValue;
@@ -414,8 +414,8 @@ namespace ASF950IOManager
         private bool StartMainThread()
         {
             _syncEventsMainProc = new ThreadSyncEvents();
-            _mainProcTread = new Thread(ThreadRun);
-            _mainProcTread.Start();
+            _mainProcThread = new Thread(ThreadRun);
+            _mainProcThread.Start();
 
             // The wait is capped at 3 s. Success is judged by _fStarted, which ThreadRun sets, not
             // by whether the event fired, so a thread that starts late still counts if the flag is
@@ -445,14 +445,14 @@ namespace ASF950IOManager
         {
             try
             {
-                if (_mainProcTread != null)
+                if (_mainProcThread != null)
                 {
                     if (_syncEventsMainProc != null)
                     {
                         _syncEventsMainProc.ExitThreadEvent.Set();
                     }
-                    _mainProcTread.Join();
-                    _mainProcTread = null;
+                    _mainProcThread.Join();
+                    _mainProcThread = null;
                     // The field is set to null after Join, as the stopping thread still uses it;
                     // later Enqueue calls only queue the item.
                     _syncEventsMainProc = null;
@@ -526,12 +526,12 @@ namespace ASF950IOManager
                     return false;
                 }
 
-                _syncEventsListner = new ThreadSyncEvents();
-                _serverListener = new AlarmRecvServerListener(_serverSock, _syncEventsListner);
-                _serverListenerTread = new Thread(_serverListener.ThreadRun);
-                _serverListenerTread.Start();
+                _syncEventsListener = new ThreadSyncEvents();
+                _serverListener = new AlarmRecvServerListener(_serverSock, _syncEventsListener);
+                _serverListenerThread = new Thread(_serverListener.ThreadRun);
+                _serverListenerThread.Start();
 
-                _syncEventsListner.InitializedThreadEvent.WaitOne(3000);
+                _syncEventsListener.InitializedThreadEvent.WaitOne(3000);
 
                 // IsListen is read after a wait of at most 3 s. If the listener has not started
                 // listening by then, the startup is treated as failed and torn down.
@@ -561,12 +561,12 @@ namespace ASF950IOManager
         {
             try
             {
-                if (_serverListenerTread != null)
+                if (_serverListenerThread != null)
                 {
-                    if (_syncEventsListner != null)
+                    if (_syncEventsListener != null)
                     {
-                        _syncEventsListner.ExitThreadEvent.Set();
-                        _syncEventsListner = null;
+                        _syncEventsListener.ExitThreadEvent.Set();
+                        _syncEventsListener = null;
                     }
                     // The socket is stopped before Join, so a listener thread blocked on accept
                     // can return and the Join can complete.
@@ -575,8 +575,8 @@ namespace ASF950IOManager
                         _serverSock.Stop();
                         _serverSock = null;
                     }
-                    _serverListenerTread.Join();
-                    _serverListenerTread = null;
+                    _serverListenerThread.Join();
+                    _serverListenerThread = null;
                     _serverListener.Dispose();
                     _serverListener = null;
                 }
@@ -1111,10 +1111,10 @@ namespace ASF950IOManager
                 // Threads are not joined here. Stop is expected to run before Dispose.
                 if (disposing)
                 {
-                    if (_syncEventsListner != null)
+                    if (_syncEventsListener != null)
                     {
-                        _syncEventsListner.Dispose();
-                        _syncEventsListner = null;
+                        _syncEventsListener.Dispose();
+                        _syncEventsListener = null;
                     }
                     if (_syncEventsMainProc != null)
                     {
