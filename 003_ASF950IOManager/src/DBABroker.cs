@@ -397,7 +397,7 @@ namespace ASF950IOManager
             if (!dba.fHasError)
             {
                 // No rows gives null here, and the method returns MinValue, the same as a failure.
-                var firstRow = dtTable.AsEnumerable().Select(x => x).FirstOrDefault();
+                var firstRow = dtTable.AsEnumerable().FirstOrDefault();
                 if (firstRow != null)
                 {
                     // Read as nullable because a NULL update_datetime would make a non-nullable
@@ -437,7 +437,7 @@ namespace ASF950IOManager
             HasDBAError = dba.fHasError;
             if (!dba.fHasError)
             {
-                var firstRow = dtTable.AsEnumerable().Select(x => x).FirstOrDefault();
+                var firstRow = dtTable.AsEnumerable().FirstOrDefault();
                 if (firstRow != null)
                 {
                     var dttm = firstRow.Field<DateTime?>("update_datetime");
@@ -477,7 +477,7 @@ namespace ASF950IOManager
             HasDBAError = dba.fHasError;
             if (!dba.fHasError)
             {
-                var firstRow = dtTable.AsEnumerable().Select(x => x).FirstOrDefault();
+                var firstRow = dtTable.AsEnumerable().FirstOrDefault();
                 if (firstRow != null)
                 {
                     var dttm = firstRow.Field<DateTime?>("update_datetime");
@@ -515,7 +515,7 @@ namespace ASF950IOManager
             HasDBAError = dba.fHasError;
             if (!dba.fHasError)
             {
-                var firstRow = dtTable.AsEnumerable().Select(x => x).FirstOrDefault();
+                var firstRow = dtTable.AsEnumerable().FirstOrDefault();
                 if (firstRow != null)
                 {
                     var dttm = firstRow.Field<DateTime?>("update_datetime");

@@ -293,7 +293,7 @@ namespace ASF950IOManager
             //--------------------------
             // キャッシュ化
             //--------------------------
-            foreach (var row in dtCam.AsEnumerable().Select(x => x))
+            foreach (var row in dtCam.AsEnumerable())
             {
                 long camid;
                 // A null camera_info_id is stored as 0.
@@ -489,7 +489,7 @@ namespace ASF950IOManager
                     return false;
                 }
                 // Only the first terminal row is used. It supplies the listen address and port.
-                DataRow row = _dtTerminalInfo.AsEnumerable().Select(x => x).FirstOrDefault();
+                DataRow row = _dtTerminalInfo.AsEnumerable().FirstOrDefault();
                 if (row == null)
                 {
                     LogUtil.Error(LogUtil.GetLogHead(LogUtil.LKind1.CONT, LogUtil.LKind2.NONE) +
@@ -602,7 +602,7 @@ namespace ASF950IOManager
 
             try
             {
-                foreach (DataRow row in _dtIOUnitInfo.AsEnumerable().Select(x => x))
+                foreach (DataRow row in _dtIOUnitInfo.AsEnumerable())
                 {
                     // 各テーブルの値を変数に退避
                     long iodid = row.Field<long?>("iounit_info_id") ?? 0;
