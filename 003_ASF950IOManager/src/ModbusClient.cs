@@ -393,14 +393,14 @@ namespace ASF950IOManager
                 int onoff    = qitem.IntParam2; // param2 : 処理データ（ビットのＯＮ／ＯＦＦ）
                 // The third parameter is in milliseconds, e.g. 1000 keeps the bit on for one
                 // second.
-                int dwellsec = qitem.IntParam3; // param3 : 処理データ（ＯＮを維持する時間(ミリ秒)）
+                int dwellMSec = qitem.IntParam3; // param3 : 処理データ（ＯＮを維持する時間(ミリ秒)）
                 LogUtil.Debug(LogUtil.GetLogHead(LogUtil.LKind1.CONT, LogUtil.LKind2.NONE, SearchID.ToString()) +
                         Properties.Resources.LOG_MODBUSC_003 + string.Format("ID={0} IPA={1} Port={2} Bitpos={3} OnOff={4} Dwell={5}", 
-                               SearchID, IPA, Port, bitpos, onoff, dwellsec));
+                               SearchID, IPA, Port, bitpos, onoff, dwellMSec));
 
                 if (onoff == 1)
                 {	// 受信データがモジュールビットオンの場合は、タイムアウトに登録
-                    DateTime expireTime = DateTime.Now.AddMilliseconds(dwellsec);
+                    DateTime expireTime = DateTime.Now.AddMilliseconds(dwellMSec);
                     // タイムアウト辞書にデータを登録
 
                     // ディクショナリに既存の要素があったら・・・上書き
@@ -717,9 +717,9 @@ namespace ASF950IOManager
                     ms.WriteByte(GetLowByte(HMODBUS_LEN));
                     
                     // Unit-ID
-                    ms.WriteByte((byte)HADAM_COMMON_UNITID);
+                    ms.WriteByte(HADAM_COMMON_UNITID);
                     // ファンクションコード
-                    ms.WriteByte((byte)HMODBUS_REQ_WRITESINGLECOIL);
+                    ms.WriteByte(HMODBUS_REQ_WRITESINGLECOIL);
 
                     // コイルアドレス  ※Hadam上でのビット番号なんで、ビットを程良い位置にセットするために、１を減算している
                     UInt16 coilAddressVal = (UInt16)(HADAM_COMMON_DOSTARTADDR + (bitpos - 1));
