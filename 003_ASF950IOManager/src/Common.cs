@@ -136,7 +136,7 @@ namespace ASF950IOManager
                         // Invariant culture and UTC give the same format on any locale or time
                         // zone, for example "2000-01-02 03:04:05.678".
                         string strNow = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
-                        File.WriteAllText(fileFullPath, strNow.ToString(), System.Text.Encoding.UTF8);
+                        File.WriteAllText(fileFullPath, strNow, System.Text.Encoding.UTF8);
                         LogUtil.Info(LogUtil.GetLogHead(LogUtil.LKind1.CONT) + "Write File:" + fileFullPath);
 
                         return true;
