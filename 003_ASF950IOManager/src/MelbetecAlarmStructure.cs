@@ -29,7 +29,7 @@ namespace ASF950IOManager
         public const int LEN_EXT_MES_HEAD = 4;
         public const int ID_INFO_EXTENDED_MES = 0x01;
         public const int ID_INFO_SENDER_INFO = 0x02;
-        public const int ID_INFO_IPV6_INDO = 0x03;
+        public const int ID_INFO_IPV6_INFO = 0x03;
 
         public MelbetecAlarmBasic basic { get; set; }
         public MelbetecAlarmExtended extended { get; set; }
@@ -460,7 +460,7 @@ namespace ASF950IOManager
             {
                 if (byteCount == 1)
                 {
-                    revs = (UInt32)barr[idx++];
+                    revs = barr[idx++];
                 }
                 else if (byteCount == 2)
                 {
@@ -491,13 +491,13 @@ namespace ASF950IOManager
             {
                 if (byteCount == 1)
                 {
-                    revs = (int)barr[idx++];
+                    revs = barr[idx++];
                 }
                 else if (byteCount == 2)
                 {
                     byte[] bytes = GetReverseByteArr(barr, idx, byteCount);
                     idx += byteCount;
-                    revs = (int)BitConverter.ToInt16(bytes, 0);
+                    revs = BitConverter.ToInt16(bytes, 0);
                 }
                 else if (byteCount == 4)
                 {
@@ -562,9 +562,9 @@ namespace ASF950IOManager
             int ret = 0;
             try
             {
-                int ic = (int)bcd;
-                int Decimal = ic & 0x0F;
-                ret = (((ic >> 4) & 0x0F) * 10) + Decimal;
+                int ic = bcd;
+                int lowDigit = ic & 0x0F;
+                ret = (((ic >> 4) & 0x0F) * 10) + lowDigit;
             }
             catch { }
             return ret;
