@@ -228,7 +228,7 @@ namespace ASF950IOManager
             }
             catch (Exception)
             {
-                this._modbusKeepConnect = false;
+                this._modbusKeepConnect = TCP_KEEP_CONNECTION_DEFAULT;
             }
 			LogUtil.Debug(LogUtil.GetLogHead(LogUtil.LKind1.CONT, LogUtil.LKind2.NONE, SearchID.ToString()) +
 						  Properties.Resources.LOG_SETTINGS_001 +
