@@ -295,10 +295,10 @@ namespace ASF900Startup
 							// "3.1".
 							while (sr.Peek() > 0)
 							{
-								string str = sr.ReadLine();
-								string[] param1 = str.Split(new char[] { ' ' });
-								string[] param2 = param1[1].Split(new char[] { '.' });
-								vnostr = param2[0] + "." + param2[1];
+								string line = sr.ReadLine();
+								string[] fields = line.Split(new char[] { ' ' });
+								string[] versionParts = fields[1].Split(new char[] { '.' });
+								vnostr = versionParts[0] + "." + versionParts[1];
 								break;
 							}
 						}
@@ -342,17 +342,16 @@ namespace ASF900Startup
 
 			// All processes are stopped first, so no open handle keeps a folder from being
 			// renamed.
-			string tmpstr = Properties.Settings.Default.ASF900_RENAME_FOLDER;
-			string[] fname = tmpstr.Split(new char[] { ',' });
+			string[] folders = Properties.Settings.Default.ASF900_RENAME_FOLDER.Split(new char[] { ',' });
 			// One timestamp is used for all folders, so every folder renamed in one run gets the
 			// same 14-digit suffix.
 			string time = DateTime.Now.ToString("yyyyMMddHHmmss");
 			// Folders that do not exist are skipped. The first failed rename returns false, and
 			// folders already renamed keep their new names.
-			foreach (string v in fname) {
-				if (FileUtility.Instance.DirectoryCheck(v)) {
-					string new_fname = v + "_" + time;
-					if(!FileUtility.Instance.DirectoryRename(v, new_fname)) {
+			foreach (string folder in folders) {
+				if (FileUtility.Instance.DirectoryCheck(folder)) {
+					string newName = folder + "_" + time;
+					if(!FileUtility.Instance.DirectoryRename(folder, newName)) {
 						warnmsg = Properties.Resources.dmsg00019 + System.Environment.NewLine + System.Environment.NewLine + "    " + Properties.Resources.dmsg00020;
 						return false;
 					}
@@ -387,11 +386,11 @@ namespace ASF900Startup
 					ProcessControl.Instance.ExtUacProcessStartWait(path);                // uac付きのプロセス起動処理
 					// The tool is run once, elevated, before this check so its licence prompt can
 					// be accepted. The acceptance flag is then read under the current user.
-					string pApp = @"Software\Sysinternals\Contig";
-					string regname = "EulaAccepted";
+					string contigKeyPath = @"Software\Sysinternals\Contig";
+					string valueName = "EulaAccepted";
 					try {
-						Microsoft.Win32.RegistryKey rkApp = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(pApp);
-						Object value = (rkApp.GetValue(regname));
+						Microsoft.Win32.RegistryKey contigKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(contigKeyPath);
+						Object value = contigKey.GetValue(valueName);
 						// The value must be the integer 1. A missing key or value, or a
 						// non-integer, throws and is handled like no acceptance.
 						if ((int)value != 1)
@@ -541,7 +540,7 @@ namespace ASF900Startup
 			string subTitle = string.Empty;
 			string dispMsg = string.Empty;
 			string instPath = string.Empty;
-			string unistPath = string.Empty;
+			string uninstPath = string.Empty;
 			string dispTitle = string.Empty;
 			string startedMsg = string.Empty;
 			string redoImpMsg = string.Empty;
@@ -551,7 +550,7 @@ namespace ASF900Startup
 			//今現在のディレクトリを変更する前にディレクトリパスを取得しておく
 			string parentdir = FileUtility.Instance.ParentDirectoryGet();
 
-			while (Utilities.SystemUnit.InstallStart.Instance.installTableGet(installTable, i, ref mainTitle, ref unistPath, ref instPath, ref dispTitle, ref subTitle, ref dispMsg, ref startedMsg, ref emsg)) {
+			while (Utilities.SystemUnit.InstallStart.Instance.installTableGet(installTable, i, ref mainTitle, ref uninstPath, ref instPath, ref dispTitle, ref subTitle, ref dispMsg, ref startedMsg, ref emsg)) {
 				// The database block runs at the row whose main title equals INSTALL_ENVIRONMENT.
 				// bPgsqlInstalled keeps it from running a second time if another row carries the
 				// same title.
@@ -587,8 +586,8 @@ namespace ASF900Startup
 					/* postgres構築設定 */
 					LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql DB Structuring start");
 					bool bExec = false;
-					string subStr1 = Properties.Resources.stpMsg02030;
-					string subStr2 = Properties.Resources.stpMsg02031;
+					string dbMainTitle = Properties.Resources.stpMsg02030;
+					string dbSubTitle = Properties.Resources.stpMsg02031;
 					string tmpEmsg = "";
 					// InitRdb is given the application folder rather than the current directory.
 					ASF900Startup.Utilities.InitRdb rdb = new Utilities.InitRdb(System.AppDomain.CurrentDomain.BaseDirectory);
@@ -609,7 +608,7 @@ namespace ASF900Startup
 						{
 							LogWrite.logWrite(LogNo.Error, "[programInstallStart] postgresql cannnot Connect !!!");
 							bProgInstallResult = false;
-							doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+							doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 							return;
 						}
 						tmpEmsg = "";
@@ -630,12 +629,12 @@ namespace ASF900Startup
 						{
 							LogWrite.logWrite(LogNo.Error, "[programInstallStart] postgresql BRK DB/role making failed. [NG] ... " + tmpEmsg);
 							bProgInstallResult = false;
-							doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+							doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 						}
 						else
 						{
 							LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql BRK DB/role making end. [OK]");
-							doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02032);
+							doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02032);
 							WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 						}
 
@@ -645,12 +644,12 @@ namespace ASF900Startup
 						{
 							LogWrite.logWrite(LogNo.Error, "[programInstallStart] postgresql BRK Data table Initialize failed. [NG] ... " + tmpEmsg);
 							bProgInstallResult = false;
-							doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+							doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 						}
 						else
 						{
 							LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql BRK Data table Initialize end. [OK]");
-							doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02033);
+							doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02033);
 							WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 						}
 						/* MRE End */
@@ -662,12 +661,12 @@ namespace ASF900Startup
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql MM DB/role making failed. [NG] ... " + tmpEmsg);
 						bProgInstallResult = false;
-						doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+						doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 					}
 					else
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql MM DB/role making end. [OK]");
-						doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02041);
+						doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02041);
 						WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 					}
 
@@ -676,11 +675,11 @@ namespace ASF900Startup
 					if (!bExec)
 					{
 						bProgInstallResult = false;
-						doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+						doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 					}
 					else
 					{
-						doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02042);
+						doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02042);
 						WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 					}
 
@@ -690,12 +689,12 @@ namespace ASF900Startup
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql OMM DB/role making failed. [NG] ... " + tmpEmsg);
 						bProgInstallResult = false;
-						doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+						doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 					}
 					else
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql OMM DB/role making end. [OK]");
-						doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02051);
+						doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02051);
 						WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 					}
 
@@ -705,12 +704,12 @@ namespace ASF900Startup
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql OMM Data table Initialize failed. [NG] ... " + tmpEmsg);
 						bProgInstallResult = false;
-						doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+						doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 					}
 					else
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql OMM Data table Initialize end. [OK]");
-						doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02052);
+						doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02052);
 						WorkerInstall.ReportProgress(doingBarPlus());		// 進捗状態表示
 					}
 
@@ -722,13 +721,13 @@ namespace ASF900Startup
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql password change failed. [NG] ... " + tmpEmsg);
 						bProgInstallResult = false;
-						doingInformationWrite(subStr1, subStr2, emsg + "[" + tmpEmsg + "]");
+						doingInformationWrite(dbMainTitle, dbSubTitle, emsg + "[" + tmpEmsg + "]");
 						break;
 					}
 					else
 					{
 						LogWrite.logWrite(LogNo.Info, "[programInstallStart] postgresql password change end. [OK]");	
-						doingInformationWrite(subStr1, subStr2, Properties.Resources.stpMsg02061);
+						doingInformationWrite(dbMainTitle, dbSubTitle, Properties.Resources.stpMsg02061);
 					}
 
 					bPgsqlInstalled = true;     // SubPgsqlInst.psd1を処理した印を残す
@@ -809,7 +808,7 @@ namespace ASF900Startup
 						{
 							LogWrite.logWrite(LogNo.Error, "[programInstallStart] Password set [NG] ... " + strStep);
 							bProgInstallResult = false;
-							doingInformationWrite(subStr1, Properties.Resources.stpMsg02060, Properties.Resources.stpMsg02062);
+							doingInformationWrite(dbMainTitle, Properties.Resources.stpMsg02060, Properties.Resources.stpMsg02062);
 						}
 					}
 				}
@@ -821,14 +820,14 @@ namespace ASF900Startup
 					doingInformationWrite(dispTitle, subTitle, "Skipped");
 				} else {
 					/** PG-R-037 ライブラリインストール機能の生成 **/
-					LogWrite.logWrite(LogNo.Info, "[programInstallStart] " + unistPath + " start.");
+					LogWrite.logWrite(LogNo.Info, "[programInstallStart] " + uninstPath + " start.");
 
 					//今現在のディレクトリを保持しておく
 					string currdir = FileUtility.Instance.CurrentDirectoryGet();
 					//インストールを行うファイルの配置されたディレクトリに移動しておく
 					FileUtility.Instance.currentDirectorySet(parentdir);
 
-					bool bInstalled = Utilities.SystemUnit.InstallStart.Instance.ProgramInstall(unistPath, instPath, ref redoImpMsg);
+					bool bInstalled = Utilities.SystemUnit.InstallStart.Instance.ProgramInstall(uninstPath, instPath, ref redoImpMsg);
 
 					//ディレクトリを元に戻しておく
 					FileUtility.Instance.currentDirectorySet(currdir);
@@ -837,13 +836,13 @@ namespace ASF900Startup
 					// next row.
 					if (!bInstalled)
 					{
-						LogWrite.logWrite(LogNo.Error, "[programInstallStart] " + unistPath + " failed. [NG] ... " + redoImpMsg);
+						LogWrite.logWrite(LogNo.Error, "[programInstallStart] " + uninstPath + " failed. [NG] ... " + redoImpMsg);
 						bProgInstallResult = false;
 						doingInformationWrite(dispTitle, subTitle, emsg + "[" + redoImpMsg + "]");
 					}
 					else
 					{
-						LogWrite.logWrite(LogNo.Info, "[programInstallStart] " + unistPath + " end. [OK]");
+						LogWrite.logWrite(LogNo.Info, "[programInstallStart] " + uninstPath + " end. [OK]");
 						doingInformationWrite(dispTitle, subTitle, startedMsg);
 					}
 				}
@@ -931,15 +930,13 @@ namespace ASF900Startup
 		{
 			bool bRet = false;
 			string bIP = strBrokerIpAddress;
-			string bMac = strBrokerMacAddress;
 			string fIP = strFaceMatchIpAddress;
-			string fMac = strFaceMatchMacAddress;
 			bool bMaster = bMasterMode;
-			bool bRegist = bUnregistMode;
+			bool bUnregist = bUnregistMode;
 			string emsg = string.Empty;
 
 			string hdr = "[serverFunctionSet] ";
-			string dmsg = "Master[" + bMaster.ToString() + "] Unregist[" + bRegist.ToString() + "] bIP[" + bIP + "] fIP[" + fIP + "]";
+			string dmsg = "Master[" + bMaster.ToString() + "] Unregist[" + bUnregist.ToString() + "] bIP[" + bIP + "] fIP[" + fIP + "]";
 
 			LogWrite.logWrite(LogNo.Info, hdr + dmsg);
 			string dispMsg1 = Properties.Resources.stpMsg02070;
@@ -947,7 +944,7 @@ namespace ASF900Startup
 			string dispMsg3 = Properties.Resources.stpMsg02072;
 			doingInformationWrite(dispMsg1, dispMsg2, dispMsg3);
 
-			bRet = Utilities.SystemUnit.ServerConfiguration.Instance.serverFunctionSet(bIP, fIP, bMaster, bRegist, ref emsg);
+			bRet = Utilities.SystemUnit.ServerConfiguration.Instance.serverFunctionSet(bIP, fIP, bMaster, bUnregist, ref emsg);
 			if (!bRet)
 			{
 				LogWrite.logWrite(LogNo.Error, hdr + "Failed ... " + emsg);
@@ -1058,17 +1055,17 @@ namespace ASF900Startup
 		//**********************************************************************************************************
 		// ローカルコンピュータのレジストリキーの作成,フォルダ値の設定
 		//**********************************************************************************************************
-		private bool registrySet(string regKey, string regType, string regData, ref string emsg)	// 文字列をレジストリに設定する
+		private bool registrySet(string regKey, string valueName, string regData, ref string emsg)	// 文字列をレジストリに設定する
 		{
 			bool bRet = false;
-			Microsoft.Win32.RegistryKey rkSLOG = null;
+			Microsoft.Win32.RegistryKey subKey = null;
 			try
 			{
 				// CreateSubKey opens the key when it exists and creates it otherwise. Writing
 				// under LocalMachine needs administrator rights, and any failure returns false
 				// with the exception text in emsg.
-				rkSLOG = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(regKey);
-				rkSLOG.SetValue(regType, regData);
+				subKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(regKey);
+				subKey.SetValue(valueName, regData);
 				bRet = true;
 			}
 			catch (Exception exc)
@@ -1078,29 +1075,29 @@ namespace ASF900Startup
 			}
 			finally
 			{
-				if (rkSLOG != null)
+				if (subKey != null)
 				{
-					rkSLOG.Close();
+					subKey.Close();
 				}
 			}
 			return bRet;
 		}
-		private bool registrySet(string regKey, string regType, int regData, ref string emsg)	// 数値をレジストリに設定する
+		private bool registrySet(string regKey, string valueName, int regData, ref string emsg)	// 数値をレジストリに設定する
 		{
 			bool bRet = false;
-			Microsoft.Win32.RegistryKey rkSLOG = null;
+			Microsoft.Win32.RegistryKey subKey = null;
 			try {
-				rkSLOG = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(regKey);
+				subKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(regKey);
 				// RegistryKey.SetValue stores an int argument as REG_DWORD.
-				rkSLOG.SetValue(regType, regData);
+				subKey.SetValue(valueName, regData);
 				bRet = true;
 			} catch (Exception exc) {
 				emsg = exc.Message;
 				bRet = false;
 			}
 			finally {
-				if (rkSLOG != null) {
-					rkSLOG.Close();
+				if (subKey != null) {
+					subKey.Close();
 				}
 			}
 			return bRet;
@@ -1135,14 +1132,14 @@ namespace ASF900Startup
 
 			// Master mode checks the master task list and slave mode the slave list. Both settings
 			// are comma-separated task names.
-			string[] masterReg = Properties.Settings.Default.TASK_SCH_MASTER_REGIST_NAME.Split(',');
+			string[] registNames = Properties.Settings.Default.TASK_SCH_MASTER_REGIST_NAME.Split(',');
 			if (bMasterMode) {
 			} else {
-				masterReg = Properties.Settings.Default.TASK_SCH_SLAVE_REGIST_NAME.Split(','); // Local Slave name
+				registNames = Properties.Settings.Default.TASK_SCH_SLAVE_REGIST_NAME.Split(','); // Local Slave name
 			}
 			LogWrite.logWrite(LogNo.Info, "[schedullerCheckStart]  Scheduller Regist Check start.");
 			// Scheduler problems are only logged; they never clear bProgInstallResult.
-			TaskSchedulerControl.TaskRegistCheck(masterReg, retry, ref emsg);
+			TaskSchedulerControl.TaskRegistCheck(registNames, retry, ref emsg);
 			if (emsg == string.Empty) LogWrite.logWrite(LogNo.Info, "[schedullerCheckStart]  Scheduller Regist Check end.");
 			else LogWrite.logWrite(LogNo.Info, "[schedullerCheckStart]  Scheduller Regist Check end.... emsg[" + emsg + "]");
 
@@ -1658,7 +1655,6 @@ namespace ASF900Startup
 		// インストールページイベント
 		//*****************************************
 		private void ucBtnInstallToNext_click(object sender, RoutedEventArgs e) {
-			string emsg = string.Empty;
 			step4DoingDisp();
 			ASF900SettingPageView();
 			ucSettingPage.SettingPageFaceData();

@@ -83,7 +83,7 @@ namespace ASF900Startup.Utilities.SystemUnit
         /// <summary>
         /// Row i of the table; false after the last row.
         /// </summary>
-        public bool installTableGet(DataTable dt, short i, ref string mainTitle, ref string unistPath, ref string instPath, ref string dispTitle, ref string subTitle, ref string dispMsg, ref string startedMsg, ref string emsg)
+        public bool installTableGet(DataTable dt, short i, ref string mainTitle, ref string uninstPath, ref string instPath, ref string dispTitle, ref string subTitle, ref string dispMsg, ref string startedMsg, ref string emsg)
         {
             if (i < 0 || i >= dt.Rows.Count)
             {
@@ -91,7 +91,7 @@ namespace ASF900Startup.Utilities.SystemUnit
             }
             DataRow dr = dt.Rows[i];
             mainTitle = (string)dr[INS_MAIN_TITLE];
-            unistPath = (string)dr[INS_UNINST_PATH];
+            uninstPath = (string)dr[INS_UNINST_PATH];
             instPath = (string)dr[INS_INST_PATH];
             dispTitle = (string)dr[INS_DISP_TITLE];
             subTitle = (string)dr[INS_SUB_TITLE];
@@ -104,13 +104,13 @@ namespace ASF900Startup.Utilities.SystemUnit
         /// Runs the uninstall batch (when present), then the install batch, from the current
         /// folder. A nonzero exit code fails.
         /// </summary>
-        public bool ProgramInstall(string unistPath, string instPath, ref string msg)
+        public bool ProgramInstall(string uninstPath, string instPath, ref string msg)
         {
             try
             {
-                if (File.Exists(unistPath))
+                if (File.Exists(uninstPath))
                 {
-                    BatchRun(unistPath);
+                    BatchRun(uninstPath);
                 }
                 int code = BatchRun(instPath);
                 if (code != 0)
