@@ -103,8 +103,8 @@ namespace ASF900Startup.PageView
             string uuid = "0";
 
             // Minimalフラグチェック
-            bool flag = MainWindow.gpuInfo.CheckMinimalProduct(ref gpuModel);
-            if (flag)
+            bool minimal = MainWindow.gpuInfo.CheckMinimalProduct(ref gpuModel);
+            if (minimal)
             {
                 // 保管件数
                 retentionCounts = Settings.Default.MINIMAL_PRODUCT_FACEDATA;
@@ -272,8 +272,6 @@ namespace ASF900Startup.PageView
             Boolean ret = false;
 
             String tagText = "";
-            String tagManage1 = PRM_RETENTION_DAYS;
-            String tagManage2 = PRM_RETENTION_COUNT;
             char[] splitWord = { '<', '>' };
 
             System.IO.StreamReader cReader = null;
@@ -288,7 +286,7 @@ namespace ASF900Startup.PageView
                 // picked up.
                 while ((tagText = cReader.ReadLine()) != null)
                 {
-                    if (tagText.Contains(tagManage1))
+                    if (tagText.Contains(PRM_RETENTION_DAYS))
                     {
                         Console.WriteLine(tagText);
                         if ((tagText = cReader.ReadLine()) != null)
@@ -303,7 +301,7 @@ namespace ASF900Startup.PageView
                            }
                         }
                     }
-                    else if (tagText.Contains(tagManage2))
+                    else if (tagText.Contains(PRM_RETENTION_COUNT))
                     {
                         Console.WriteLine(tagText);
                         if ((tagText = cReader.ReadLine()) != null)
@@ -391,9 +389,7 @@ namespace ASF900Startup.PageView
             parms.Add(PRM_RETENTION_COUNT, counts);
             parms.Add(PRM_TIME_DIFFERENCE, dtime);
 
-            Boolean ret = ConfigFileDataSet(parms, CONF_FILE_NAME);
-
-            return ret;
+            return ConfigFileDataSet(parms, CONF_FILE_NAME);
         }
 
         private bool FaceMaxProcDataSet(string maxProcNum)
@@ -405,9 +401,7 @@ namespace ASF900Startup.PageView
             parms.Add(PRM_EXT01_KEY4, maxProcNum);
             parms.Add(PRM_EXT01_KEY5, Settings.Default.MINIMAL_MAX_FACEAUTH);
 
-            Boolean ret = ConfigFileDataSet(parms, CONF_FILE_NAME2);
-
-            return ret;
+            return ConfigFileDataSet(parms, CONF_FILE_NAME2);
         }
         
         /// <summary>
@@ -418,13 +412,12 @@ namespace ASF900Startup.PageView
         private bool ConfigFileDataSet(Dictionary<string, string> parms, String filePath)
         {
             Boolean ret = false;
-            int cnt = parms.Count;
 
             if (ConfigFileBackup(filePath))
             {
-                String tmpBuf = "";
+                String line = "";
                 char[] splitWord = { '<', '>' };
-                bool flag = false;
+                bool tempWritten = false;
                 String tmpPath = "";
 
                 System.IO.StreamReader cReader = null;
@@ -442,7 +435,7 @@ namespace ASF900Startup.PageView
                     cWriter = new System.IO.StreamWriter(tmpPath, false);
 
                     
-                    while ((tmpBuf = cReader.ReadLine()) != null)
+                    while ((line = cReader.ReadLine()) != null)
                     {
                         bool setFlag = true;
                         bool writeFlag = false;
@@ -454,24 +447,24 @@ namespace ASF900Startup.PageView
 
                             // Key matching is a substring test, so a key contained in a longer
                             // parameter name also matches that line.
-                            if (tmpBuf.Contains(key))
+                            if (line.Contains(key))
                             {
                                 writeFlag = true;
-                                cWriter.WriteLine(tmpBuf);
+                                cWriter.WriteLine(line);
 
-                                if ((tmpBuf = cReader.ReadLine()) != null)
+                                if ((line = cReader.ReadLine()) != null)
                                 {
-                                    if (tmpBuf.Contains("<value>"))
+                                    if (line.Contains("<value>"))
                                     {
-                                        String[] wordBuf = tmpBuf.Split(splitWord);
-                                        String word_old = wordBuf[2];
+                                        String[] wordBuf = line.Split(splitWord);
+                                        String oldValue = wordBuf[2];
                                         wordBuf[2] = value;
 
                                         // Rebuilding uses elements 0 to 3 only, so any text after
                                         // the closing tag on that line is dropped.
-                                        tmpBuf = wordBuf[0] + "<" + wordBuf[1] + ">" + wordBuf[2] + "<" + wordBuf[3] + ">";
-                                        cWriter.WriteLine(tmpBuf);
-                                        Console.WriteLine(key + "[" + word_old + " ---> " + value + "]");
+                                        line = wordBuf[0] + "<" + wordBuf[1] + ">" + wordBuf[2] + "<" + wordBuf[3] + ">";
+                                        cWriter.WriteLine(line);
+                                        Console.WriteLine(key + "[" + oldValue + " ---> " + value + "]");
                                         setFlag = false;
                                     }
                                     else
@@ -479,7 +472,7 @@ namespace ASF900Startup.PageView
                                         // If the line after the key has no value element it is
                                         // copied as is. That line is not itself checked for
                                         // another key.
-                                        cWriter.WriteLine(tmpBuf);
+                                        cWriter.WriteLine(line);
                                         setFlag = false;
                                     }
                                 }
@@ -498,12 +491,12 @@ namespace ASF900Startup.PageView
                         // not written a second time.
                         if (setFlag && !writeFlag)
                         {
-                            cWriter.WriteLine(tmpBuf);
+                            cWriter.WriteLine(line);
                         }
                     }
 
                     // 成功
-                    flag = true;
+                    tempWritten = true;
                 }
                 catch (Exception e)
                 {
@@ -523,7 +516,7 @@ namespace ASF900Startup.PageView
 
                     // The original is replaced only when the whole file was copied without an
                     // exception, so a partial temp file never overwrites it.
-                    if (flag)
+                    if (tempWritten)
                     {
                         try
                         {
@@ -558,9 +551,7 @@ namespace ASF900Startup.PageView
             DateTimeOffset ofs = new DateTimeOffset(now);
 
             //時差を時間単位で取得
-            String dtime = ofs.Offset.Hours.ToString();
-
-            return dtime;
+            return ofs.Offset.Hours.ToString();
         }
 
         /// <summary>
@@ -575,11 +566,10 @@ namespace ASF900Startup.PageView
 
             if (ConfigFileBackup(filePath))
             {
-                String tmpBuf = "";
-                String tagManage1 = PRM_TIME_DIFFERENCE;
+                String line = "";
                 char[] splitWord = { '<', '>' };
-                bool tmpFlag = false;
-                bool flag = false;
+                bool valueRewritten = false;
+                bool tempWritten = false;
                 String tmpPath = "";
 
                 System.IO.StreamReader cReader = null;
@@ -594,16 +584,16 @@ namespace ASF900Startup.PageView
                     tmpPath = FileUtility.Instance.dirNameGet(filePath) + "/configTemp.xml";
                     cWriter = new System.IO.StreamWriter(tmpPath, false);
 
-                    while ((tmpBuf = cReader.ReadLine()) != null)
+                    while ((line = cReader.ReadLine()) != null)
                     {
-                        if (tmpBuf.Contains(tagManage1))
+                        if (line.Contains(PRM_TIME_DIFFERENCE))
                         {
-                            cWriter.WriteLine(tmpBuf);
-                            if ((tmpBuf = cReader.ReadLine()) != null)
+                            cWriter.WriteLine(line);
+                            if ((line = cReader.ReadLine()) != null)
                             {
-                                if (tmpBuf.Contains("<value>"))
+                                if (line.Contains("<value>"))
                                 {
-                                    String[] wordBuf = tmpBuf.Split(splitWord);
+                                    String[] wordBuf = line.Split(splitWord);
                                     // Zero is written as the quoted "'0'", the form
                                     // TimeDifferenceConvertToIndex maps to index 13.
                                     if (dtime == "0")
@@ -612,31 +602,31 @@ namespace ASF900Startup.PageView
                                     }
                                     wordBuf[2] = dtime;
 
-                                    tmpBuf = wordBuf[0] + "<" + wordBuf[1] + ">" + wordBuf[2] + "<" + wordBuf[3] + ">";
-                                    cWriter.WriteLine(tmpBuf);
-                                    tmpFlag = true;
+                                    line = wordBuf[0] + "<" + wordBuf[1] + ">" + wordBuf[2] + "<" + wordBuf[3] + ">";
+                                    cWriter.WriteLine(line);
+                                    valueRewritten = true;
                                     Console.WriteLine("timeDifference[" + timeDifference + " ---> " + dtime + "]");
                                 }
                                 else
                                 {
                                     // A line without a value element is copied as is, as in
                                     // ConfigFileDataSet.
-                                    cWriter.WriteLine(tmpBuf);
+                                    cWriter.WriteLine(line);
                                 }
                             }
 
                         }
                         else
                         {
-                            cWriter.WriteLine(tmpBuf);
+                            cWriter.WriteLine(line);
                         }
                     }
 
                     // The file is replaced only if a value line for the time offset was actually
                     // rewritten; otherwise the original stays untouched.
-                    if (tmpFlag)
+                    if (valueRewritten)
                     {
-                        flag = true;
+                        tempWritten = true;
                     }
                 }
                 catch (Exception e)
@@ -655,7 +645,7 @@ namespace ASF900Startup.PageView
                         cWriter.Close();
                     }
 
-                    if (flag)
+                    if (tempWritten)
                     {
                         try
                         {
