@@ -148,9 +148,9 @@ namespace ASF900Startup.Utilities.FileUnit
                 return (ret);
             }
         }
-        public string dirNameGet(string passName)
+        public string dirNameGet(string pathName)
         {
-            string ret = Path.GetDirectoryName(passName);
+            string ret = Path.GetDirectoryName(pathName);
             return (ret);
         }
         /// <summary>
@@ -184,14 +184,14 @@ namespace ASF900Startup.Utilities.FileUnit
             }
             return (ret);
         }
-        public string fileNameGet(string passName)
+        public string fileNameGet(string pathName)
         {
-            string ret = Path.GetFileName(passName);
+            string ret = Path.GetFileName(pathName);
             return (ret);
         }
-        public string fileNameGetWithoutExtension(string passName)
+        public string fileNameGetWithoutExtension(string pathName)
         {
-            string ret = Path.GetFileNameWithoutExtension(passName);
+            string ret = Path.GetFileNameWithoutExtension(pathName);
             return (ret);
         }
 
@@ -349,10 +349,10 @@ namespace ASF900Startup.Utilities.FileUnit
                 }
                 if (dirMake == true)
                 {
-                    string tmp = dirNameGet(dstname);
-                    if (DirectoryCheck(tmp) == false)
+                    string dstDir = dirNameGet(dstname);
+                    if (DirectoryCheck(dstDir) == false)
                     {
-                        DirectoryMake(tmp);
+                        DirectoryMake(dstDir);
                     }
                 }
                 File.Copy(srcname, dstname);
@@ -385,21 +385,21 @@ namespace ASF900Startup.Utilities.FileUnit
             return (ret);
         }
 
-        public bool fileCopy(long camNo, string passName, string dstDirName)
+        public bool fileCopy(long camNo, string pathName, string dstDirName)
         {
             bool ret = false;
-            if (File.Exists(passName) == false)
+            if (File.Exists(pathName) == false)
             {
                 return (ret);
             }
-            FileInfo fileInf = new FileInfo(passName);
+            FileInfo fileInf = new FileInfo(pathName);
             // The copy is named with the camera number prefix from fileNameConvert.
-            string dstfileName = fileNameConvert(camNo, passName);
+            string dstfileName = fileNameConvert(camNo, pathName);
             string dstPath = dstDirName + "/" + dstfileName;
             try
             {
                 // フォルダは作成しない
-                FileInfo dstInfo = fileInf.CopyTo(dstPath);
+                fileInf.CopyTo(dstPath);
                 ret = true;
             }
             catch (Exception e)
@@ -414,11 +414,10 @@ namespace ASF900Startup.Utilities.FileUnit
         /// camNo is zero-padded to at least three digits. For example, 7 with "C:\a\img.jpg" gives
         /// "007_img.jpg", and 1234 gives "1234_img.jpg".
         /// </summary>
-        public string fileNameConvert(long camNo, string passName)
+        public string fileNameConvert(long camNo, string pathName)
         {
-            string ret = Path.GetFileName(passName);
-            string tmp = string.Format("{0:D3}", camNo);
-            ret = tmp + "_" + Path.GetFileName(passName);
+            string camPrefix = string.Format("{0:D3}", camNo);
+            string ret = camPrefix + "_" + Path.GetFileName(pathName);
             return (ret);
         }
 
