@@ -73,7 +73,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
         private const string KEY2_MANAGE_PORT = "brokermanager_port";        //ブローカマネージャポートのキー
         private const string KEY2_IMAGE_PATH = "img_save_path_uri";             //画像保存パスのキー(URI)
         private const string KEY2_ALARM_PATH = "img_save_path_alarm";           //画像保存パスのキー(ALARM)
-        private const string KEY2_ECNRYPT = "encrypt_key";                      //暗号鍵
+        private const string KEY2_ENCRYPT = "encrypt_key";                      //暗号鍵
         private const string KEY2_FACESAVE = "srh01_save_flag";                 //顔照合結果登録保存
         private const string KEY2_ALARM = "alarm";                              //警報
         private const string KEY2_ALARMHISTORY = "alarm_history";               //顔照合履歴
@@ -122,8 +122,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 while (sqlDataReader.Read())
                 {
                     // A NULL value makes this cast throw, which is reported as false.
-                    String getVal = (String)sqlDataReader.GetValue(0);      //IPアドレス
-                    brIpAddress = getVal;
+                    brIpAddress = (String)sqlDataReader.GetValue(0);      //IPアドレス
                     ret = true;
                 }
             }
@@ -159,8 +158,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 using (NpgsqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
                 while (sqlDataReader.Read())
                 {
-                    String getVal = (String)sqlDataReader.GetValue(0);      //IPアドレス
-                    fmIpAddress = getVal;
+                    fmIpAddress = (String)sqlDataReader.GetValue(0);      //IPアドレス
                     ret = true;
                 }
             }
@@ -188,7 +186,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
             {
                 string sql = "SELECT value FROM parameter_info " +
                              " WHERE key1='" + KEY1_REQUEST + "'" +
-                             " AND key2='" + KEY2_ECNRYPT + "';";
+                             " AND key2='" + KEY2_ENCRYPT + "';";
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
                 // Any existing row counts, including one soft-deleted by encryptKeyDelete, because
@@ -234,7 +232,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 // its string cast on such a row.
                 sqlCommand.Parameters.AddWithValue("@value", (object)encKey ?? DBNull.Value);
 
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 // true means only that no exception was thrown; the affected-row count is not
                 // checked.
                 ret = true;
@@ -268,7 +266,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
                 sqlCommand.Parameters.AddWithValue("@value", (object)encKey ?? DBNull.Value);
 
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 ret = true;
             }
             catch (Exception e)
@@ -300,7 +298,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 sqlCommand.Parameters.AddWithValue("@value", (object)encKey ?? DBNull.Value);
 
                 //SQL文を実行する。
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 // An UPDATE that matches no row still returns true; it never creates the row.
                 ret = true;
             }
@@ -333,7 +331,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 sqlCommand.Parameters.AddWithValue("@value", (object)encKey ?? DBNull.Value);
 
                 //SQL文を実行する。
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 ret = true;
             }
             catch (Exception e)
@@ -363,7 +361,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
                 //SQL文を実行する。
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 ret = true;
             }
             catch (Exception e)
@@ -449,7 +447,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
 
                 //SQL文を実行する。
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
                 ret = true;
             }
             catch (Exception e)
@@ -711,10 +709,10 @@ namespace ASF900Startup.Utilities.DataBaseUnit
         /// 未登録機能の有効性をDBに設定する。
         /// </summary>
         /// <param name="conn">データベース接続</param>
-        /// <param name="uFlag">trueの時に有効化</param>
+        /// <param name="unregist">trueの時に有効化</param>
         /// <param name="emsg">失敗時のエラー内容</param>
         /// <returns>true:成功, false:失敗</returns>
-        public bool unregFuncSet(NpgsqlConnection conn, bool uFlag, ref string emsg)
+        public bool unregFuncSet(NpgsqlConnection conn, bool unregist, ref string emsg)
         {
             bool ret = false;
 
@@ -723,7 +721,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
             string unregStatus = "0";
             string unregFunc = "1";
 
-            if(!uFlag) {
+            if(!unregist) {
                 unregStatus = "2";
                 unregFunc = "0";
             }
@@ -745,7 +743,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 _ = sqlCommand.ExecuteNonQuery();
 
                 // Only the disable path touches area_info; enabling leaves detect_status as it is.
-                if(!uFlag)
+                if(!unregist)
                 {
                     int areaidStatus = 1;
 
@@ -866,7 +864,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
 
                 NpgsqlCommand sqlCommand = new NpgsqlCommand(sql, conn);
                 sqlCommand.Parameters.AddWithValue("@value", (object)product_name ?? DBNull.Value);
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
 
                 //最小仕様フラグを更新
                 sql = "UPDATE parameter_info SET value = @value," +
@@ -876,7 +874,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 sqlCommand = new NpgsqlCommand(sql, conn);
                 // A null minimal is stored as SQL NULL and skips the limit change below.
                 sqlCommand.Parameters.AddWithValue("@value", (object)minimal ?? DBNull.Value);
-                val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
 
                 //最小仕様フラグで最大リクエスト数を更新
                 if (minimal == "1")
@@ -887,7 +885,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                         "WHERE key1='" + KEY1_REQUEST + "' AND key2='" + KEY2_MAXRECEIVE_CNT + "';";
 
                     sqlCommand = new NpgsqlCommand(sql, conn);
-                    val = sqlCommand.ExecuteNonQuery();
+                    sqlCommand.ExecuteNonQuery();
 
                     //reqeuest ブローカML - max_avg_receive_count
                     sql = "UPDATE parameter_info SET value = '" + MINIMAL_MAXRECEIVE + "'," +
@@ -895,7 +893,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                         "WHERE key1='" + KEY1_REQUEST + "' AND key2='" + KEY2_MAXAVERAGE_CNT + "';";
 
                     sqlCommand = new NpgsqlCommand(sql, conn);
-                    val = sqlCommand.ExecuteNonQuery();
+                    sqlCommand.ExecuteNonQuery();
                 }
 
                 // Earlier updates stay applied if a later one throws; there is no transaction.
@@ -986,7 +984,7 @@ namespace ASF900Startup.Utilities.DataBaseUnit
                 sqlCommand.Parameters.AddWithValue("@value", (object)value ?? DBNull.Value);
                 sqlCommand.Parameters.AddWithValue("@key1", (object)key1 ?? DBNull.Value);
                 sqlCommand.Parameters.AddWithValue("@key2", (object)key2 ?? DBNull.Value);
-                int val = sqlCommand.ExecuteNonQuery();
+                sqlCommand.ExecuteNonQuery();
 
                 ret = true;
             }
@@ -1011,19 +1009,19 @@ namespace ASF900Startup.Utilities.DataBaseUnit
 
             string url = string.Empty;
             string image_url = string.Empty;
-            string aram_url = string.Empty;
+            string alarm_url = string.Empty;
 
             ParameterInfoGet(conn, KEY1_BROKER1, KEY2_IMAGE_PATH, ref url);          // 照合結果イメージ格納URI
             ParameterInfoGet(conn, KEY1_IMAGE_PATH, KEY2_URI, ref image_url);        // 画像データ取得先URI
-            ParameterInfoGet(conn, KEY1_CGI, KEY2_ALARM, ref aram_url);              // 画像または照合結果画像
+            ParameterInfoGet(conn, KEY1_CGI, KEY2_ALARM, ref alarm_url);              // 画像または照合結果画像
 
             // Each of the three values must contain a colon. An empty or colon-free value gives
             // false before any row is rewritten. A failed or missing read leaves the variable
             // empty, which hits exactly this case.
-            string[] tempArray = url.Split(':');                 // 照合結果イメージ格納URI
-            string[] tempArray1 = image_url.Split(':');          // 画像データ取得先URI
-            string[] tempArray2 = aram_url.Split(':');          // 画像または照合結果画像
-            if (tempArray.Length < 2 || tempArray1.Length < 2 || tempArray2.Length < 2)
+            string[] urlParts = url.Split(':');                 // 照合結果イメージ格納URI
+            string[] imageUrlParts = image_url.Split(':');          // 画像データ取得先URI
+            string[] alarmUrlParts = alarm_url.Split(':');          // 画像または照合結果画像
+            if (urlParts.Length < 2 || imageUrlParts.Length < 2 || alarmUrlParts.Length < 2)
             {
                 return ret;
             }
@@ -1032,20 +1030,20 @@ namespace ASF900Startup.Utilities.DataBaseUnit
             if (ssl)
             {
 
-                url = "https:" + tempArray[1] + ":" + port;
-                image_url = "https:" + tempArray1[1] + ":" + port;
-                aram_url = "https:" + tempArray2[1];
+                url = "https:" + urlParts[1] + ":" + port;
+                image_url = "https:" + imageUrlParts[1] + ":" + port;
+                alarm_url = "https:" + alarmUrlParts[1];
             }
             else
             {
-                url = "http:" + tempArray[1] + ":" + port;
-                image_url = "http:" + tempArray1[1] + ":" + port;
-                aram_url = "http:" + tempArray2[1];
+                url = "http:" + urlParts[1] + ":" + port;
+                image_url = "http:" + imageUrlParts[1] + ":" + port;
+                alarm_url = "http:" + alarmUrlParts[1];
             }
 
             ret = ParameterInfoUpdate(conn, KEY1_BROKER1, KEY2_IMAGE_PATH, url);           // 照合結果イメージ格納URI
             ret &= ParameterInfoUpdate(conn, KEY1_IMAGE_PATH, KEY2_URI, image_url);         // 画像データ取得先URI
-            ret &= ParameterInfoUpdate(conn, KEY1_CGI, KEY2_ALARM, aram_url);          // 画像または照合結果画像
+            ret &= ParameterInfoUpdate(conn, KEY1_CGI, KEY2_ALARM, alarm_url);          // 画像または照合結果画像
 
             // 設定に応じてブローカのポートを更新
             if (ASF900Startup.Properties.Settings.Default.BRK_FM_HTTPS) 
