@@ -41,7 +41,7 @@ namespace ASF900Startup.PageView
         /// <summary>
         /// ドライバステータス
         /// </summary>
-        public int driverStatus = (int)SELECT_NON;
+        public int driverStatus = SELECT_NON;
 
         /// <summary>
         /// 「OK」ボタン押下判定
@@ -206,7 +206,6 @@ namespace ASF900Startup.PageView
             else if (selectOK == SELECT_CANNOT)
             {
                 btnNext.Visibility = Visibility.Visible;
-                btnNext.Visibility = Visibility.Visible;
             }
             else
             {
@@ -278,12 +277,12 @@ namespace ASF900Startup.PageView
             // Only the last digit of the third version part is kept, followed by the whole fourth
             // part. For example, parts [x, y, 24, 2140] give "4" + "2140" = 42140, which is then
             // compared with MUST_VERSION.
-            String str1 = (ver[2]).ToString();
-            String str2 = str1.Substring((str1.Length - 1), 1);
-            String str3 = str2 + ver[3];
+            String thirdPart = ver[2].ToString();
+            String lastDigit = thirdPart.Substring(thirdPart.Length - 1, 1);
+            String versionText = lastDigit + ver[3];
             // int.Parse throws on a result that is not numeric or is too long; nothing here
             // catches it.
-            int version = int.Parse(str3);
+            int version = int.Parse(versionText);
             if (version >= GpuInfo.MUST_VERSION)
             {
                 selectOK = SELECT_OK;
