@@ -18,25 +18,25 @@ namespace ASF900Startup.PageView
 			txtStep5.Visibility   = Visibility.Collapsed;	// テキストを非表示にする
 
 			// ***** RestoreProgressレイヤの見栄えを調整 *************************
-			Thickness	intparm;
+			Thickness	margin;
 
 			// Rebuilds the same margin the XAML gives borderStep3 (50,280,50,10), so the value set
 			// here is the one in force after the constructor runs.
-			intparm        = new Thickness();
-			intparm.Left   = 50;
-			intparm.Top    = 280;
-			intparm.Right  = 50;
-			intparm.Bottom = 10;
-			borderStep3.Margin = intparm;
+			margin        = new Thickness();
+			margin.Left   = 50;
+			margin.Top    = 280;
+			margin.Right  = 50;
+			margin.Bottom = 10;
+			borderStep3.Margin = margin;
 
-			intparm        = new Thickness();
-			intparm.Left   = 60;
+			margin        = new Thickness();
+			margin.Left   = 60;
 			// The text sits 10 below its border's top edge (280), keeping it inside the frame;
 			// change both together.
-			intparm.Top    = 280 + 10;
-			intparm.Right  = 60;
-			intparm.Bottom = 20;
-			txtStep3.Margin = intparm;
+			margin.Top    = 280 + 10;
+			margin.Right  = 60;
+			margin.Bottom = 20;
+			txtStep3.Margin = margin;
 
 			//ステップ表示文字の設定
 			stepLabelDisp();
