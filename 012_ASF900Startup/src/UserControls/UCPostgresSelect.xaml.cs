@@ -16,7 +16,7 @@ namespace ASF900Startup.UserControls
         }
 
         //설치 언체크 이벤트.
-        public event RoutedEventHandler MasterUnchecked
+        public event RoutedEventHandler PinstallUnchecked
         {
             add { AddHandler(PinstallUncheckedEvent, value); }
             remove { RemoveHandler(PinstallUncheckedEvent, value); }
