@@ -48,9 +48,7 @@ namespace ASF900Startup.PageView
 
         private string HttpdLineCheck(string filePath, string srhString, int idx)
         {
-            string strFindString = string.Empty;
-
-            return strFindString;
+            return string.Empty;
         }
 
         #region " Encryption Button Click "
@@ -60,9 +58,7 @@ namespace ASF900Startup.PageView
 
         private string byteCheck(string input)
         {
-            string strReturn = input;
-
-            return strReturn;
+            return input;
         }
         #endregion
 
