@@ -204,8 +204,6 @@ namespace ASF900Startup
 		public static bool CheckConfiguration() {
 			// Returns true only when a corrupt config file was deleted, and false when it loaded
 			// or nothing could be deleted.
-			bool bRet;
-
 			try {
 				LogWrite.logWrite(LogNo.Info, "*****************************************************************************************");
 				LogWrite.logWrite(LogNo.Info, "[Main] ASF950 V3 Install Program start precheck(config file)");
@@ -214,16 +212,14 @@ namespace ASF900Startup
 				// that file is corrupt, ConfigurationErrorsException names it.
 				ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
 				LogWrite.logWrite(LogNo.Info, "[Main] ASF950 V3 Install Program start precheck(config file) [OK]");
-				bRet = false;
-				return bRet;
+				return false;
 			}
 			catch (ConfigurationErrorsException configErrorsEx) {
 				string configFileToDelete = configErrorsEx.Filename;
 				// With no file name, the error cannot be tied to a file, so nothing is deleted.
 				if(string.IsNullOrEmpty(configFileToDelete)) {
 					LogWrite.logWrite(LogNo.Info, "[Main] ASF950 V3 Install Program start precheck(config file) [NO FILE]");
-					bRet = false;
-					return bRet;
+					return false;
 				}
 				// STT_PROGRESS_BARCNT (10) doubles as the retry count here. Changing the bar start
 				// value also changes how long deletion is retried.
