@@ -190,8 +190,17 @@ namespace ASF.Tests
 
             public string Marker(string name) => Path.Combine(dir, "fvc", name);
 
-            public DateTime MarkerTime(string name) => DateTime.ParseExact(File.ReadAllText(Marker(name)).Trim('\uFEFF'),
-                "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
+            // The service rewrites a marker in place, so a read can meet it empty: read it again then.
+            public DateTime MarkerTime(string name)
+            {
+                for (int i = 0; ; i++)
+                    try
+                    {
+                        return DateTime.ParseExact(File.ReadAllText(Marker(name)).Trim('\uFEFF'), "yyyy-MM-dd HH:mm:ss.fff",
+                            CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
+                    }
+                    catch (FormatException) when (i < 10) { Thread.Sleep(20); }
+            }
 
             public string Log()
             {
